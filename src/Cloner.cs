@@ -1,0 +1,40 @@
+using UnityEngine;
+
+/// <summary>
+/// On Start, creates Copy instances of TOBECLONE and counts them.
+/// </summary>
+public class Cloner : MonoBehaviour {
+
+
+	public CacheTransformTest TOBECLONE;
+
+	public int Copy = 500;
+
+	public int Count=0;
+
+	public enum MODE{ Cached, transform, GetComponentGeneric, GetComponentName}
+
+	public MODE mode = MODE.Cached;
+	// Use this for initialization
+	void Start () {
+
+		CloneObject(Copy);
+
+	}
+
+	void CloneObject( int copy ){
+
+		for( int i = 0; i<copy ; i++)
+		{
+			GameObject clone = CustomExtension.Instantiate(TOBECLONE.gameObject);
+
+			// This sets cloner on the template, not on the clone, so clones copied after the first
+			// also carry it.
+			TOBECLONE.cloner = this;
+			Count++;
+
+		}
+
+
+	}
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Kinds of checkpoint.
+/// </summary>
+public enum HB_CheckPointType
+{
+	StartEscape,
+	FinalStand,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// What an in-app purchase buys.
+/// </summary>
+public enum HB_IAP_BuyMode 
+{
+	BuyEgg,
+	BuyCoin,
+	BuyHeart,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Obstacle size classes.
+/// </summary>
+public enum HB_ObstacleType
+{
+	Small,
+	Large,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Carries the message shown while loading.
+/// </summary>
+public class LoadingArg
+{
+    public string LoadingMsg;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Raised when the game pauses.
+/// </summary>
+public delegate void PauseEventHandler();

@@ -1,0 +1,4 @@
+/// <summary>
+/// Polled to decide when play may resume.
+/// </summary>
+public delegate bool ResumeCondition ();

@@ -1,0 +1,4 @@
+/// <summary>
+/// Receives the pause details when play resumes, including elapsed time.
+/// </summary>
+public delegate void ResumeEventHandler (PauseResumeArgs args);

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Boosts sold in the shop.
+/// </summary>
+public enum ShopPowerUpType 
+{
+	Shield,
+	SuperPowerUp,
+	ShapeSwift,
+	Nuts,
+	CoinsDouble,
+	StarDouble,
+	CrazyStart,
+	CrazyProlong,
+	Gift,
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Currencies and counts the player holds.
+/// </summary>
+public enum Token 
+{ 
+	Experience, 
+	Heart, 
+	Egg, 
+	Coin,
+}

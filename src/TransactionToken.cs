@@ -1,0 +1,10 @@
+/// <summary>
+/// Currencies a purchase can cost.
+/// </summary>
+public enum TransactionToken 
+{ 
+	Money, 
+	Heart, 
+	Egg, 
+	Coin,
+}
