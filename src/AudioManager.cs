@@ -52,9 +52,9 @@ public sealed class AudioManager : MonoBehaviour {
 	[SerializeField]
     private bool _Started = false;
 	#region Public Method
-	public void	PlayMusic(AudioClip clip, bool loop)
+	public void	PlayMusic(AudioClip clip, bool isLoop)
 	{
-		_AudioSource_bg.loop 	= loop;
+		_AudioSource_bg.loop 	= isLoop;
 		_AudioSource_bg.clip 	= clip;
 		_AudioSource_bg.Play();
 	}	

@@ -34,6 +34,10 @@ public static partial class CustomExtension {
             DepthFirstSearch(child, handler, depth + 1, i);
         }
 	}
+	public static void 	DepthFirstSearch	(this Transform node, WorkOnGameObjectHandler handler )
+	{
+		DepthFirstSearch(node, handler, 0, 0);
+	}
 	/// <summary>
 	/// Unlike the depth-first walk, the root itself is never passed to the handler; only
 	/// descendants are, level by level.
@@ -283,6 +287,14 @@ public static partial class CustomExtension {
         // Covers the whole screen in pixels, so the percentages apply to the current screen size.
         Rect back = new Rect(0,0,Screen.width, Screen.height);
 		GetCornerRects (back, wPercent, hPercent, out TL, out TR, out BL, out BR);		
+	}
+	public static void GetCornerRects (Rect back, float wPercent, float hPercent, out Rect TL, out Rect TR, out Rect BL, out Rect BR)
+	{
+		float w = back.width*wPercent, h = back.height*hPercent;
+		TL = new Rect (back.x, back.y, w, h);
+		TR = new Rect (back.x+back.width-w, back.y, w, h);
+		BL = new Rect (back.x, back.y+back.height-h, w, h);
+		BR = new Rect (back.x+back.width-w, back.y+back.height-h, w, h);
 	}
 	#endregion
 	#region Instantiate

@@ -1,8 +1,6 @@
 using UnityEngine;
 
 
-public delegate void HB_BossActionEvent (GameObject sender, BossEventArg arg);
-
 public class BossEventArg
 {
 }

@@ -84,7 +84,7 @@ public class HB_Comic_UI : JS_UIControl
     {
         //1: Past intro, 0: init value
         HB_UserPreference.Instance.Set_FirstTime(0);
-        LoadingControl.Instance.LoadLevelWithLoadingBackground((int)HB_SceneName.SelectMapScene, (int)HB_SceneName.LoadingScene);
+        LoadingControl.Instance.LoadLevelWithLoadingBackground((int)SceneMap.StageSelection, (int)SceneMap.Loading);
     }
 
 

@@ -110,7 +110,7 @@ public class HB_CurrentSession : MonoBehaviour
     /// </summary>
     private void OnLevelWasLoaded(int level)
     {
-        if (level == (int)GameScene.GameScene)
+        if (level == (int)SceneMap.Battle)
         {
             _ShopItemUsed = new bool[9];
         }

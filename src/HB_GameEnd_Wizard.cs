@@ -161,8 +161,8 @@ public class HB_GameEnd_Wizard : JS_UIControl
 
         // Every button routes through EndGameScene, and SceneToGoAfterComplete picks the final
         // destination.
-        HB_BattleResult.Instance.SceneToGoAfterComplete = (int)HB_SceneName.SelectMapScene;
-        LoadingControl.Instance.LoadLevelWithLoadingBackground((int)HB_SceneName.EndGameScene, (int)HB_SceneName.LoadingScene);
+        HB_BattleResult.Instance.SceneToGoAfterComplete = (int)SceneMap.StageSelection;
+        LoadingControl.Instance.LoadLevelWithLoadingBackground((int)SceneMap.Result, (int)SceneMap.Loading);
     }
 
     public void Retry_btn_Click()
@@ -171,11 +171,11 @@ public class HB_GameEnd_Wizard : JS_UIControl
         Close(false);
 
         AudioManager.Instance.SetBlockEffect(false);
-        HB_BattleResult.Instance.SceneToGoAfterComplete = (int)HB_SceneName.ActualGameScene;
+        HB_BattleResult.Instance.SceneToGoAfterComplete = (int)SceneMap.Battle;
         if (HB_Battle_UI.Instance._TempSourceOnEndGame != null)             //Immediate Stop
             HB_Battle_UI.Instance._TempSourceOnEndGame.Stop();
 
-        LoadingControl.Instance.LoadLevelWithLoadingBackground((int)HB_SceneName.EndGameScene, (int)HB_SceneName.LoadingScene);
+        LoadingControl.Instance.LoadLevelWithLoadingBackground((int)SceneMap.Result, (int)SceneMap.Loading);
 
     }
 
@@ -189,8 +189,8 @@ public class HB_GameEnd_Wizard : JS_UIControl
         if (HB_Battle_UI.Instance._TempSourceOnEndGame != null)             //Immediate Stop
             HB_Battle_UI.Instance._TempSourceOnEndGame.Stop();
 
-        HB_BattleResult.Instance.SceneToGoAfterComplete = (int)HB_SceneName.ActualGameScene;
-        LoadingControl.Instance.LoadLevelWithLoadingBackground((int)HB_SceneName.EndGameScene, (int)HB_SceneName.LoadingScene);
+        HB_BattleResult.Instance.SceneToGoAfterComplete = (int)SceneMap.Battle;
+        LoadingControl.Instance.LoadLevelWithLoadingBackground((int)SceneMap.Result, (int)SceneMap.Loading);
 
     }
 }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 
-public delegate void GoalEventHandler(GoalEventArg e);
 public class GoalEventArg:EventArgs
 {
     public bool Complete;

@@ -36,7 +36,7 @@ public class HB_Pause_Wizard : JS_UIControl
         AudioManager.Instance.StopMusic();
         // Leaving mid-round counts as a loss, so a heart is taken at the next game start.
         HB_CurrentSession.Instance.NeedToComsumeHeartOnNextGame = true;     //Exit = Lose.
-        LoadingControl.Instance.LoadLevelWithLoadingBackground((int)HB_SceneName.SelectMapScene, (int)HB_SceneName.LoadingScene);
+        LoadingControl.Instance.LoadLevelWithLoadingBackground((int)SceneMap.StageSelection, (int)SceneMap.Loading);
     }
 
     /// <summary>
@@ -49,7 +49,7 @@ public class HB_Pause_Wizard : JS_UIControl
         AudioManager.Instance.StopMusic();
 
         HB_CurrentSession.Instance.NeedToComsumeHeartOnNextGame = true;     //Restart = Lose.
-        LoadingControl.Instance.LoadLevelWithLoadingBackground((int)HB_SceneName.ActualGameScene, (int)HB_SceneName.LoadingScene);
+        LoadingControl.Instance.LoadLevelWithLoadingBackground((int)SceneMap.Battle, (int)SceneMap.Loading);
 
     }
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using HeroBouncerV3;
 
 public class HB_RankUp_Wizard : JS_UIControl
 {

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// HB network prefab collection. 
 /// Purpose: For level creation 
 /// </summary>
-public class HB_SpecificPrefabCollection : MonoBehaviour
+public partial class HB_SpecificPrefabCollection : MonoBehaviour
 {
 	public GameObject Tall;
 	public GameObject Small;

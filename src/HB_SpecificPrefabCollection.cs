@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Per-level prefab arrays: ten levels with five slots each, set in the inspector.
 /// </summary>
-public class HB_SpecificPrefabCollection : MonoBehaviour 
+public partial class HB_SpecificPrefabCollection : MonoBehaviour 
 {
     public GameObject[] L1_01;
     public GameObject[] L1_02;

@@ -71,7 +71,7 @@ public class HB_TopBarPanel_Wizard : JS_UIControl
 
         AudioManager.Instance.StopMusic();
         // Music is stopped before the loading screen starts the next scene.
-        LoadingControl.Instance.LoadLevelWithLoadingBackground(BackgroundType.MapScrollGrass, BackgroundType.HBlogoGrass);
+        LoadingControl.Instance.LoadLevelWithLoadingBackground((int)SceneMap.StageSelection, (int)SceneMap.Loading);
     }
 
     void Setting_btn_Click()

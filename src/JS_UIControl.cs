@@ -73,6 +73,9 @@ public class JS_UIControl : MonoBehaviour {
 		Result					= WizardResult.None;
 		SetVisable(false);
 	}
+	public void Close(){
+		Close(false);
+	}
 		
 	protected virtual void Update () {
 	
@@ -81,6 +84,9 @@ public class JS_UIControl : MonoBehaviour {
 	public void OpenChildWizard (JS_UIControl child, WizardResultCallback callback, JS_WizardArg arg){
 		_ChildWizard			= child;
 		child.Show(callback, this, arg);
+	}
+	public void OpenChildWizard (JS_UIControl child){
+		OpenChildWizard(child, null, null);
 	}
 	
 	/// <summary>

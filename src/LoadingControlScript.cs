@@ -4,8 +4,6 @@ using System;
 using System.Collections.Generic;
 using Object=UnityEngine.Object;
 
-public delegate bool CompleteCondition();
- 
 /// <summary>
 /// Singleton that shows a loading page, then switches to the target level once it has streamed in
 /// and any server replies it waits for have arrived; it destroys itself after the switch.
@@ -126,6 +124,10 @@ public class LoadingControl : MonoBehaviour
 		// The loading page loads now; Update then polls, and this object lives on because Awake
 		// marks it to survive loads.
 		Application.LoadLevel(loadingPage);
+	}
+	public void LoadLevelWithLoadingBackground( int level , int loadingPage )
+	{
+		LoadLevelWithLoadingBackground( level , loadingPage , null );
 	}
 	
 	/// <summary>

@@ -144,6 +144,16 @@ public static class NGUI_Extension
         }
     }
 
+    public static void SelectSpriteTexture(this GameObject container, string name)
+    {
+        SelectSpriteTexture(container, name, true);
+    }
+
+    public static void SelectSpriteTexture(this GameObject container, GameObject[] atlasCollection, string name)
+    {
+        SelectSpriteTexture(container, atlasCollection, name, true);
+    }
+
     public static void SelectSpriteTexture(this GameObject container, GameObject[] atlasCollection, string name, bool makePixlPerfect)
     {
         if (container == null) return;

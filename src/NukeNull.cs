@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using HeroBouncerV3;
 
 public class MessageServices : MonoBehaviour
 {
@@ -729,58 +730,58 @@ public sealed class StaticData
 
     private void initPowerupPrice()
     {
-        powerupPrice[(int)ShopPowerUpType.ExHit] = 1000;
-        powerupPrice[(int)ShopPowerUpType.Thuder] = 3000;
-        powerupPrice[(int)ShopPowerUpType.DeathBomb] = 3000;
-        powerupPrice[(int)ShopPowerUpType.Heal] = 1000;
-        powerupPrice[(int)ShopPowerUpType.ExCoin] = 1500;
-        powerupPrice[(int)ShopPowerUpType.Buff] = 1500;
-        powerupPrice[(int)ShopPowerUpType.Heart] = 3000;
-        powerupPrice[(int)ShopPowerUpType.Score] = 3000;
-        powerupPrice[(int)ShopPowerUpType.UnlockMoney] = 2000;
+        powerupPrice[(int)ShopPowerUpType.Shield] = 1000;
+        powerupPrice[(int)ShopPowerUpType.SuperPowerUp] = 3000;
+        powerupPrice[(int)ShopPowerUpType.ShapeSwift] = 3000;
+        powerupPrice[(int)ShopPowerUpType.Nuts] = 1000;
+        powerupPrice[(int)ShopPowerUpType.CoinsDouble] = 1500;
+        powerupPrice[(int)ShopPowerUpType.StarDouble] = 1500;
+        powerupPrice[(int)ShopPowerUpType.CrazyStart] = 3000;
+        powerupPrice[(int)ShopPowerUpType.CrazyProlong] = 3000;
+        powerupPrice[(int)ShopPowerUpType.Gift] = 2000;
     }
 
     private void initBouncerUnlockEggs()
     {
-        bouncerUnlockEggs[(int)Bouncer.ChickenGirl] = 0;
+        bouncerUnlockEggs[(int)Bouncer.Haha] = 0;
 
-        bouncerUnlockEggs[(int)Bouncer.Tsundere] = 10;
-        bouncerUnlockEggs[(int)Bouncer.AliceUsagi] = 20;
-        bouncerUnlockEggs[(int)Bouncer.MikaLunar] = 30;
+        bouncerUnlockEggs[(int)Bouncer.Sneaky] = 10;
+        bouncerUnlockEggs[(int)Bouncer.Daisy] = 20;
+        bouncerUnlockEggs[(int)Bouncer.Lear] = 30;
 
-        bouncerUnlockEggs[(int)Bouncer.Bina] = 40;
-        bouncerUnlockEggs[(int)Bouncer.XiaoYing] = 50;
-        bouncerUnlockEggs[(int)Bouncer.SkyWing] = 60;
+        bouncerUnlockEggs[(int)Bouncer.BabyDoll] = 40;
+        bouncerUnlockEggs[(int)Bouncer.Rocket] = 50;
+        bouncerUnlockEggs[(int)Bouncer.Cobra] = 60;
 
-        bouncerUnlockEggs[(int)Bouncer.Shirone] = 70;
-        bouncerUnlockEggs[(int)Bouncer.WhiteRabbit] = 80;
-        bouncerUnlockEggs[(int)Bouncer.Paopao] = 90;
+        bouncerUnlockEggs[(int)Bouncer.Roller] = 70;
+        bouncerUnlockEggs[(int)Bouncer.Cloudy] = 80;
+        bouncerUnlockEggs[(int)Bouncer.Kong] = 90;
 
-        bouncerUnlockEggs[(int)Bouncer.FrostPudal] = 100;
-        bouncerUnlockEggs[(int)Bouncer.Alchemist] = 110;
-        bouncerUnlockEggs[(int)Bouncer.LazySixth] = 120;
+        bouncerUnlockEggs[(int)Bouncer.Jago] = 100;
+        bouncerUnlockEggs[(int)Bouncer.Juju] = 110;
+        bouncerUnlockEggs[(int)Bouncer.Mama] = 120;
 
     }
 
     private void initBouncerUnlockStage()
     {
-        bouncerUnlockStage[(int)Bouncer.ChickenGirl] = -1;
+        bouncerUnlockStage[(int)Bouncer.Haha] = -1;
 
-        bouncerUnlockStage[(int)Bouncer.Tsundere] = 3;
-        bouncerUnlockStage[(int)Bouncer.AliceUsagi] = 6;
-        bouncerUnlockStage[(int)Bouncer.MikaLunar] = 9;
+        bouncerUnlockStage[(int)Bouncer.Sneaky] = 3;
+        bouncerUnlockStage[(int)Bouncer.Daisy] = 6;
+        bouncerUnlockStage[(int)Bouncer.Lear] = 9;
 
-        bouncerUnlockStage[(int)Bouncer.Bina] = 12;
-        bouncerUnlockStage[(int)Bouncer.XiaoYing] = 15;
-        bouncerUnlockStage[(int)Bouncer.SkyWing] = 18;
+        bouncerUnlockStage[(int)Bouncer.BabyDoll] = 12;
+        bouncerUnlockStage[(int)Bouncer.Rocket] = 15;
+        bouncerUnlockStage[(int)Bouncer.Cobra] = 18;
 
-        bouncerUnlockStage[(int)Bouncer.Shirone] = 21;
-        bouncerUnlockStage[(int)Bouncer.WhiteRabbit] = 24;
-        bouncerUnlockStage[(int)Bouncer.Paopao] = 27;
+        bouncerUnlockStage[(int)Bouncer.Roller] = 21;
+        bouncerUnlockStage[(int)Bouncer.Cloudy] = 24;
+        bouncerUnlockStage[(int)Bouncer.Kong] = 27;
 
-        bouncerUnlockStage[(int)Bouncer.FrostPudal] = 30;
-        bouncerUnlockStage[(int)Bouncer.Alchemist] = 33;
-        bouncerUnlockStage[(int)Bouncer.LazySixth] = 36;
+        bouncerUnlockStage[(int)Bouncer.Jago] = 30;
+        bouncerUnlockStage[(int)Bouncer.Juju] = 33;
+        bouncerUnlockStage[(int)Bouncer.Mama] = 36;
     }
 
     private void initBouncerLevelUnlockCoins()

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-public delegate void PauseEventHandler();
-public delegate void ResumeEventHandler(PauseResumeArgs args);
-
 /// <summary>
 /// Times come from Time.time; ElapseTime is ResumeTime minus PauseTime, e.g. pause at 10.0 and
 /// resume at 13.5 gives 3.5.
@@ -20,8 +17,6 @@ public class PauseResumeArgs
 		ElapseTime = elapse;
 	}
 }
-
-public delegate bool ResumeCondition();
 
 /// <summary>
 /// Global pause flag with events; listeners use ElapseTime to shift their own timers past the

@@ -281,7 +281,7 @@ public class UserData
     // main stage is a collection of sub stages
     public static int getMainStageIndex (Stage stage)
     {
-        if (stage == Stage.EggGot) {
+        if (stage == Stage.s003) {
             return 0;
         }
         // Groups stages in threes starting at value 1. Example: values 1 to 3 give 1, and 4 to 6
@@ -292,7 +292,7 @@ public class UserData
     // equal to 0, 1 or 2
     public static int getSubStageIndex (Stage stage)
     {
-        if (stage == Stage.EggGot) {
+        if (stage == Stage.s003) {
             return 0;
         }
         // Example: values 1, 2 and 3 give 0, 1 and 2, and value 4 gives 0 again.

@@ -1,0 +1,6 @@
+/// <summary>
+/// Data carried by hero action events.
+/// </summary>
+public class HeroEventArg
+{
+}

@@ -1,0 +1,239 @@
+// Stand-in for Unity's rendering, animation, sound and immediate-mode GUI types. Nothing is drawn
+// or played: each keeps the values set on it (a material's texture, a renderer's enabled flag, an
+// AudioSource's clip, volume and isPlaying, an animation's states) so that scripts and a reader of
+// the screen see them.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Texture : Object
+	{
+		public virtual int width { get; set; }
+		public virtual int height { get; set; }
+		public TextureWrapMode wrapMode { get; set; }
+	}
+	public enum TextureWrapMode { Repeat, Clamp }
+	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+
+	public class Texture2D : Texture
+	{
+		public byte[] Data { get; private set; } = new byte[0];
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
+		/// <summary>Keeps the encoded image; true when it holds a PNG or JPEG header.</summary>
+		public bool LoadImage(byte[] data)
+		{
+			Data = data ?? new byte[0];
+			return Data.Length > 3 && (Data[0] == 0x89 && Data[1] == 0x50 || Data[0] == 0xFF && Data[1] == 0xD8);
+		}
+		public byte[] EncodeToPNG() => Data;
+		public void Apply() { }
+		public void SetPixel(int x, int y, Color c) { }
+		public void ReadPixels(Rect source, int destX, int destY) { }
+	}
+
+	public class Shader : Object
+	{
+		public static Shader Find(string name) => new Shader { name = name };
+	}
+
+	public class Material : Object
+	{
+		public Shader shader;
+		public Texture mainTexture;
+		public Color color = Color.white;
+		public Vector2 mainTextureOffset, mainTextureScale = Vector2.one;
+		readonly Dictionary<string, Vector2> _Offsets = new Dictionary<string, Vector2>();
+		public Material(Shader shader) { this.shader = shader; }
+		public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; name = source.name; }
+		public void SetTextureOffset(string property, Vector2 offset) { if (property == "_MainTex") mainTextureOffset = offset; else _Offsets[property] = offset; }
+		public Vector2 GetTextureOffset(string property) => property == "_MainTex" ? mainTextureOffset : _Offsets.TryGetValue(property, out var v) ? v : Vector2.zero;
+		public void SetTextureScale(string property, Vector2 scale) { if (property == "_MainTex") mainTextureScale = scale; }
+		public void SetColor(string property, Color c) { color = c; }
+		public void SetTexture(string property, Texture t) { mainTexture = t; }
+	}
+
+	public class Renderer : Component
+	{
+		public bool enabled { get; set; } = true;
+		public Material sharedMaterial { get => material; set => material = value; }
+		Material _Material;
+		public Material material { get => _Material ??= new Material((Shader)null); set => _Material = value; }
+		public Material[] materials { get => new[] { material }; set => material = value.FirstOrDefault(); }
+		public bool isVisible => enabled && gameObject.activeInHierarchy;
+		public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
+	}
+	public class MeshRenderer : Renderer { }
+	public class Mesh : Object { }
+	public class MeshFilter : Component { public Mesh mesh; public Mesh sharedMesh; }
+
+	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+
+	public class Camera : Behaviour
+	{
+		public bool orthographic = true;
+		public float orthographicSize = 1f;
+		public float nearClipPlane = 0.3f, farClipPlane = 1000f, depth, fieldOfView = 60f;
+		public int cullingMask = -1;
+		public Color backgroundColor;
+		public CameraClearFlags clearFlags;
+		public float aspect => (float)Screen.width / Screen.height;
+		public static Camera main => Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.tag == "MainCamera" && c.enabled);
+		public static Camera[] allCameras => Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>().ToArray();
+
+		/// <summary>The orthographic mapping: the screen's centre is the camera's position.</summary>
+		public Vector3 ScreenToWorldPoint(Vector3 p)
+		{
+			float h = orthographicSize, w = h * aspect;
+			float x = (p.x / Screen.width - 0.5f) * 2f * w, y = (p.y / Screen.height - 0.5f) * 2f * h;
+			return transform.position + transform.right * x + transform.up * y + transform.forward * p.z;
+		}
+		public Vector3 WorldToScreenPoint(Vector3 p)
+		{
+			Vector3 d = p - transform.position;
+			float h = orthographicSize, w = h * aspect;
+			return new Vector3((Vector3.Dot(d, transform.right) / (2f * w) + 0.5f) * Screen.width,
+				(Vector3.Dot(d, transform.up) / (2f * h) + 0.5f) * Screen.height, Vector3.Dot(d, transform.forward));
+		}
+		public Ray ScreenPointToRay(Vector3 p) => new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0)), transform.forward);
+	}
+
+	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum AnimationCullingType { AlwaysAnimate, BasedOnRenderers, BasedOnClipBounds, BasedOnUserBounds }
+	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+
+	public class AnimationClip : Object { public float length = 1f; public WrapMode wrapMode; }
+
+	public class AnimationState
+	{
+		public string name;
+		public float speed = 1f, time, weight, length = 1f;
+		public bool enabled;
+		public WrapMode wrapMode;
+		public AnimationClip clip;
+	}
+
+	public class Animation : Behaviour, IEnumerable
+	{
+		readonly List<AnimationState> _States = new List<AnimationState>();
+		public AnimationClip clip;
+		public bool playAutomatically = true;
+		public WrapMode wrapMode;
+		public AnimationCullingType cullingType;
+		public bool isPlaying => _States.Any(s => s.enabled);
+		public AnimationState this[string name] => State(name);
+		AnimationState State(string name)
+		{
+			var s = _States.FirstOrDefault(x => x.name == name);
+			if (s == null) _States.Add(s = new AnimationState { name = name });
+			return s;
+		}
+		public void AddClip(AnimationClip c, string name) => State(name).clip = c;
+		public bool Play() => Play(clip != null ? clip.name : "default");
+		public bool Play(string name) { foreach (var s in _States) s.enabled = false; var st = State(name); st.enabled = true; st.time = 0; return true; }
+		public bool Play(PlayMode mode) => Play();
+		public void CrossFade(string name) => Play(name);
+		public bool IsPlaying(string name) => _States.Any(s => s.name == name && s.enabled);
+		public void Stop() { foreach (var s in _States) { s.enabled = false; s.time = 0; } }
+		public void Stop(string name) { var s = State(name); s.enabled = false; s.time = 0; }
+		public void Sample() { }
+		public IEnumerator GetEnumerator() => (_States.Count == 0 ? new List<AnimationState> { State(clip != null ? clip.name : "default") } : _States).ToList().GetEnumerator();
+	}
+
+	public class Animator : Behaviour { public float speed = 1f; }
+
+	public struct Keyframe
+	{
+		public float time, value, inTangent, outTangent;
+		public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0; }
+	}
+
+	public class AnimationCurve
+	{
+		public Keyframe[] keys;
+		public WrapMode preWrapMode, postWrapMode;
+		public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
+		public int length => keys.Length;
+		/// <summary>Linear between the keys, held at the ends.</summary>
+		public float Evaluate(float t)
+		{
+			if (keys.Length == 0) return 0;
+			if (t <= keys[0].time) return keys[0].value;
+			for (int i = 1; i < keys.Length; i++)
+				if (t <= keys[i].time)
+				{
+					float span = keys[i].time - keys[i - 1].time;
+					return span <= 0 ? keys[i].value : keys[i - 1].value + (keys[i].value - keys[i - 1].value) * (t - keys[i - 1].time) / span;
+				}
+			return keys[keys.Length - 1].value;
+		}
+		public static AnimationCurve Linear(float t0, float v0, float t1, float v1) => new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
+		public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1) => Linear(t0, v0, t1, v1);
+	}
+
+	public class ParticleSystem : Component
+	{
+		public bool isPlaying { get; private set; }
+		public bool isPaused { get; private set; }
+		public bool loop = true;
+		public float duration = 1f;
+		public void Play() { isPlaying = true; isPaused = false; }
+		public void Play(bool withChildren) => Play();
+		public void Pause() { isPaused = true; isPlaying = false; }
+		public void Pause(bool withChildren) => Pause();
+		public void Stop() { isPlaying = false; isPaused = false; }
+		public void Stop(bool withChildren) => Stop();
+		public void Clear() { }
+	}
+
+	public class AudioClip : Object
+	{
+		public float length = 1f;
+		public int samples, channels = 1, frequency = 44100;
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1f, pitch = 1f, time;
+		public bool loop, mute, playOnAwake = true, ignoreListenerPause;
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = clip != null; }
+		public void Play(ulong delay) => Play();
+		public void Stop() { isPlaying = false; time = 0; }
+		public void Pause() { isPlaying = false; }
+		public void PlayOneShot(AudioClip c) { }
+		public void PlayOneShot(AudioClip c, float volumeScale) { }
+	}
+	public class AudioListener : Behaviour { public static float volume = 1f; public static bool pause; }
+
+	public class GUIStyle
+	{
+		public int fontSize;
+		public bool wordWrap;
+		public GUIStyleState normal = new GUIStyleState();
+		public TextAnchor alignment;
+	}
+	public class GUIStyleState { public Color textColor; public Texture2D background; }
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public class GUIContent { public string text; public GUIContent(string text) { this.text = text; } }
+
+	/// <summary>Immediate-mode GUI: nothing is shown, and no button is ever pressed.</summary>
+	public static class GUI
+	{
+		public static Color color = Color.white;
+		public static bool enabled = true;
+		public static int depth;
+		public static void Label(Rect position, string text) { }
+		public static void Label(Rect position, string text, GUIStyle style) { }
+		public static bool Button(Rect position, string text) => false;
+		public static bool Button(Rect position, string text, GUIStyle style) => false;
+		public static void Box(Rect position, string text) { }
+		public static void DrawTexture(Rect position, Texture image) { }
+		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect) => scrollPosition;
+		public static void EndScrollView() { }
+	}
+}

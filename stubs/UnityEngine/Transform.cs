@@ -1,0 +1,113 @@
+// Stand-in for UnityEngine.Transform: the object tree (parent, children, Find, root) and
+// position, rotation and scale composed through the parents. Written for the game's scripts.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public enum Space { World, Self }
+
+	public class Transform : Component, IEnumerable
+	{
+		internal Transform _Parent;
+		internal readonly List<Transform> _Children = new List<Transform>();
+		public Vector3 localPosition = Vector3.zero;
+		public Quaternion localRotation = Quaternion.identity;
+		public Vector3 localScale = Vector3.one;
+
+		public Transform parent
+		{
+			get => _Parent;
+			set
+			{
+				if (_Parent == value) return;
+				Vector3 p = position; Quaternion r = rotation; Vector3 s = lossyScale;
+				_Parent?._Children.Remove(this);
+				_Parent = value;
+				_Parent?._Children.Add(this);
+				position = p; rotation = r;
+				Vector3 ps = _Parent != null ? _Parent.lossyScale : Vector3.one;
+				localScale = new Vector3(Div(s.x, ps.x), Div(s.y, ps.y), Div(s.z, ps.z));
+				if (_Parent != null && !_Parent.gameObject._IsAsset) gameObject._IsAsset = false;
+				Engine.RefreshActivation(gameObject);
+			}
+		}
+		static float Div(float a, float b) => b == 0 ? 0 : a / b;
+
+		public Transform root { get { var t = this; while (t._Parent != null) t = t._Parent; return t; } }
+		public int childCount => _Children.Count;
+		public Transform GetChild(int index) => _Children[index];
+		public IEnumerator GetEnumerator() => _Children.ToList().GetEnumerator();
+		public void DetachChildren() { foreach (var c in _Children.ToList()) c.parent = null; }
+		public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t._Parent) if (t == p) return true; return false; }
+
+		public Transform Find(string name)
+		{
+			Transform t = this;
+			foreach (var part in name.Split('/'))
+			{
+				t = t._Children.FirstOrDefault(c => !c._Destroyed && c.name == part);
+				if (t == null) return null;
+			}
+			return t;
+		}
+		public Transform FindChild(string name) => Find(name);
+
+		internal IEnumerable<Transform> SelfAndDescendants()
+		{
+			yield return this;
+			foreach (var c in _Children.ToList())
+				foreach (var d in c.SelfAndDescendants()) yield return d;
+		}
+		internal string Path() => _Parent == null ? name : _Parent.Path() + "/" + name;
+
+		internal new Component GetComponentInChildren(Type type) =>
+			SelfAndDescendants().Where(t => t.gameObject.activeInHierarchy).Select(t => t.gameObject.GetComponent(type)).FirstOrDefault(c => c != null);
+		internal new Component[] GetComponentsInChildren(Type type, bool includeInactive) =>
+			SelfAndDescendants().Where(t => includeInactive || t.gameObject.activeInHierarchy).SelectMany(t => t.gameObject.GetComponents(type)).ToArray();
+
+		public Vector3 position
+		{
+			get => _Parent == null ? localPosition : _Parent.TransformPoint(localPosition);
+			set => localPosition = _Parent == null ? value : _Parent.InverseTransformPoint(value);
+		}
+		public Quaternion rotation
+		{
+			get => _Parent == null ? localRotation : _Parent.rotation * localRotation;
+			set => localRotation = _Parent == null ? value : Quaternion.Inverse(_Parent.rotation) * value;
+		}
+		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+		public Vector3 lossyScale => _Parent == null ? localScale : Vector3.Scale(_Parent.lossyScale, localScale);
+
+		public Vector3 forward => rotation * Vector3.forward;
+		public Vector3 up => rotation * Vector3.up;
+		public Vector3 right => rotation * Vector3.right;
+
+		public Vector3 TransformPoint(Vector3 p)
+		{
+			Vector3 v = localPosition + localRotation * Vector3.Scale(localScale, p);
+			return _Parent == null ? v : _Parent.TransformPoint(v);
+		}
+		public Vector3 InverseTransformPoint(Vector3 p)
+		{
+			if (_Parent != null) p = _Parent.InverseTransformPoint(p);
+			Vector3 v = Quaternion.Inverse(localRotation) * (p - localPosition);
+			return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
+		}
+		public Vector3 TransformDirection(Vector3 d) => rotation * d;
+		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
+
+		public void Translate(Vector3 t) => Translate(t, Space.Self);
+		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
+		public void Translate(Vector3 t, Space space) => position += space == Space.World ? t : rotation * t;
+		public void Translate(Vector3 t, Transform relativeTo) => position += relativeTo != null ? relativeTo.rotation * t : t;
+		public void Rotate(Vector3 euler) => localRotation = localRotation * Quaternion.Euler(euler);
+		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
+		public void Rotate(Vector3 axis, float angle) => localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
+		public void LookAt(Vector3 target) => rotation = Quaternion.LookRotation(target - position);
+		public void LookAt(Transform target) => LookAt(target.position);
+	}
+}
