@@ -67,5 +67,5 @@ public static class FB
 	}
 
 	/// <summary>Starts the stand-in afresh, as a new start of the program would.</summary>
-	public static void Reset() { _Initialized = false; Logout(); }
+	public static void Reset() { _Initialized = false; IsLoggedIn = false; UserId = ""; AccessToken = ""; }
 }

@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// The engine's part: registers a builder for each scene of SceneMap and each prefab that
+/// Resources.Load asks for, runs frames, and carries out the typed commands.
+/// </summary>
+public class Game
+{
+	public bool Quit => Engine.QuitRequested;
+
+	public void Boot()
+	{
+		Engine.Reset();
+		FB.Reset();
+		Scenes.Register();
+		Prefabs.Register();
+		Engine.LoadLevelNow((int)SceneMap.FlashScreen);
+	}
+
+	public const string Help =
+@"click NAME    click the button (GameObject) named NAME
+tap           a tap (mouse click and touch) on the screen's centre
+jump          press the Jump button
+key escape    press the Escape key
+frames N      run N frames
+wait S        run S seconds of frames
+show          the current scene and the texts of the visible labels
+quit          quit the game";
+
+	public string Execute(string line)
+	{
+		var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0) return "";
+		string arg = words.Length > 1 ? string.Join(" ", words.Skip(1)) : "";
+		switch (words[0].ToLowerInvariant())
+		{
+			case "help": return Help;
+			case "click":
+				var button = FindVisible(arg);
+				if (button == null) return "No visible button named " + arg;
+				button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+				Engine.Frame();
+				return "";
+			case "tap":
+				var centre = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+				Input.SetMouse(true, true, false, centre);
+				Input.SetTouch(centre, TouchPhase.Began);
+				Engine.Frame();
+				return "";
+			case "jump":
+				Input.PressButton("Jump");
+				Engine.Frame();
+				return "";
+			case "key":
+				if (!Enum.TryParse(arg, true, out KeyCode key)) return "Unknown key " + arg;
+				Input.PressKey(key);
+				Engine.Frame();
+				return "";
+			case "frames":
+				for (int i = int.Parse(arg); i > 0 && !Quit; i--) Engine.Frame();
+				return "";
+			case "wait":
+				Engine.Advance(float.Parse(arg, CultureInfo.InvariantCulture));
+				return "";
+			case "show": return Show();
+			case "quit":
+				if (!Quit) Application.Quit();
+				return "";
+			default: return "Unknown command " + words[0] + "; type help";
+		}
+	}
+
+	/// <summary>The active GameObject of that name; the most recently built where there are several.</summary>
+	public static GameObject FindVisible(string name) =>
+		Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Select(t => t.gameObject).LastOrDefault(g => g.name == name);
+
+	public static string SceneName => ((SceneMap)Application.loadedLevel).ToString();
+
+	/// <summary>The texts of the visible labels, in the order they were built.</summary>
+	public static List<string> Labels() =>
+		Object.FindObjectsOfType(typeof(UILabel)).Cast<UILabel>().Where(l => l.enabled && !string.IsNullOrEmpty(l.text))
+			.Select(l => l.name + ": " + l.text).ToList();
+
+	/// <summary>The names of the visible buttons that answer a click.</summary>
+	public static List<string> Buttons() =>
+		Object.FindObjectsOfType(typeof(UIButtonMessage)).Cast<UIButtonMessage>().Where(b => b.enabled)
+			.Select(b => b.name).Distinct().ToList();
+
+	/// <summary>The wizards (screens and message boxes) that are open.</summary>
+	public static List<string> Wizards() =>
+		Object.FindObjectsOfType(typeof(JS_UIControl)).Cast<JS_UIControl>().Select(w => w.name).ToList();
+
+	public string Show()
+	{
+		var text = new StringBuilder("Scene: " + SceneName);
+		text.Append("\n  wizards: " + string.Join(", ", Wizards()));
+		text.Append("\n  buttons: " + string.Join(", ", Buttons()));
+		foreach (var label in Labels()) text.Append("\n  " + label);
+		return text.ToString();
+	}
+}
