@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.PlayerPrefs (kept in a file below Application.persistentDataPath),
-// WWW and WWWForm (real HTTP through HttpClient) and Ping (handed on to .NET's Ping).
+// WWW and WWWForm (real HTTP through HttpClient) and Ping (handed on to .NET's Ping). This machine
+// is offline: a request to a host other than this machine fails as an offline download does.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -86,6 +87,7 @@ namespace UnityEngine
 		{
 			try
 			{
+				if (!new Uri(url).IsLoopback) throw new HttpRequestException("Could not resolve host: " + new Uri(url).Host);
 				using var response = content == null ? await _Client.GetAsync(url) : await _Client.PostAsync(url, content);
 				_Bytes = await response.Content.ReadAsByteArrayAsync();
 				foreach (var h in response.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
