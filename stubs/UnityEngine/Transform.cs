@@ -14,7 +14,9 @@ namespace UnityEngine
 		internal Transform _Parent;
 		internal readonly List<Transform> _Children = new List<Transform>();
 		public Vector3 localPosition = Vector3.zero;
-		public Quaternion localRotation = Quaternion.identity;
+		Quaternion _LocalRotation = Quaternion.identity;
+		Vector3? _LocalEuler;
+		public Quaternion localRotation { get => _LocalRotation; set { _LocalRotation = value; _LocalEuler = null; } }
 		public Vector3 localScale = Vector3.one;
 
 		public Transform parent
@@ -78,8 +80,18 @@ namespace UnityEngine
 			get => _Parent == null ? localRotation : _Parent.rotation * localRotation;
 			set => localRotation = _Parent == null ? value : Quaternion.Inverse(_Parent.rotation) * value;
 		}
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+		/// <summary>Angles set are kept (in 0..360) and read back as they were set.</summary>
+		public Vector3 localEulerAngles
+		{
+			get => _LocalEuler ?? _LocalRotation.eulerAngles;
+			set { _LocalRotation = Quaternion.Euler(value); _LocalEuler = new Vector3(Wrap(value.x), Wrap(value.y), Wrap(value.z)); }
+		}
+		static float Wrap(float a) { a %= 360f; return a < 0 ? a + 360f : a; }
+		public Vector3 eulerAngles
+		{
+			get => _Parent == null || _Parent.rotation == Quaternion.identity ? localEulerAngles : rotation.eulerAngles;
+			set { if (_Parent == null || _Parent.rotation == Quaternion.identity) localEulerAngles = value; else rotation = Quaternion.Euler(value); }
+		}
 		public Vector3 lossyScale => _Parent == null ? localScale : Vector3.Scale(_Parent.lossyScale, localScale);
 
 		public Vector3 forward => rotation * Vector3.forward;
