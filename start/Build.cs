@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -59,4 +60,8 @@ public static class Build
 		foreach (var s in spriteNames) atlas.spriteList.Add(new UIAtlas.Sprite { name = s });
 		return atlas;
 	}
+
+	/// <summary>Sets a serialized field that the script keeps private, as the inspector does.</summary>
+	public static void Field(Component component, string name, object value) =>
+		component.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(component, value);
 }
