@@ -6,7 +6,7 @@ using MiniJSON;
 
 public class HB_UserAccount : MonoBehaviour
 {
-    private const string C_BaseStr = "https://api.gamestudio.example/dev/hb.php?";
+    private static string C_BaseStr { get { return ServerServicesManager.ServerBase("https://api.gamestudio.example/dev/hb.php?"); } }
     public bool FacebookInitialized = false;
     [SerializeField]
     private UserData _data;

@@ -5,7 +5,7 @@ using HeroBouncerV3;
 
 public class MessageServices : MonoBehaviour
 {
-    private const string C_BaseStr = "http://api.gameserver.example/dev/hb.php?";
+    private static string C_BaseStr { get { return ServerServicesManager.ServerBase("http://api.gameserver.example/dev/hb.php?"); } }
 
     public List<sr_MessageRecord> Msg = new List<sr_MessageRecord>();
 
@@ -392,7 +392,7 @@ public class PlayerPrefsSerializer
 }
 public class RankingServices : MonoBehaviour
 {
-    private const string C_BaseStr = "http://api.gameserver.example/dev/hb.php?";
+    private static string C_BaseStr { get { return ServerServicesManager.ServerBase("http://api.gameserver.example/dev/hb.php?"); } }
 
     public sr_RankingRecord[] Best10 = new sr_RankingRecord[0];
     public sr_RankingRecord MyRecord;

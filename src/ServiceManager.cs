@@ -82,6 +82,15 @@ public class ServerServicesManager : MonoBehaviour
 	public RequestResult _LatestResult;
 	
 	#region public
+	/// <summary>
+	/// The game server's base URL: the setting HB_SERVER where it is set, else the given default.
+	/// </summary>
+	public static string ServerBase(string defaultBase)
+	{
+		string setting = System.Environment.GetEnvironmentVariable("HB_SERVER");
+		return string.IsNullOrEmpty(setting) ? defaultBase : setting;
+	}
+
 	public void SendRequest(ServicesCallback callback, RequestArgs args)
 	{
 		StartCoroutine( SendRequest_Start(callback, gameObject, args, null) );

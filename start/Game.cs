@@ -18,6 +18,7 @@ public class Game
 	{
 		Engine.Reset();
 		FB.Reset();
+		GameServer.StartFor(Environment.GetEnvironmentVariable("HB_SERVER"));
 		Scenes.Register();
 		Prefabs.Register();
 		Engine.LoadLevelNow((int)SceneMap.FlashScreen);
