@@ -13,10 +13,24 @@ public class Play : IDisposable
 	public readonly Game Game = new Game();
 	readonly string _Dir = Path.Combine(Path.GetTempPath(), "hb-test-" + Guid.NewGuid().ToString("N"));
 
+	/// <summary>The setting HB_SERVER for every test: the game server stand-in on a free port of
+	/// this machine, which Game.Boot starts afresh.</summary>
+	public static readonly string Server = "http://127.0.0.1:" + FreePort() + "/dev/hb.php?";
+
+	static int FreePort()
+	{
+		var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		return port;
+	}
+
 	public Play()
 	{
 		Environment.SetEnvironmentVariable("HB_DATA_DIR", _Dir);
 		Environment.SetEnvironmentVariable("HB_FB_USER", null);
+		Environment.SetEnvironmentVariable("HB_SERVER", Server);
 		Debug.Echo = false;
 		Game.Boot();
 	}
@@ -49,6 +63,26 @@ public class Play : IDisposable
 		Run("tap");
 		Reach(SceneMap.MainMenu);
 		Run("frames 2");
+	}
+
+	/// <summary>Posts an action to the game server stand-in as another client does, with fields
+	/// given as name, value, ...; returns the answer.</summary>
+	public static string Post(params string[] fields)
+	{
+		var form = new System.Collections.Generic.Dictionary<string, string> { { "secret", "YOUR_API_SECRET" } };
+		for (int i = 0; i + 1 < fields.Length; i += 2) form[fields[i]] = fields[i + 1];
+		using var client = new System.Net.Http.HttpClient();
+		return client.PostAsync(Server, new System.Net.Http.FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result;
+	}
+
+	/// <summary>Another player, bound to a Facebook id, syncs its data: a best score on one stage.</summary>
+	public static void Friend(string facebookId, Stage stage, int score, Bouncer bouncer = Bouncer.Haha)
+	{
+		var highScore = Enumerable.Repeat(-1, Enum.GetValues(typeof(Stage)).Length).ToList();
+		highScore[(int)stage] = score;
+		Post("action", "sync", "json", MiniJSON.Json.Serialize(new System.Collections.Generic.Dictionary<string, object> {
+			{ "playerID", -1 }, { "facebookID", facebookId }, { "lastActionTime", DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss") },
+			{ "usingBouncerID", (int)bouncer }, { "highScore", highScore } }));
 	}
 
 	public bool Visible(string name) => Game.FindVisible(name) != null;

@@ -8,6 +8,7 @@ public static partial class Scenes
 		// The session and the server requests live on through every scene, as the editor set them.
 		Build.Field(Build.Add<HB_CurrentSession>("HB_CurrentSession"), "_KeepOnLoad", true);
 		Build.Field(Build.Add<ServerServicesManager>("ServerServicesManager"), "_KeepOnLoad", true);
+		Build.Field(Build.Add<MessageServices>("MessageServices"), "_KeepOnLoad", true);
 		var quad = Build.Object("BlackQuad");
 		quad.AddComponent<MeshRenderer>().material.color = Color.black;
 		Build.Add<SplashScreen>("SplashScreen", null, s =>
