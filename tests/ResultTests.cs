@@ -29,7 +29,7 @@ public class ResultTests : Play
 	}
 
 	[Fact]
-	public void ResultPhasesNewRecordUnlockAndLevelUpEachShareOrGoOnThenStageSelection()
+	public void ResultPhasesNewRecordUnlockAndLevelUpEachShareThenGoOnToStageSelection()
 	{
 		LogInWithFacebook();
 		EndBattle(100, 2500, 1, 3, Bouncer.Sneaky, 10);
@@ -51,8 +51,9 @@ public class ResultTests : Play
 		Assert.True(Visible("Unlock_wizard"));
 		Assert.Equal("img_mouse", Game.FindVisible("UnlockChar_sprite").GetComponent<UISprite>().spriteName);
 
-		Run("click NoThanks_btn");
-		Assert.DoesNotContain("Unlocked Bouncer", Log);
+		Run("click Share_btn", "wait 1", "click Ok_btn");
+		Assert.Contains("FB.Feed to '': Unlocked Bouncer - Yeah! I have unlocked Sneaky", Log);
+		Assert.Contains("fbicons/01.png", Log);
 		Assert.True(Visible("LevelUp_wizard"));
 		Assert.Equal("3", Label("LevelNumber_text"));
 		Assert.Equal("+2", Label("StarIncrement_text"));
@@ -60,6 +61,23 @@ public class ResultTests : Play
 
 		Run("click Share_btn", "wait 1", "click Ok_btn");
 		Assert.Contains("FB.Feed to '': Level Up - Yeah! I have raised to level 3", Log);
+		Reach(SceneMap.StageSelection);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void PlayersDataAndSettingsSurviveQuittingAndStartingAgain()
+	{
+		LogInWithFacebook();
+		Run("click Skip_btn");
+		Reach(SceneMap.StageSelection);
+		Run("quit");
+
+		Game.Boot();
+		ToMainMenu();
+		Assert.Equal("1001", HB_UserAccount.Instance.data.FacebookID);
+		Assert.False(Visible("Connect_btn"));
+		Run("click PlayNow_btn");
 		Reach(SceneMap.StageSelection);
 		Assert.Empty(Engine.Errors);
 	}
