@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 /// <summary>The splash screen, tap to start, the main menu and the loading page.</summary>
@@ -5,10 +6,13 @@ public static partial class Scenes
 {
 	static void FlashScreen()
 	{
-		// The session and the server requests live on through every scene, as the editor set them.
+		// The session, the server requests, the messages and the sounds (placeholder clips) live on through every scene.
 		Build.Field(Build.Add<HB_CurrentSession>("HB_CurrentSession"), "_KeepOnLoad", true);
 		Build.Field(Build.Add<ServerServicesManager>("ServerServicesManager"), "_KeepOnLoad", true);
 		Build.Field(Build.Add<MessageServices>("MessageServices"), "_KeepOnLoad", true);
+		var audio = Build.Add<AudioManager>("AudioManager");
+		foreach (var clip in typeof(AudioManager).GetFields().Where(f => f.FieldType == typeof(AudioClip)))
+			clip.SetValue(audio, Build.Clip(clip.Name));
 		var quad = Build.Object("BlackQuad");
 		quad.AddComponent<MeshRenderer>().material.color = Color.black;
 		Build.Add<SplashScreen>("SplashScreen", null, s =>
