@@ -25,7 +25,7 @@ public class Game
 	}
 
 	public const string Help =
-@"click NAME    click the button (GameObject) named NAME
+@"click NAME    click the button (GameObject) named NAME (A/B: a B inside an A)
 tap           a tap (mouse click and touch) on the screen's centre
 jump          press the Jump button
 key escape    press the Escape key
@@ -45,7 +45,17 @@ quit          quit the game";
 			case "click":
 				var button = FindVisible(arg);
 				if (button == null) return "No visible button named " + arg;
-				button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+				if (button.GetComponent<UIButtonMessage>() == null && button.GetComponent<MouseEventListener>() != null)
+				{
+					// What reads the pointer itself gets a press and a release on its place on the screen.
+					var at = Camera.main.WorldToScreenPoint(button.GetComponent<Collider>().bounds.center);
+					Input.SetMouse(true, true, false, at);
+					Input.SetTouch(at, TouchPhase.Began);
+					Engine.Frame();
+					Input.SetMouse(false, false, true, at);
+					Input.SetTouch(at, TouchPhase.Ended);
+				}
+				else button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 				Engine.Frame();
 				return "";
 			case "tap":
@@ -77,9 +87,18 @@ quit          quit the game";
 		}
 	}
 
-	/// <summary>The active GameObject of that name; the most recently built where there are several.</summary>
+	/// <summary>The active GameObject of that name; the most recently built where there are several.
+	/// "A/B" names a B inside an A.</summary>
 	public static GameObject FindVisible(string name) =>
-		Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Select(t => t.gameObject).LastOrDefault(g => g.name == name);
+		Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Select(t => t.gameObject).LastOrDefault(g => Named(g.transform, name.Split('/')));
+
+	static bool Named(Transform t, string[] path)
+	{
+		if (t.name != path[^1]) return false;
+		int i = path.Length - 2;
+		for (var a = t.parent; a != null && i >= 0; a = a.parent) if (a.name == path[i]) i--;
+		return i < 0;
+	}
 
 	public static string SceneName => ((SceneMap)Application.loadedLevel).ToString();
 
@@ -90,8 +109,8 @@ quit          quit the game";
 
 	/// <summary>The names of the visible buttons that answer a click.</summary>
 	public static List<string> Buttons() =>
-		Object.FindObjectsOfType(typeof(UIButtonMessage)).Cast<UIButtonMessage>().Where(b => b.enabled)
-			.Select(b => b.name).Distinct().ToList();
+		Object.FindObjectsOfType(typeof(UIButtonMessage)).Cast<UIButtonMessage>().Where(b => b.enabled).Select(b => b.name)
+			.Concat(Object.FindObjectsOfType(typeof(MouseEventListener)).Cast<Component>().Where(l => l.collider != null).Select(l => l.name)).Distinct().ToList();
 
 	/// <summary>The wizards (screens and message boxes) that are open.</summary>
 	public static List<string> Wizards() =>
