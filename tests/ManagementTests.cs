@@ -62,4 +62,53 @@ public class ManagementTests : Play
 		Assert.Equal("Loading", Game.SceneName);
 		Assert.Empty(Engine.Errors);
 	}
+
+	[Fact]
+	public void APowerUpSelectedShowsItsPriceIsBoughtWithCoinsNotWithoutAndIsUsedInTheNextGame()
+	{
+		ToMainMenu();
+		Data.addCoins(1500);
+		ToManagement();
+		Run("click Start_btn");
+		Assert.Equal(new[] { "Life Saver", "1000" }, new[] { "PowerupName_text", "PowerupPrice_text" }.Select(Label));
+
+		Run("click CoinsDouble_btn");
+		Assert.Equal(new[] { "Silver Coins", "1500" }, new[] { "PowerupName_text", "PowerupPrice_text" }.Select(Label));
+		Run("click Buy_btn", "click Buy_btn");  // the second is refused: no coins left
+		Assert.Equal("0", Label("Coin_text"));
+		Assert.Equal("1", Label("CoinsDouble_btn/Label"));
+		Assert.Equal(1, Data.numberOfPowerupItems(ShopPowerUpType.CoinsDouble));
+
+		Run("click Use_btn");
+		Assert.True(Visible("CoinsDouble_btn/Checkmark"));
+		Assert.Equal("0", Label("CoinsDouble_btn/Label"));
+		Run("click Start_btn");
+		Assert.Equal(0, Data.numberOfPowerupItems(ShopPowerUpType.CoinsDouble));
+		Assert.True(HB_CurrentSession.Instance.ShopItemUsed[(int)ShopPowerUpType.CoinsDouble]);
+		Assert.Equal("Loading", Game.SceneName);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ABoughtGiftSpinsTheLuckyWheelWhichEndsOnAPowerUpThePlayerGets()
+	{
+		ToMainMenu();
+		Data.addCoins(2000);
+		ToManagement();
+		Run("click Start_btn", "click Gift_btn", "click Buy_btn");
+		Assert.True(Visible("LuckyWheel_wizard"));
+		Assert.Equal(0, Data.numberOfCoins());
+
+		Run("click Spin_btn", "wait 8");
+		Assert.True(Visible("LuckyResult_wizard"));
+		var won = Enum.GetValues(typeof(ShopPowerUpType)).Cast<ShopPowerUpType>().Single(p => Data.numberOfPowerupItems(p) == 1);
+		Assert.NotEqual(ShopPowerUpType.Gift, won);
+		Assert.Equal(UIDisplayContent.Instance.ShopPowerUpDisplayContents[(int)won].Name, Label("PowerUp_text"));
+		Assert.Equal(ShopPowerUpSpriteName_Lib.ShopPowerUpSprite_Map[(int)won], Game.FindVisible("PowerUp_Sprite").GetComponent<UISprite>().spriteName);
+
+		Run("click Ok_btn", "frames 1");
+		Assert.True(Visible("Redeem_wizard"));
+		Assert.Equal("1", Label(won + "_btn/Label"));
+		Assert.Empty(Engine.Errors);
+	}
 }
