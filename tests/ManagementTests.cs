@@ -111,4 +111,90 @@ public class ManagementTests : Play
 		Assert.Equal("1", Label(won + "_btn/Label"));
 		Assert.Empty(Engine.Errors);
 	}
+
+	[Fact]
+	public void BouncersAreUnlockedWithEggsLevelledUpWithCoinsChosenToPlayAndForTheTeam()
+	{
+		ToMainMenu();
+		Data.getEggsOnLevelUp(6);  // 30 eggs
+		Data.addCoins(1000);
+		ToManagement();
+		Run("click Bouncer_btn", "frames 2");
+		Assert.Equal(13, Enumerable.Range(0, 13).Count(i => Visible("Record_" + i.ToString("d2"))));
+		Assert.Equal("Sneaky", Label("Record_01/HeroName_text"));
+		Assert.Equal("10", Label("Record_01/BuyPrice_text"));
+		Assert.True(Visible("Record_01/LockIcon_sprite"));
+
+		Run("click Record_01/Buy_btn");
+		Assert.Equal("20", Label("Egg_text"));
+		Assert.Equal("1,000", Label("Record_01/UpgradePrice_text"));
+		Run("click Record_01/Upgrade_btn");
+		Assert.Equal(new[] { "0", "Lv.2" }, new[] { "Coin_text", "Record_01/LevelNumber_text" }.Select(Label));
+		Run("click Record_02/Buy_btn", "click Record_02/HeroSelection_region");
+		Assert.Equal(0, Data.numberOfEggs());
+		Assert.Equal(Bouncer.Daisy, Data.UsingBouncer);
+
+		Run("click MyTeam_btn", "frames 2");
+		Assert.Equal(new[] { "Haha", "Sneaky", null }, new[] { "Record_00/HeroName_text", "Record_01/HeroName_text", "Record_02/HeroName_text" }.Select(Label));
+		Run("click Record_00/Reserve_btn");
+		Assert.Equal(Bouncer.Haha, Data.TeamMember);
+
+		Run("click Close_btn");
+		Assert.Equal("img_cow", Game.FindVisible("SelectedCharater_sprite").GetComponent<UISprite>().spriteName);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void CoinsAndHeartsAreBoughtWithEggsNotWithoutAndTheEggShopForMoneyStaysShut()
+	{
+		ToMainMenu();
+		Data.getEggsOnLevelUp(3);  // 15 eggs
+		ToManagement();
+		Assert.False(Visible("EggAdd_btn"));
+
+		Run("click CoinAdd_btn", "frames 1");
+		Assert.True(Visible("IAP_BuyCoin_ip5_wizard"));
+		Assert.Equal(new[] { "10", "20", "50" }, new[] { "Choice_0/PriceValue_text", "Choice_1/PriceValue_text", "Choice_2/PriceValue_text" }.Select(Label));
+		Run("click Choice_1/Buy_btn");  // 20 eggs: refused
+		Assert.Equal(new[] { "15", "0" }, new[] { "Egg_text", "Coin_text" }.Select(Label));
+		Run("click Choice_0/Buy_btn");
+		Assert.Equal(new[] { "5", "2,000" }, new[] { "Egg_text", "Coin_text" }.Select(Label));
+
+		Run("click Close_btn", "click HeartAdd_btn", "click Choice_0/Buy_btn", "frames 1");
+		Assert.Equal(10, Data.numberOfHearts());
+		Assert.Equal(new[] { "0", "+ 5" }, new[] { "Egg_text", "HeartExcess_text" }.Select(Label));
+		Assert.Empty(Engine.Errors);
+	}
+
+	static AudioSource Music => AudioManager.Instance.GetComponents<AudioSource>().Single(s => s.loop);
+	static string Sprite(string name) => Game.FindVisible(name).GetComponent<UISprite>().spriteName;
+
+	[Fact]
+	public void MusicAndSoundTogglesAreKeptAndHonouredAndTheCreditsOpenAndClose()
+	{
+		ToMainMenu();
+		ToManagement();
+		Run("click Setting_btn");
+		Assert.False(Visible("TopBarPanel_wizard"));
+		Assert.Equal("btn_on", Sprite("BGM_OnOff_btn"));
+		Run("click BGM_OnOff_btn", "click SFX_OnOff_btn");
+		Assert.Equal(new[] { "btn_off", "btn_off" }, new[] { "BGM_OnOff_btn", "SFX_OnOff_btn" }.Select(Sprite));
+		Assert.Equal(0f, Music.volume);
+		Assert.All(AudioManager.Instance.GetComponents<AudioSource>(), s => Assert.Equal(0f, s.volume));
+
+		Run("click Credit_btn");
+		Assert.True(Visible("Credit_wizard"));
+		Run("click Credit_wizard/Close_btn");
+		Assert.False(Visible("Credit_wizard"));
+		Assert.True(Visible("Setting_wizard"));
+		Run("click Close_btn");
+		Assert.True(Visible("Ranking_wizard"));
+
+		Run("quit");
+		Game.Boot();
+		ToMainMenu();
+		Assert.Equal((0, 0), (PlayerPrefs.GetInt("_BGM"), PlayerPrefs.GetInt("_SoundFX")));
+		Assert.All(AudioManager.Instance.GetComponents<AudioSource>(), s => Assert.Equal(0f, s.volume));
+		Assert.Empty(Engine.Errors);
+	}
 }
