@@ -26,6 +26,7 @@ public class ManagementTests : Play
 		Data.Save();
 	}
 
+	static string Sprite(string name) => Game.FindVisible(name).GetComponent<UISprite>().spriteName;
 	static int Hearts => Enumerable.Range(1, 5).Count(i => Game.FindVisible("Heart_" + i + "_sprite") != null);
 
 	[Fact]
@@ -104,7 +105,7 @@ public class ManagementTests : Play
 		var won = Enum.GetValues(typeof(ShopPowerUpType)).Cast<ShopPowerUpType>().Single(p => Data.numberOfPowerupItems(p) == 1);
 		Assert.NotEqual(ShopPowerUpType.Gift, won);
 		Assert.Equal(UIDisplayContent.Instance.ShopPowerUpDisplayContents[(int)won].Name, Label("PowerUp_text"));
-		Assert.Equal(ShopPowerUpSpriteName_Lib.ShopPowerUpSprite_Map[(int)won], Game.FindVisible("PowerUp_Sprite").GetComponent<UISprite>().spriteName);
+		Assert.Equal(ShopPowerUpSpriteName_Lib.ShopPowerUpSprite_Map[(int)won], Sprite("PowerUp_Sprite"));
 
 		Run("click Ok_btn", "frames 1");
 		Assert.True(Visible("Redeem_wizard"));
@@ -140,7 +141,7 @@ public class ManagementTests : Play
 		Assert.Equal(Bouncer.Haha, Data.TeamMember);
 
 		Run("click Close_btn");
-		Assert.Equal("img_cow", Game.FindVisible("SelectedCharater_sprite").GetComponent<UISprite>().spriteName);
+		Assert.Equal("img_cow", Sprite("SelectedCharater_sprite"));
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -166,9 +167,6 @@ public class ManagementTests : Play
 		Assert.Empty(Engine.Errors);
 	}
 
-	static AudioSource Music => AudioManager.Instance.GetComponents<AudioSource>().Single(s => s.loop);
-	static string Sprite(string name) => Game.FindVisible(name).GetComponent<UISprite>().spriteName;
-
 	[Fact]
 	public void MusicAndSoundTogglesAreKeptAndHonouredAndTheCreditsOpenAndClose()
 	{
@@ -179,7 +177,6 @@ public class ManagementTests : Play
 		Assert.Equal("btn_on", Sprite("BGM_OnOff_btn"));
 		Run("click BGM_OnOff_btn", "click SFX_OnOff_btn");
 		Assert.Equal(new[] { "btn_off", "btn_off" }, new[] { "BGM_OnOff_btn", "SFX_OnOff_btn" }.Select(Sprite));
-		Assert.Equal(0f, Music.volume);
 		Assert.All(AudioManager.Instance.GetComponents<AudioSource>(), s => Assert.Equal(0f, s.volume));
 
 		Run("click Credit_btn");

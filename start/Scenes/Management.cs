@@ -41,6 +41,7 @@ static class ManagementScene
 				Name = n, Animal = Animals[i], CharacterAbility = Enumerable.Range(1, 5).Select(l => n + " ability, level " + l).ToArray()
 			}).ToArray();
 		});
+		Build.Add<HB_ShopPowerUpItemSetting>("HB_ShopPowerUpItemSetting");  // what the power-ups give, carried into the battle
 		var heroes = CharacterSpriteLookupTable.HeroImageSprite_Map;
 		var atlases = new[] { Build.Atlas("HeroAtlas", null, heroes.Concat(heroes.Select(s => s + CharacterSpriteLookupTable.C_SubfixForSmallImage)).ToArray()).gameObject };
 
@@ -58,13 +59,12 @@ static class ManagementScene
 		ui.LuckyWheel_wizard = LuckyWheel(t);
 		ui.LuckyResult_wizard = LuckyResult(t);
 		ui.Setting_wizard = Setting(t);
-		foreach (var (name, device) in new[] { ("ip5", 0), ("ipad", 1) })
-		{
-			var shops = new[] { HB_IAP_BuyMode.BuyCoin, HB_IAP_BuyMode.BuyEgg, HB_IAP_BuyMode.BuyHeart }
-				.Select(m => Shop("IAP_" + m + "_" + name + "_wizard", t, m)).ToArray();
-			if (device == 0) (ui.IAP_BuyCoin_ip5_wizard, ui.IAP_BuyEgg_ip5_wizard, ui.IAP_BuyHeart_ip5_wizard) = (shops[0], shops[1], shops[2]);
-			else (ui.IAP_BuyCoin_ipad_wizard, ui.IAP_BuyEgg_ipad_wizard, ui.IAP_BuyHeart_ipad_wizard) = (shops[0], shops[1], shops[2]);
-		}
+		ui.IAP_BuyCoin_ip5_wizard = Shop("IAP_BuyCoin_ip5_wizard", t, HB_IAP_BuyMode.BuyCoin);
+		ui.IAP_BuyEgg_ip5_wizard = Shop("IAP_BuyEgg_ip5_wizard", t, HB_IAP_BuyMode.BuyEgg);
+		ui.IAP_BuyHeart_ip5_wizard = Shop("IAP_BuyHeart_ip5_wizard", t, HB_IAP_BuyMode.BuyHeart);
+		ui.IAP_BuyCoin_ipad_wizard = Shop("IAP_BuyCoin_ipad_wizard", t, HB_IAP_BuyMode.BuyCoin);
+		ui.IAP_BuyEgg_ipad_wizard = Shop("IAP_BuyEgg_ipad_wizard", t, HB_IAP_BuyMode.BuyEgg);
+		ui.IAP_BuyHeart_ipad_wizard = Shop("IAP_BuyHeart_ipad_wizard", t, HB_IAP_BuyMode.BuyHeart);
 		ui.Error_wizard = Wizards.Plain("Error_wizard", t, "title_error");
 		ui.Info_wizard = Wizards.Info("Info_wizard", t);
 	}
