@@ -73,7 +73,7 @@ namespace UnityEngine
 		}
 		internal static void RequestLevel(int index) { _PendingLevel = index; }
 
-		/// <summary>Runs one frame of the game.</summary>
+		/// <summary>Runs one frame of the game (animations run after Update, as Unity's do).</summary>
 		public static void Frame()
 		{
 			FrameCount++;
@@ -93,6 +93,8 @@ namespace UnityEngine
 				if (inv.Repeat > 0) inv.At += inv.Repeat; else Invokes.Remove(inv);
 				if (!inv.Owner._Destroyed) Call(inv.Owner, inv.Method, null);
 			}
+			foreach (var anim in SceneObjects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g._Components.OfType<Animation>()).ToList())
+				if (!anim._Destroyed && anim.enabled) anim.Step(Time.deltaTime);
 			WWW.WaitInFlight();
 			StepCoroutines(false);
 			foreach (var mb in snapshot) if (Runs(mb)) Call(mb, "LateUpdate", null);

@@ -1,7 +1,8 @@
 // Stand-in for Unity's rendering, animation, sound and immediate-mode GUI types. Nothing is drawn
 // or played: each keeps the values set on it (a material's texture, a renderer's enabled flag, an
 // AudioSource's clip, volume and isPlaying, an animation's states) so that scripts and a reader of
-// the screen see them.
+// the screen see them. A playing animation state runs for its clip's length and sends the clip's
+// events to its object, as Unity's animation events do.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -105,7 +106,15 @@ namespace UnityEngine
 	public enum AnimationCullingType { AlwaysAnimate, BasedOnRenderers, BasedOnClipBounds, BasedOnUserBounds }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 
-	public class AnimationClip : Object { public float length = 1f; public WrapMode wrapMode; }
+	public class AnimationClip : Object
+	{
+		public float length = 1f;
+		public WrapMode wrapMode;
+		public AnimationEvent[] events = new AnimationEvent[0];
+	}
+
+	/// <summary>A message that a clip sends to its object when it plays past the given time.</summary>
+	public class AnimationEvent { public string functionName; public float time; }
 
 	public class AnimationState
 	{
@@ -141,6 +150,24 @@ namespace UnityEngine
 		public void Stop(string name) { var s = State(name); s.enabled = false; s.time = 0; }
 		public void Sample() { }
 		public IEnumerator GetEnumerator() => (_States.Count == 0 ? new List<AnimationState> { State(clip != null ? clip.name : "default") } : _States).ToList().GetEnumerator();
+
+		/// <summary>Runs the playing states by dt at their speed, sending the events passed; a clip
+		/// that does not loop stops at its end.</summary>
+		internal void Step(float dt)
+		{
+			foreach (var s in _States.Where(x => x.enabled).ToList())
+			{
+				var c = s.clip ?? (clip != null && clip.name == s.name ? clip : null);
+				float length = c?.length ?? s.length, from = s.time;
+				s.time += dt * s.speed;
+				foreach (var e in c?.events ?? new AnimationEvent[0])
+					if (e.time > from && e.time <= s.time || from == 0 && e.time == 0 && s.time > 0)
+						gameObject.SendMessage(e.functionName, SendMessageOptions.DontRequireReceiver);
+				var wrap = s.wrapMode != WrapMode.Default ? s.wrapMode : c != null && c.wrapMode != WrapMode.Default ? c.wrapMode : wrapMode;
+				if (s.time >= length && (wrap == WrapMode.Loop || wrap == WrapMode.PingPong)) s.time -= length;
+				else if (s.time >= length && wrap != WrapMode.ClampForever) s.enabled = false;
+			}
+		}
 	}
 
 	public class Animator : Behaviour { public float speed = 1f; }
