@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Hero state, and the hits, pickups and power-ups the sensor reports.
 /// </summary>
-public class HB_HeroCenter : MonoBehaviour
+public class HB_HeroCenter : MonoBehaviour, IPausable
 {
     public event HB_HeroActionEvent OnCat;
 
@@ -22,27 +22,151 @@ public class HB_HeroCenter : MonoBehaviour
         get { return _BossDefected; }
     }
 
+    private bool _Immune;
+    private float _ImmuneEndTime;
+    private CallbackHandler _ImmuneCallback;
+
+    void Awake()
+    {
+        RegPausableEvent();
+    }
+
+    void Start()
+    {
+        HB_BattleCenter.Instance.OnFallToPit += _OnFallToPit;
+        HB_BattleCenter.Instance.OnBossJustDefected += _OnBossJustDefected;
+    }
+
+    /// <summary>
+    /// Immunity ends Duration seconds of play after it starts; time spent paused does not count.
+    /// </summary>
+    void Update()
+    {
+        if (!_Immune || PauseResumeControl.Instance.Paused || Time.time < _ImmuneEndTime)
+            return;
+
+        _Immune = false;
+        if (_ImmuneCallback != null)
+        {
+            CallbackHandler callback = _ImmuneCallback;
+            _ImmuneCallback = null;
+            callback(gameObject, null);
+        }
+    }
+
     public void StartImmuneMode(CallbackHandler callback, float duration)
     {
+        _Immune = true;
+        _ImmuneEndTime = Time.time + duration;
+        _ImmuneCallback = callback;
     }
 
+    /// <summary>
+    /// Landing on a cat's upper part bounces the hero (listeners of OnCat) and scores the cat.
+    /// </summary>
     public void JumpOnCat(HB_MiniCat miniCat)
     {
+        AudioManager.Instance.PlaySoundEffect(AudioManager.Instance.JumpOverMonsters_SoundEffect);
+        HB_BattleResult.Instance.AddPoint(HB_LevelParameterCenter.Instance.AppliedParamter.MiniCat_DefectPoints);
+        if (OnCat != null)
+            OnCat(gameObject, new HeroEventArg());
     }
 
+    /// <summary>
+    /// One shield is lost per hit, followed by Immune_Duration seconds in which hits cost nothing.
+    /// The hit that empties the shield is reported by the battle result, and the hero dies.
+    /// </summary>
     public void TouchEnemy(HB_BattleObject battleObj)
     {
+        if (_Dead || _Immune)
+            return;
+
+        AudioManager.Instance.PlaySoundEffect(AudioManager.Instance.GetHit_SoundEffect);
+        if (HB_BattleResult.Instance.ReduceShield())
+            StartImmuneMode(null, HB_LevelParameterCenter.Instance.AppliedParamter.Immune_Duration);
+        else
+            _Dead = true;
     }
 
+    /// <summary>
+    /// Coins and nuts count by the level's values (a gold coin's worth is applied in the coin
+    /// total), eggs one each; their points follow from these counts. The item leaves play.
+    /// </summary>
     public void CollectItem(HB_Item item)
     {
+        HB_LevelParameter param = HB_LevelParameterCenter.Instance.AppliedParamter;
+        HB_BattleResult result = HB_BattleResult.Instance;
+        AudioManager am = AudioManager.Instance;
+        switch (item.ItemType)
+        {
+            case HB_ItemType.SilverCoin:
+                result.AddSilverCoinCollected(param.Silver_Coin_Value);
+                am.PlaySoundEffect(am.CollectCoin_SoundEffect);
+                break;
+            case HB_ItemType.GoldCoin:
+                result.AddGoldCoinCollected(1);
+                am.PlaySoundEffect(am.CollectCoin_SoundEffect);
+                break;
+            case HB_ItemType.BrownNut:
+                result.AddNutCollected(param.BrownNut_Nuts);
+                am.PlaySoundEffect(am.CollectItem_SoundEffect);
+                break;
+            case HB_ItemType.OrangeNut:
+                result.AddNutCollected(param.OrangeNut_Nuts);
+                am.PlaySoundEffect(am.CollectItem_SoundEffect);
+                break;
+            case HB_ItemType.PurpleNut:
+                result.AddNutCollected(param.PurpleNut_Nuts);
+                am.PlaySoundEffect(am.CollectItem_SoundEffect);
+                break;
+            case HB_ItemType.Egg:
+                result.AddEggCollected(1);
+                am.PlaySoundEffect(am.CollectItem_SoundEffect);
+                break;
+        }
+        item.RendererOff();
+        item.collider.enabled = false;
     }
 
     public void TriggerPowerUp(HB_PowerUpItem powerUpItem)
     {
     }
 
+    /// <summary>
+    /// Only sky land breaks, and only while the growth power-up is working.
+    /// </summary>
     public void CrashWithLand(HB_Land land)
     {
+        HB_MagicHerb_PowerUp herb = HeroBody.GetComponentInChildren<HB_MagicHerb_PowerUp>();
+        if (herb == null || !herb.enabled || land.LandType != HB_LandType.Sky)
+            return;
+
+        land.RendererOff();
+        land.collider.enabled = false;
+    }
+
+    private void _OnFallToPit()
+    {
+        _Dead = true;
+    }
+
+    private void _OnBossJustDefected()
+    {
+        _BossDefected = true;
+    }
+
+    public void RegPausableEvent()
+    {
+        PauseResumeControl.Instance.OnPause += OnPause;
+        PauseResumeControl.Instance.OnResume += OnResume;
+    }
+
+    public void OnPause()
+    {
+    }
+
+    public void OnResume(PauseResumeArgs args)
+    {
+        _ImmuneEndTime += args.ElapseTime;
     }
 }

@@ -24,6 +24,9 @@ public class HB_Obstacle : HB_BattleObject
         // CheckPositionPass_RelToHero.
         _ObstacleActivationFlag = HB_HeroFollower.Instance.ObstacleActivationLocation.position.x - HB_HeroFollower.Instance.HeroLocation.position.x;
         TriggerEventCollection.Add(new HB_BattleObjectTriggerEventRecord(_ObstacleActivationFlag, ObstacleActivation));      
+        _JustOutScreen = HB_HeroFollower.Instance.ScoreCalLocation.position.x - HB_HeroFollower.Instance.HeroLocation.position.x;
+        TriggerEventCollection.Add(new HB_BattleObjectTriggerEventRecord(_JustOutScreen, CalculatePoint));
+        RegPausableEvent();
     }
 
     void ObstacleActivation(GameObject sender, object arg)

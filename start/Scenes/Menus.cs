@@ -20,6 +20,8 @@ public static partial class Scenes
 			s.black = Build.Texture("black");
 			s.blackQuad = quad.transform;
 		});
+		// The stage factory lives on from here: the loading page asks it for the battle's molds.
+		StageFactory();
 	}
 
 	static void TapToStart()

@@ -1,0 +1,164 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The battle, played through the start program's typed commands. A stage of main stage 1 runs
+/// (from the left of the screen, toward -x): ready-go for 2 s, then coins and nuts, a pit (a jump
+/// about 8 s after the battle opens clears it), two small obstacles close together and a
+/// projectile, then the goal portal, about 17 s in.
+/// </summary>
+public class BattleTests : Play
+{
+	static UserData Data => HB_UserAccount.Instance.data;
+	static Transform Hero => HB_HeroFollower.Instance.HeroLocation;
+
+	/// <summary>Opens the battle of a stage by the game's own calls, as stage selection and management do.</summary>
+	void ToBattle(int main, int sub = 0)
+	{
+		ToMainMenu();
+		HB_CurrentSession.Instance.MainStageSelected = main;
+		HB_CurrentSession.Instance.SubStageSelected = sub;
+		LoadingControl.Instance.LoadLevelWithLoadingBackground((int)SceneMap.Battle, (int)SceneMap.Loading);
+		Reach(SceneMap.Battle);
+	}
+
+	/// <summary>From the battle's start: jumps at the edge of the pit and again in the air, landing past it.</summary>
+	void JumpThePit(string wait = "8") => Run("wait " + wait, "tap", "wait 0.4", "jump");
+
+	[Fact]
+	public void AStageChosenInTheMenusIsPlayedOverThePitToItsPortalAndWon()
+	{
+		ToMainMenu();
+		Data.winStage(Stage.s003);  // the tutorial is behind us: stage 1-1 is open
+		Run("click PlayNow_btn");
+		Reach(SceneMap.Comic);
+		Run("click Skip_btn");
+		Reach(SceneMap.StageSelection);
+		Run("frames 2", "click SubStage_1_btn");
+		Reach(SceneMap.Management);
+		Run("frames 2", "click Start_btn", "click Start_btn");  // the power-up shop, then on
+		Reach(SceneMap.Battle);
+
+		Run("wait 1");
+		Assert.True(Visible("Ready"));
+		Assert.Equal(0f, Hero.position.x);
+		Run("wait 1.5");
+		Assert.False(Visible("Ready"));
+		Assert.True(Hero.position.x < -2f);
+
+		JumpThePit("5.5");
+		Run("wait 1");
+		Assert.True(Hero.position.y > -2f);  // the double jump carries on over the pit
+		Run("wait 3.1", "jump", "wait 6");  // over both obstacles; the projectile hits
+		Assert.True(Visible("Win_wizard"));
+		Assert.Equal("1/2", Label("Shield_text"));
+		Assert.Equal("8", Label("Coin_text"));
+		Assert.Equal("3,220", Label("Score_text"));  // coins, nuts, an egg and two obstacles cleared
+
+		Run("click Main_btn");
+		Reach(SceneMap.Result);
+		Run("frames 2");
+		Assert.Equal("3,220", Label("NewScore_text"));
+		Assert.Equal(3220, Data.highScoreOfStage(Stage.s011));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void CoinsGoldCoinsNutsAndAnEggAreCountedByTheLevelParameters()
+	{
+		ToBattle(1);
+		Run("wait 7");
+		// 3 silver coins at 1 and a gold coin at 5; a brown, an orange and a purple nut at 1, 2, 3.
+		Assert.Equal("8", Label("Coin_text"));
+		Assert.Equal("6", Label("Nut_text"));
+		Assert.Equal(8 * 150 + 6 * 120 + 1200, HB_BattleResult.Instance.TotalModifiedPointsGet());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AHitCostsAShieldThenImmunityAndTheHitOnAnEmptyShieldEndsTheGame()
+	{
+		ToBattle(1);
+		JumpThePit();
+		Run("wait 4.7");
+		Assert.Equal("1/2", Label("Shield_text"));  // the first obstacle
+		Run("wait 0.4");
+		Assert.Equal("1/2", Label("Shield_text"));  // the second, while immune
+		Assert.False(Visible("Lose_wizard"));
+		Run("wait 1.5");
+		Assert.Equal("0/2", Label("Shield_text"));  // the projectile
+		Assert.True(HB_BattleResult.Instance.Losed);
+		Assert.True(Visible("Lose_wizard"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AFallIntoThePitEndsTheGame()
+	{
+		ToBattle(1);
+		Run("wait 10.5");
+		Assert.True(Visible("Lose_wizard"));
+		Assert.Equal("2/2", Label("Shield_text"));
+		Assert.True(HB_BattleResult.Instance.Losed);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void PauseContinuesAfterAThreeCountRestartsOrGoesBackToTheMap()
+	{
+		ToBattle(1);
+		Run("wait 3", "click Pause_btn");
+		Assert.True(Visible("Pause_wizard"));
+		float x = Hero.position.x;
+		Run("wait 2");
+		Assert.Equal(x, Hero.position.x);
+
+		Run("click Continue_btn");
+		Assert.False(Visible("Pause_wizard"));
+		Assert.Equal("3", Label("CountDown"));
+		Run("wait 2.5");
+		Assert.Equal("1", Label("CountDown"));
+		Assert.Equal(x, Hero.position.x);
+		Run("wait 0.6");
+		Assert.False(Visible("CountDown"));
+		Assert.True(Hero.position.x < x);
+
+		Run("click Pause_btn", "click Restart_btn");
+		Reach(SceneMap.Loading);
+		Reach(SceneMap.Battle);
+		Run("wait 3");
+		Assert.Equal("0", Label("Coin_text"));
+		Run("click Pause_btn", "click Main_btn");
+		Reach(SceneMap.StageSelection);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheTutorialWaitsAtEachPointForAJumpAfterTheWaitThenJumpsOn()
+	{
+		ToMainMenu();
+		Run("click PlayNow_btn");
+		Reach(SceneMap.Comic);
+		Run("click Skip_btn");
+		Reach(SceneMap.StageSelection);
+		Run("frames 2", "click Tutorial_btn");
+		Reach(SceneMap.Battle);
+
+		Run("wait 5.5");
+		Assert.True(Visible("TutorialPicture_1"));
+		Assert.True(PauseResumeControl.Instance.Paused);
+		Run("jump", "wait 0.3");  // too soon
+		Assert.True(Visible("TutorialPicture_1"));
+		Run("wait 0.5", "jump", "wait 1");
+		Assert.False(Visible("TutorialPicture_1"));
+		Assert.False(PauseResumeControl.Instance.Paused);
+		Assert.True(Hero.position.y > -2f);  // over the pit
+
+		Run("wait 4.5");
+		Assert.True(Visible("TutorialPicture_2"));
+		Run("wait 1", "tap", "wait 4.5");
+		Assert.True(Visible("Win_wizard"));
+		Assert.Equal("2/2", Label("Shield_text"));
+		Assert.Empty(Engine.Errors);
+	}
+}
