@@ -149,9 +149,9 @@ public class MessageServices : MonoBehaviour
                         i.CleanWaitHandle();
                     }
                 }
-                _Asking = false;
                 Msg = messageRecords;
             }
+            _Asking = false;
 
             if (secondCallback != null)
             {

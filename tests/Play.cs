@@ -17,7 +17,7 @@ public class Play : IDisposable
 	/// this machine, which Game.Boot starts afresh.</summary>
 	public static readonly string Server = "http://127.0.0.1:" + FreePort() + "/dev/hb.php?";
 
-	static int FreePort()
+	protected static int FreePort()
 	{
 		var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
 		probe.Start();

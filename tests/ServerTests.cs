@@ -187,4 +187,17 @@ public class ServerTests : Play
 		Assert.True(Visible("Connect_btn"));
 		Assert.Empty(Engine.Errors);
 	}
+
+	[Fact]
+	public void WithTheServerUnreachableManagementStillOpensEachTime()
+	{
+		ConnectToStageSelection("1001");
+		Environment.SetEnvironmentVariable("HB_SERVER", "http://127.0.0.1:" + FreePort() + "/dev/hb.php?");  // nothing listens there
+		ToManagement();
+		Run("click Back_btn");
+		Reach(SceneMap.StageSelection);
+		Run("frames 2");
+		ToManagement();
+		Assert.Empty(Engine.Errors);
+	}
 }
