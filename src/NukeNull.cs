@@ -552,7 +552,7 @@ public class RankingServices : MonoBehaviour
     {
         _RankUp = false;
         string fbId = HB_UserAccount.Instance.data.FacebookID;
-        string stageId = HB_CurrentSession.Instance.StageSelected.ToString();
+        string stageId = HB_BattleResult.Instance.CurrentStage.ToString();
         int newScore = HB_BattleResult.Instance.CurrentScore;
 
         string uri = C_BaseStr;

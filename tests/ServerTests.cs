@@ -66,31 +66,25 @@ public class ServerTests : Play
 	[Fact]
 	public void ABetterScoreThanAFriendsShowsTheRankUpOnTheResultScreen()
 	{
-		Environment.SetEnvironmentVariable("HB_FB_USER", "1001");
-		ToMainMenu();
-		Run("click Connect_btn");
-		Reach(SceneMap.Comic);
-		Friend("2002", Stage.s012, 1000, Bouncer.Sneaky);
-
-		// What a won battle on 1-2 leaves for the result screen.
-		HB_CurrentSession.Instance.StageSelected = Stage.s012;
-		HB_CurrentSession.Instance.StageToShare = "1-2";
-		HB_BattleResult.Instance.PreviousBestScore = -1;
-		HB_BattleResult.Instance.CurrentScore = 1500;
-		HB_BattleResult.Instance.SceneToGoAfterComplete = (int)SceneMap.StageSelection;
-		LoadingControl.Instance.LoadLevelWithLoadingBackground((int)SceneMap.Result, (int)SceneMap.Loading);
+		Friend("2002", Stage.s011, 3000, Bouncer.Sneaky);
+		ConnectToStageSelection("1001");
+		ToManagement();
+		Run("click Start_btn", "click Start_btn");
+		Reach(SceneMap.Battle);
+		// Stage 1-1 played as the battle tests do: over the pit and the obstacles to the portal, 3,220 points.
+		Run("wait 8", "tap", "wait 0.4", "jump", "wait 4.1", "jump", "wait 6", "click Main_btn");
 		Reach(SceneMap.Result);
 		Run("frames 2", "click NoThanks_btn");
 		Assert.True(Visible("Rankup_wizard"));
 		string Row(string record, string label) => Game.FindVisible(record).transform.Find(label).GetComponent<UILabel>().text;
 		Assert.Equal("1", Row("MyRecord", "Rank_text"));
-		Assert.Equal("1,500", Row("MyRecord", "PlayerScore_text"));
+		Assert.Equal("3,220", Row("MyRecord", "PlayerScore_text"));
 		Assert.Equal("2", Row("OtherRecord", "Rank_text"));
 		Assert.Equal("2002", Row("OtherRecord", "PlayerName_text"));
-		Assert.Equal("1,000", Row("OtherRecord", "PlayerScore_text"));
+		Assert.Equal("3,000", Row("OtherRecord", "PlayerScore_text"));
 
 		Run("click Share_btn");
-		Assert.Contains("FB.Feed to '2002': Ranking Change - 2002, I have beaten your score at level 1-2!\nI got 1500 points...500 points more", Log);
+		Assert.Contains("FB.Feed to '2002': Ranking Change - 2002, I have beaten your score at level 1-1!\nI got 3220 points...220 points more", Log);
 		Assert.Empty(Engine.Errors);
 	}
 
