@@ -106,11 +106,12 @@ public class HB_CurrentSession : MonoBehaviour
     #endregion
 
     /// <summary>
-    /// Shop item flags are cleared on every entry to the game scene, so they last one play.
+    /// Shop item flags are cleared on entering any scene but the loading page and the battle
+    /// (which reads them as it starts), so they last the one play they were chosen for.
     /// </summary>
     private void OnLevelWasLoaded(int level)
     {
-        if (level == (int)SceneMap.Battle)
+        if (level != (int)SceneMap.Battle && level != (int)SceneMap.Loading)
         {
             _ShopItemUsed = new bool[9];
         }

@@ -3,9 +3,9 @@ using Xunit;
 
 /// <summary>
 /// The battle, played through the start program's typed commands. A stage of main stage 1 runs
-/// (from the left of the screen, toward -x): ready-go for 2 s, then coins and nuts, a pit (a jump
-/// about 8 s after the battle opens clears it), two small obstacles close together and a
-/// projectile, then the goal portal, about 17 s in.
+/// (the hero toward -x): ready-go for 2 s, then coins and nuts, a pit (a jump about 8 s after the
+/// battle opens clears it), two small obstacles close together and a projectile, then the goal
+/// portal, about 17 s in.
 /// </summary>
 public class BattleTests : Play
 {
@@ -36,10 +36,13 @@ public class BattleTests : Play
 		Reach(SceneMap.StageSelection);
 		Run("frames 2", "click SubStage_1_btn");
 		Reach(SceneMap.Management);
-		Run("frames 2", "click Start_btn", "click Start_btn");  // the power-up shop, then on
+		Data.addCoins(1000);
+		// The power-up shop: a Life Saver (an extra shield) bought and used, then on.
+		Run("frames 2", "click Start_btn", "click Buy_btn", "click Use_btn", "click Start_btn");
 		Reach(SceneMap.Battle);
 
 		Run("wait 1");
+		Assert.Equal("3/3", Label("Shield_text"));
 		Assert.True(Visible("Ready"));
 		Assert.Equal(0f, Hero.position.x);
 		Run("wait 1.5");
@@ -51,7 +54,7 @@ public class BattleTests : Play
 		Assert.True(Hero.position.y > -2f);  // the double jump carries on over the pit
 		Run("wait 3.1", "jump", "wait 6");  // over both obstacles; the projectile hits
 		Assert.True(Visible("Win_wizard"));
-		Assert.Equal("1/2", Label("Shield_text"));
+		Assert.Equal("2/3", Label("Shield_text"));
 		Assert.Equal("8", Label("Coin_text"));
 		Assert.Equal("3,220", Label("Score_text"));  // coins, nuts, an egg and two obstacles cleared
 
