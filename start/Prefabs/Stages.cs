@@ -13,7 +13,7 @@ using UnityEngine;
 public static partial class Prefabs
 {
 	// Heights, in the land structures' space: the top of the ground, and the height of the centre
-	// of a hero running on it (HB_GameConfig.Hero_DY_ puts the hero there at the start).
+	// of a hero running on it (HB_GameConfig.Hero_DY_ puts the hero just above it at the start).
 	const float GroundTop = -3.3f;
 	const float RunHeight = GroundTop + 0.5f;
 	const float LandHeight = 8f;
