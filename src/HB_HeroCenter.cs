@@ -128,8 +128,22 @@ public class HB_HeroCenter : MonoBehaviour, IPausable
         item.collider.enabled = false;
     }
 
+    /// <summary>
+    /// A crazy trampoline scores and fills the crazy bar by one. The item leaves play.
+    /// </summary>
     public void TriggerPowerUp(HB_PowerUpItem powerUpItem)
     {
+        HB_LevelParameter param = HB_LevelParameterCenter.Instance.AppliedParamter;
+        AudioManager.Instance.PlaySoundEffect(AudioManager.Instance.PowerUp_SoundEffect);
+        switch (powerUpItem._PowerUpType)
+        {
+            case PowerUpType.CrazyTrampoline:
+                HB_BattleResult.Instance.AddPoint(param.CrazyTrampoline_Points);
+                HB_BattleCenter.Instance.CollectCrazyTrampoline(1);
+                break;
+        }
+        powerUpItem.RendererOff();
+        powerUpItem.collider.enabled = false;
     }
 
     /// <summary>

@@ -26,7 +26,9 @@ public static partial class Prefabs
 			for (int s = 1; s <= HB_GameConfig.C_SubStageCount; s++)
 			{
 				string name = "BattleScheduler_" + m + "_" + s;
-				Resources.Register("Stage/BattleScheduler/" + name, () => Scheduler(name, "0123"));
+				// Main stages 2 and 3 have crazy trampolines before their goal.
+				string schedule = m == 2 || m == 3 ? "63" : "0123";
+				Resources.Register("Stage/BattleScheduler/" + name, () => Scheduler(name, schedule));
 			}
 			string boss = "BossScheduler_" + m;
 			Resources.Register("Stage/BossScheduler/" + boss, () => Scheduler(boss, "03"));
@@ -50,7 +52,7 @@ public static partial class Prefabs
 	/// <summary>
 	/// A scheduler: the common library, its own specific collection, the first land structure
 	/// and the structures that the schedule's digits pick: 0 coins and nuts, 1 a gap, 2 obstacles,
-	/// 3 the goal portal, 4 and 5 the tutorial's gap and obstacle.
+	/// 3 the goal portal, 4 and 5 the tutorial's gap and obstacle, 6 crazy trampolines.
 	/// </summary>
 	static GameObject Scheduler(string name, string schedule)
 	{
@@ -62,6 +64,7 @@ public static partial class Prefabs
 		scheduler.LandStructureCollection = new[]
 		{
 			CoinStructure(), GapStructure(false), ObstacleStructure(false), PortalStructure(), GapStructure(true), ObstacleStructure(true),
+			TrampolineStructure(),
 		};
 		scheduler.Schedules = new[] { schedule };
 		return root;

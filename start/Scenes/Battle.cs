@@ -14,6 +14,9 @@ public static partial class Scenes
 
 	static void Battle()
 	{
+		// The UI starts first: its start shows the crazy bar empty, then the battle center's start
+		// fills it for a CrazyStart bought in the shop.
+		var ui = BattleUI();
 		Build.Add<HB_BattleCenter>("HB_BattleCenter");
 		Build.Add<PauseResumeControl>("PauseResumeControl");
 		Build.Add<HB_Goal>("HB_Goal");
@@ -50,7 +53,6 @@ public static partial class Scenes
 			e.CrzayLight = Prefabs.Effect("CrazyLight");
 		});
 
-		var ui = BattleUI();
 		Build.Add<ControlInputManager>("ControlInputManager", null, input =>
 		{
 			input.UICamera = ui.GetComponentInChildren<Camera>();
@@ -66,8 +68,10 @@ public static partial class Scenes
 	{
 		var factory = Build.Add<HB_StageFactory>("HB_StageFactory");
 		Build.Field(factory, "_KeepOnLoad", true);
-		// One crazy time scheduler for every main stage (0, the tutorial, to 13).
+		// The crazy time scheduler of every main stage (0, the tutorial, to 13): the first, a run
+		// longer than crazy time, but for main stage 3's, a short run to a portal.
 		factory.CrazyTimeSchedulerIndex = new int[HB_GameConfig.C_NormalStageMaxIndex + 1];
+		factory.CrazyTimeSchedulerIndex[3] = 1;
 	}
 
 	static HB_Battle_UI BattleUI()

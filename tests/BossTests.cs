@@ -1,0 +1,81 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Crazy time and the boss fight, played through the start program's typed commands. Main stages
+/// 2 and 3 open with five crazy trampolines (the level's CrazyTimeRequirement) a little over 4 s
+/// into the battle, then the goal portal; crazy time runs on its own track at x = 3000 (stage 2's
+/// a run of coins longer than crazy time, stage 3's a short one ending at a portal).
+/// </summary>
+public class BossTests : Play
+{
+	static Transform Hero => HB_HeroFollower.Instance.HeroLocation;
+	static bool Crazy => HB_BattleCenter.Instance.CrazyMode;
+	/// <summary>The crazy bar's fill: its clip slides from -405 (empty) to 0 (full).</summary>
+	static float CrazyBar => Game.FindVisible("CrazyBar").GetComponent<UIPanel>().clipRange.x;
+
+	void ToBattle(int main, int sub = 0)
+	{
+		ToMainMenu();
+		HB_CurrentSession.Instance.MainStageSelected = main;
+		HB_CurrentSession.Instance.SubStageSelected = sub;
+		LoadingControl.Instance.LoadLevelWithLoadingBackground((int)SceneMap.Battle, (int)SceneMap.Loading);
+		Reach(SceneMap.Battle);
+	}
+
+	[Fact]
+	public void CrazyTrampolinesFillTheBarToCrazyTimeOnItsOwnTrackForItsTimeNotCountingAPauseThenBackToTheStage()
+	{
+		ToBattle(2);
+		Run("wait 4.5");
+		Assert.Equal(-243f, CrazyBar);  // two of five
+		Assert.False(Crazy);
+		Run("wait 1.5");
+		Assert.Equal(0f, CrazyBar);
+		Assert.True(Crazy);
+		Assert.True(Hero.position.x > 2900f);
+		Assert.Equal(HB_GameConfig.Instance.CrazyBackground_Z_Visible, Game.FindVisible("Background_Crazytime").transform.position.z);
+
+		Run("click Pause_btn", "wait 3", "click Continue_btn", "wait 3.1");  // 6 s paused, with the count
+		Run("wait 9");  // crazy time's 10 s of play end some 17 s after it began, 6 of them paused
+		Assert.True(Crazy);
+		Assert.Equal("18", Label("Coin_text"));  // the crazy track's coins
+		Run("wait 3");  // and the light before the stage comes back
+		Assert.False(Crazy);
+		Assert.Equal(-405f, CrazyBar);
+		Assert.True(Hero.position.x < 0f);
+		Run("wait 4");
+		Assert.True(Visible("Win_wizard"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void CrazyStartFromTheShopFillsTheBarToOneShortAndAPortalOnTheCrazyTrackEndsCrazyTime()
+	{
+		ToMainMenu();
+		HB_UserAccount.Instance.data.winStage(Stage.s023);  // progress reached 3-1
+		HB_UserAccount.Instance.data.addCoins(5000);
+		HB_UserPreference.Instance.Set_FirstTime(0);
+		Run("click PlayNow_btn");
+		Reach(SceneMap.StageSelection);
+		Run("frames 2", "click SubStage_1_btn");
+		Reach(SceneMap.Management);
+		Run("frames 2", "click Start_btn", "click CrazyStart_btn", "click Buy_btn", "click Use_btn", "click Start_btn");
+		Reach(SceneMap.Battle);
+
+		Run("wait 1");
+		Assert.Equal(-81f, CrazyBar);  // four of five
+		Run("wait 4.5");
+		Assert.True(Crazy);  // from the first trampoline
+		Assert.Equal(0f, CrazyBar);
+		Assert.True(Hero.position.x > 2900f);
+		Run("wait 5.5");
+		Assert.True(Crazy);
+		Run("wait 3");  // the portal, 7 s along the track, well before crazy time's 10 s
+		Assert.False(Crazy);
+		Assert.True(Hero.position.x < 0f);
+		Run("wait 4");
+		Assert.True(Visible("Win_wizard"));
+		Assert.Empty(Engine.Errors);
+	}
+}
