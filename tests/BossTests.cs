@@ -3,9 +3,9 @@ using Xunit;
 
 /// <summary>
 /// Crazy time and the boss fight, played through the start program's typed commands. Main stages
-/// 2 and 3 open with five crazy trampolines (the level's CrazyTimeRequirement) a little over 4 s
-/// into the battle, then the goal portal; crazy time runs on its own track at x = 3000 (stage 2's
-/// a run of coins longer than crazy time, stage 3's a short one ending at a portal).
+/// 4 and 5 open with five crazy trampolines (the level's CrazyTimeRequirement) a little over 4 s
+/// into the battle, then the goal portal; crazy time runs on its own track at x = 3000 (stage 4's
+/// a run of coins longer than crazy time, stage 5's a short one ending at a portal).
 /// </summary>
 public class BossTests : Play
 {
@@ -26,7 +26,7 @@ public class BossTests : Play
 	[Fact]
 	public void CrazyTrampolinesFillTheBarToCrazyTimeOnItsOwnTrackForItsTimeNotCountingAPauseThenBackToTheStage()
 	{
-		ToBattle(2);
+		ToBattle(4);
 		Run("wait 4.5");
 		Assert.Equal(-243f, CrazyBar);  // two of five
 		Assert.False(Crazy);
@@ -53,7 +53,7 @@ public class BossTests : Play
 	public void CrazyStartFromTheShopFillsTheBarToOneShortAndAPortalOnTheCrazyTrackEndsCrazyTime()
 	{
 		ToMainMenu();
-		HB_UserAccount.Instance.data.winStage(Stage.s023);  // progress reached 3-1
+		HB_UserAccount.Instance.data.winStage(Stage.s043);  // progress reached 5-1
 		HB_UserAccount.Instance.data.addCoins(5000);
 		HB_UserPreference.Instance.Set_FirstTime(0);
 		Run("click PlayNow_btn");

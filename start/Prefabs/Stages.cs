@@ -26,9 +26,9 @@ public static partial class Prefabs
 			for (int s = 1; s <= HB_GameConfig.C_SubStageCount; s++)
 			{
 				string name = "BattleScheduler_" + m + "_" + s;
-				// Main stages 2 and 3 have crazy trampolines before their goal.
-				string schedule = m == 2 || m == 3 ? "63" : "0123";
-				Resources.Register("Stage/BattleScheduler/" + name, () => Scheduler(name, schedule));
+				// Main stages 4 and 5 have crazy trampolines (their 6) before their goal.
+				bool crazy = m == 4 || m == 5;
+				Resources.Register("Stage/BattleScheduler/" + name, () => crazy ? Scheduler(name, "63", TrampolineStructure()) : Scheduler(name, "0123"));
 			}
 			string boss = "BossScheduler_" + m;
 			Resources.Register("Stage/BossScheduler/" + boss, () => Scheduler(boss, "03"));
@@ -52,9 +52,9 @@ public static partial class Prefabs
 	/// <summary>
 	/// A scheduler: the common library, its own specific collection, the first land structure
 	/// and the structures that the schedule's digits pick: 0 coins and nuts, 1 a gap, 2 obstacles,
-	/// 3 the goal portal, 4 and 5 the tutorial's gap and obstacle, 6 crazy trampolines.
+	/// 3 the goal portal, 4 and 5 the tutorial's gap and obstacle, and from 6 the scheduler's own.
 	/// </summary>
-	static GameObject Scheduler(string name, string schedule)
+	static GameObject Scheduler(string name, string schedule, params GameObject[] own)
 	{
 		var root = Build.Object(name);
 		var scheduler = root.AddComponent<HB_BattleScheduler_Mode4>();
@@ -64,8 +64,7 @@ public static partial class Prefabs
 		scheduler.LandStructureCollection = new[]
 		{
 			CoinStructure(), GapStructure(false), ObstacleStructure(false), PortalStructure(), GapStructure(true), ObstacleStructure(true),
-			TrampolineStructure(),
-		};
+		}.Concat(own).ToArray();
 		scheduler.Schedules = new[] { schedule };
 		return root;
 	}

@@ -69,9 +69,9 @@ public static partial class Scenes
 		var factory = Build.Add<HB_StageFactory>("HB_StageFactory");
 		Build.Field(factory, "_KeepOnLoad", true);
 		// The crazy time scheduler of every main stage (0, the tutorial, to 13): the first, a run
-		// longer than crazy time, but for main stage 3's, a short run to a portal.
+		// longer than crazy time, but for main stage 5's, a short run to a portal.
 		factory.CrazyTimeSchedulerIndex = new int[HB_GameConfig.C_NormalStageMaxIndex + 1];
-		factory.CrazyTimeSchedulerIndex[3] = 1;
+		factory.CrazyTimeSchedulerIndex[5] = 1;
 	}
 
 	static HB_Battle_UI BattleUI()
