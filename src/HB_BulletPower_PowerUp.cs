@@ -35,7 +35,6 @@ public class HB_BulletPower_PowerUp : HB_HeroAbility
 	protected override void Initialize ()
 	{
 		base.Initialize ();
-		RegPausableEvent();
 		enabled = false;
 	}
 	

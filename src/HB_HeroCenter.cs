@@ -22,6 +22,11 @@ public class HB_HeroCenter : MonoBehaviour, IPausable
         get { return _BossDefected; }
     }
 
+    /// <summary>
+    /// The hero's size before any growth power-up, which the growth returns to.
+    /// </summary>
+    private Vector3 _OriginalScale;
+
     private bool _Immune;
     private float _ImmuneEndTime;
     private CallbackHandler _ImmuneCallback;
@@ -33,6 +38,7 @@ public class HB_HeroCenter : MonoBehaviour, IPausable
 
     void Start()
     {
+        _OriginalScale = HeroBody.localScale;
         HB_BattleCenter.Instance.OnFallToPit += _OnFallToPit;
         HB_BattleCenter.Instance.OnBossJustDefected += _OnBossJustDefected;
     }
@@ -129,7 +135,9 @@ public class HB_HeroCenter : MonoBehaviour, IPausable
     }
 
     /// <summary>
-    /// A crazy trampoline scores and fills the crazy bar by one. The item leaves play.
+    /// A power-up scores and starts its ability with the level's time and factors, and the ability
+    /// ends by itself; a crazy trampoline scores and fills the crazy bar by one. The item leaves
+    /// play.
     /// </summary>
     public void TriggerPowerUp(HB_PowerUpItem powerUpItem)
     {
@@ -137,6 +145,26 @@ public class HB_HeroCenter : MonoBehaviour, IPausable
         AudioManager.Instance.PlaySoundEffect(AudioManager.Instance.PowerUp_SoundEffect);
         switch (powerUpItem._PowerUpType)
         {
+            case PowerUpType.Rocket:
+                HB_BattleResult.Instance.AddPoint(param.Rocket_Points);
+                HeroBody.GetComponentInChildren<HB_Rocket_PowerUp>().Start_Special(null, param.Rocket_Time, param.Rocket_SpeedUpFactor);
+                break;
+            case PowerUpType.SuperMagnet:
+                HB_BattleResult.Instance.AddPoint(param.SuperMagnet_Points);
+                HeroBody.GetComponentInChildren<HB_SuperMagnet_PowerUp>().Start_Special(null, param.SuperMagnet_Time, param.SuperMagnet_AttractionSpeed);
+                break;
+            case PowerUpType.MagicHerb:
+                HB_BattleResult.Instance.AddPoint(param.MagicHerb_Points);
+                HeroBody.GetComponentInChildren<HB_MagicHerb_PowerUp>().Start_Special(null, _OriginalScale, param.MagicHerb_Time, param.MagicHerb_EnlargeRatio, param.MagicHerb_EnlargeSpeed);
+                break;
+            case PowerUpType.MagicWand:
+                HB_BattleResult.Instance.AddPoint(param.MagicWand_Points);
+                HeroBody.GetComponentInChildren<HB_MagicWand_PowerUp>().Start_Special(null, param.MagicWand_Time);
+                break;
+            case PowerUpType.BulletFlower:
+                HB_BattleResult.Instance.AddPoint(param.BulletFlower_Points);
+                HeroBody.GetComponentInChildren<HB_BulletPower_PowerUp>().Start_Special(_OnBulletHitCat, param.BulletFlower_Time);
+                break;
             case PowerUpType.CrazyTrampoline:
                 HB_BattleResult.Instance.AddPoint(param.CrazyTrampoline_Points);
                 HB_BattleCenter.Instance.CollectCrazyTrampoline(1);
@@ -144,6 +172,19 @@ public class HB_HeroCenter : MonoBehaviour, IPausable
         }
         powerUpItem.RendererOff();
         powerUpItem.collider.enabled = false;
+    }
+
+    /// <summary>
+    /// A mini cat shot by the flower is defeated: it scores as one jumped on, leaves sight, and
+    /// neither of its parts acts again.
+    /// </summary>
+    private void _OnBulletHitCat(GameObject target, CallbackArg arg)
+    {
+        HB_MiniCat cat = target.GetComponent<HB_MiniCat>();
+        cat.CrashedBefore = true;
+        cat.AnotherPart.CrashedBefore = true;
+        cat.RendererOff();
+        HB_BattleResult.Instance.AddPoint(HB_LevelParameterCenter.Instance.AppliedParamter.MiniCat_DefectPoints);
     }
 
     /// <summary>

@@ -111,12 +111,16 @@ public static partial class Prefabs
 		return power;
 	}
 
-	/// <summary>The flower's shot: the bullet sits under the root's first child and moves the root.</summary>
+	/// <summary>
+	/// The flower's shot: the bullet, with its renderer, sits under the root's first child and
+	/// moves the root, a kinematic body so that its trigger meets the mini cats'.
+	/// </summary>
 	static GameObject CornBullet()
 	{
 		var root = Build.Object("CornBullet");
-		var body = Plain("Body", root.transform);
-		var bullet = Build.Add<HB_AutoBullet>("Bullet", body.transform);
+		root.AddComponent<Rigidbody>().isKinematic = true;
+		var body = Build.Object("Body", root.transform);
+		var bullet = Plain("Bullet", body.transform).AddComponent<HB_AutoBullet>();
 		Trigger(bullet.gameObject, new Vector3(0.3f, 0.3f, 4));
 		return root;
 	}

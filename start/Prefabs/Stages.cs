@@ -26,9 +26,15 @@ public static partial class Prefabs
 			for (int s = 1; s <= HB_GameConfig.C_SubStageCount; s++)
 			{
 				string name = "BattleScheduler_" + m + "_" + s;
-				// Main stages 4 and 5 have crazy trampolines (their 6) before their goal.
+				// Main stages 4 and 5 have crazy trampolines (their 6) before their goal; stage 1-2 has
+				// the power-ups (from 6) and 2-1 runs of hits (PowerUps.cs).
 				bool crazy = m == 4 || m == 5;
-				Resources.Register("Stage/BattleScheduler/" + name, () => crazy ? Scheduler(name, "63", TrampolineStructure()) : Scheduler(name, "0123"));
+				if (m == 1 && s == 2)
+					Resources.Register("Stage/BattleScheduler/" + name, () => Scheduler(name, PowerUpSchedule, PowerUpStructures()));
+				else if (m == 2 && s == 1)
+					Resources.Register("Stage/BattleScheduler/" + name, () => Scheduler(name, HitsSchedule));
+				else
+					Resources.Register("Stage/BattleScheduler/" + name, () => crazy ? Scheduler(name, "63", TrampolineStructure()) : Scheduler(name, "0123"));
 			}
 			string boss = "BossScheduler_" + m;
 			Resources.Register("Stage/BossScheduler/" + boss, () => Scheduler(boss, "03"));

@@ -1,0 +1,90 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The power-ups and the second life, played through the start program's typed commands. Stage
+/// 1-2 lays the power-ups along flat ground (start/Prefabs/PowerUps.cs): after ready-go (2 s) the
+/// rocket (about 4 s in) with a long run, the magnet (11.5 s) with three coins out of reach above,
+/// the herb (16.3 s), the wand (19 s) before two obstacles and a mini cat, the flower (23.3 s)
+/// before a mini cat, then the goal portal. Stage 2-1 is three runs of two obstacles and a
+/// projectile, each run a hit, a hit while immune, and a hit by the projectile.
+/// </summary>
+public class PowerUpTests : Play
+{
+	static UserData Data => HB_UserAccount.Instance.data;
+	static Transform Hero => HB_HeroFollower.Instance.HeroLocation;
+
+	/// <summary>How far the hero runs in half a second.</summary>
+	float Run05()
+	{
+		float x = Hero.position.x;
+		Run("wait 0.5");
+		return x - Hero.position.x;
+	}
+
+	[Fact]
+	public void EachPowerUpPickedUpWorksForItsTimeCountsItsPointsAndEndsByItself()
+	{
+		ToMainMenu();
+		HB_CurrentSession.Instance.MainStageSelected = 1;
+		HB_CurrentSession.Instance.SubStageSelected = 1;
+		LoadingControl.Instance.LoadLevelWithLoadingBackground((int)SceneMap.Battle, (int)SceneMap.Loading);
+		Reach(SceneMap.Battle);
+
+		Run("wait 4.5");
+		Assert.Equal(12f, Run05(), 1);  // the rocket: three times the running speed
+		Run("wait 4.5");
+		Assert.Equal(4f, Run05(), 1);  // 3 s, then slowing down for 2 s to the normal speed
+		Run("wait 3.5");
+		Assert.Equal("3", Label("Coin_text"));  // drawn down by the magnet
+		Run("wait 3");
+		Assert.Equal(2f, Hero.localScale.x, 2);  // the herb
+		Run("wait 3");
+		Assert.Equal(1f, Hero.localScale.x, 2);
+		Run("wait 2.5");
+		Assert.Equal("7", Label("Coin_text"));  // the obstacles and the cat's two parts turned into coins
+		Assert.Equal("2/2", Label("Shield_text"));
+
+		var flower = Hero.GetComponentInChildren<HB_BulletPower_PowerUp>();
+		Run("wait 1.5", "click Pause_btn", "wait 1", "click Continue_btn", "wait 5.4");
+		Assert.True(flower.enabled);
+		Run("wait 1");
+		Assert.False(flower.enabled);  // 3 s of play after it was picked up, the pause (4 s) not counted
+		Run("wait 3");
+		Assert.True(Visible("Win_wizard"));
+		Assert.Equal("2/2", Label("Shield_text"));
+		// Rocket 500, magnet 1000, herb 1500, wand 100, flower 500, the cat it shot 200, 7 coins at 150.
+		Assert.Equal("4,850", Label("Score_text"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void WithShapeSwiftTheTeamMemberComesInWhereTheHeroFellOnceAndTheNextDeathEndsTheGame()
+	{
+		ToMainMenu();
+		Data.getEggsOnLevelUp(2);  // 10 eggs
+		Data.unlockBouncerWithEggs(Bouncer.Sneaky);  // the first bouncer unlocked joins the team
+		Data.addCoins(3000);
+		HB_CurrentSession.Instance.MainStageSelected = 2;
+		HB_CurrentSession.Instance.SubStageSelected = 0;
+		LoadingControl.Instance.LoadLevelWithLoadingBackground((int)SceneMap.Management, (int)SceneMap.Loading);
+		Reach(SceneMap.Management);
+		Run("frames 2", "click Start_btn", "click ShapeSwift_btn", "click Buy_btn", "click Use_btn", "click Start_btn");
+		Reach(SceneMap.Battle);
+
+		Run("wait 6.5");  // hit at 4.7 s, then the projectile empties the shield
+		var fallen = GameObject.Find("C00_Haha").transform;
+		Assert.Equal("New Hero", Hero.name);
+		Assert.Equal("C01_Sneaky", HB_HeroFactory.Instance._CurrentMold.name);
+		Assert.InRange(Hero.position.x - fallen.position.x, -3f, 0f);  // from where Haha fell, running on
+		Assert.False(Visible("Lose_wizard"));
+		Run("wait 1");
+		Assert.Equal("2/2", Label("Shield_text"));
+
+		Run("wait 2");  // the second run of hits
+		Assert.Equal("0/2", Label("Shield_text"));
+		Assert.True(Visible("Lose_wizard"));
+		Assert.True(HB_BattleResult.Instance.Losed);
+		Assert.Empty(Engine.Errors);
+	}
+}
