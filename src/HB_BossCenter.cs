@@ -116,6 +116,7 @@ public class HB_BossCenter : MonoBehaviour
 		Transform target = HB_HeroFollower.Instance.HeroLocation;
 		HB_HeroRoot henry = target.GetComponent<HB_HeroRoot>();
 		bullet.GetComponent<BigBullet>().init(henry.getChestLocation().gameObject) ;
+		bullet.GetComponent<BigBullet>().RegPausableEvent();
 
 			
 		// Removing the trigger keeps the same trigger from firing a second shot.

@@ -272,7 +272,7 @@ public class HB_StageFactory : MonoBehaviour
 			PrepareBattleObjectMolds();
 		}
 		GameObject copy = _CurrentBossBackground_mold.Instantiate(Vector3.zero);
-		HB_HeroFollower.Instance.AttachNormalBackground(copy);
+		HB_HeroFollower.Instance.AttachBossBackground(copy);
 		return copy;
 	}
 

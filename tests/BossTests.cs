@@ -5,7 +5,9 @@ using Xunit;
 /// Crazy time and the boss fight, played through the start program's typed commands. Main stages
 /// 4 and 5 open with five crazy trampolines (the level's CrazyTimeRequirement) a little over 4 s
 /// into the battle, then the goal portal; crazy time runs on its own track at x = 3000 (stage 4's
-/// a run of coins longer than crazy time, stage 5's a short one ending at a portal).
+/// a run of coins longer than crazy time, stage 5's a short one ending at a portal). The last
+/// sub-stage of a main stage (1-3 here) is its boss stage: its portal, about 17 s in, leads to the
+/// boss track at x = 10000 (start/Prefabs/Bosses.cs).
 /// </summary>
 public class BossTests : Play
 {
@@ -75,6 +77,43 @@ public class BossTests : Play
 		Assert.False(Crazy);
 		Assert.True(Hero.position.x < 0f);
 		Run("wait 4");
+		Assert.True(Visible("Win_wizard"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ABossStagesPortalBringsTheBossWhichShootsRunsToItsStandAndFallsToTheFlowersShotsForTheWin()
+	{
+		ToBattle(1, 2);
+		Run("wait 8", "tap", "wait 0.4", "jump", "wait 4.1", "jump", "wait 6");  // the stage, to its portal
+		var boss = HB_BattleCenter.Instance.Runtime_Boss;
+		Assert.True(HB_BattleCenter.Instance.FightingBoss);
+		Assert.Equal("B01_Boss", boss.name);
+		// The boss background, in front of the stage's.
+		Assert.Equal(HB_GameConfig.Instance.CrazyBackground_Z_Visible, Game.FindVisible("BossBackground_S1").transform.position.z);
+		Assert.InRange(Hero.position.x - boss.transform.position.x, 11.9f, 12.1f);  // running ahead
+		Assert.Equal("1/2", Label("Shield_text"));
+
+		Run("wait 4.35");  // a big bullet trigger: the boss fires at the hero
+		Assert.True(Visible("BigBullet(Clone)"));
+		Run("click Pause_btn", "wait 2", "click Continue_btn", "wait 3.1");
+		Assert.True(Visible("BigBullet(Clone)"));  // its 5 s of flight do not count a pause
+		Run("jump", "wait 2");  // over it
+		Assert.Equal("1/2", Label("Shield_text"));
+		Assert.True(Hero.position.x - boss.transform.position.x > 20f);  // broken away at the check point
+
+		Run("wait 2");
+		float stand = boss.transform.position.x;
+		var center = boss.GetComponent<HB_BossCenter>();
+		var lifeBar = boss.GetComponentInChildren<LifeBar>().transform;
+		Assert.Equal(3f, lifeBar.localScale.x);
+		Run("wait 4.1");  // the hero, with the flower, in sight of the boss at its stand: shots
+		Assert.Equal(stand, boss.transform.position.x);
+		Assert.InRange(center.CurrentHp, 1, 4);
+		Assert.Equal(3f * center.CurrentHp / 5, lifeBar.localScale.x, 3);
+		Run("wait 2.5");
+		Assert.True(center.Dead);
+		Assert.Equal(0f, lifeBar.localScale.x);
 		Assert.True(Visible("Win_wizard"));
 		Assert.Empty(Engine.Errors);
 	}

@@ -27,7 +27,7 @@ public class ResultTests : Play
 		HB_CurrentSession.Instance.SubStageSelected = 2;
 		LoadingControl.Instance.LoadLevelWithLoadingBackground((int)SceneMap.Battle, (int)SceneMap.Loading);
 		Reach(SceneMap.Battle);
-		Run("wait 8", "tap", "wait 0.4", "jump", "wait 4.1", "jump", "wait 11");
+		Run("wait 8", "tap", "wait 0.4", "jump", "wait 4.1", "jump", "wait 10.4", "jump", "wait 11");  // over the boss's shot; the flower fells it
 		Assert.True(Visible("Win_wizard"));
 	}
 
@@ -36,9 +36,9 @@ public class ResultTests : Play
 	{
 		LogInWithFacebook();
 		WinStage13();
-		Assert.Equal(("6,340", "6,340", "6", "16"), (Label("Score_text"), Label("BestScore_text"), Label("Star_text"), Label("Win_wizard/Coin_text")));
+		Assert.Equal(("6,840", "6,840", "6", "16"), (Label("Score_text"), Label("BestScore_text"), Label("Star_text"), Label("Win_wizard/Coin_text")));
 		Assert.Equal(16, Data.numberOfCoins());
-		Assert.Equal(6340, Data.highScoreOfStage(Stage.s013));
+		Assert.Equal(6840, Data.highScoreOfStage(Stage.s013));
 		Assert.Equal(Stage.s021, Data.LatestStage);
 		Assert.Equal(1, Data.LevelNumber);  // 95 + 6 experience passes the 100 of level 1
 		Assert.Equal(5, Data.numberOfEggs());
@@ -49,7 +49,7 @@ public class ResultTests : Play
 		Run("frames 2");
 		Assert.True(Visible("NewRecord_wizard"));
 		Assert.False(Visible("Loading"));
-		Assert.Equal("6,340", Label("NewScore_text"));
+		Assert.Equal("6,840", Label("NewScore_text"));
 		Assert.False(Visible("Ok_btn"));
 
 		Run("click Share_btn");
@@ -89,7 +89,7 @@ public class ResultTests : Play
 		Assert.Equal("1001", Data.FacebookID);
 		Assert.Equal(lastAction, Data.LastActionTime);
 		Assert.Equal((16, 5, 1), (Data.numberOfCoins(), Data.numberOfEggs(), Data.LevelNumber));
-		Assert.Equal(6340, Data.highScoreOfStage(Stage.s013));
+		Assert.Equal(6840, Data.highScoreOfStage(Stage.s013));
 		Assert.Equal(Stage.s021, Data.LatestStage);
 		Assert.Equal(1, Data.levelOfBouncer(Bouncer.Sneaky));
 		Assert.False(Visible("Connect_btn"));

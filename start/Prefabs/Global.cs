@@ -99,8 +99,8 @@ public static partial class Prefabs
 		lib.MiniCat = MiniCat();
 		lib.Portal = Portal("Portal", HB_PortalType.Goal);
 		lib.BossEnd = Portal("BossEnd", HB_PortalType.BossEnd);
-		lib.CheckPoint = Piece<HB_CheckPoint>("CheckPoint", HB_BattleObjectType.CheckPoint, new Vector3(1, 10, 4), true).LocalRoot.gameObject;
-		lib.BossStand = Piece<HB_BossStandPoint>("BossStand", HB_BattleObjectType.BossStandPoint, new Vector3(1, 10, 4), true).LocalRoot.gameObject;
+		lib.CheckPoint = CheckPoint();
+		lib.BossStand = BossStand();
 		lib.Tutorial = Piece<HB_Tutorial>("Tutorial", HB_BattleObjectType.Tutorial, new Vector3(1, 10, 4), true).LocalRoot.gameObject;
 		var bulletTrigger = Build.Object("BigBulletTrigger");
 		bulletTrigger.AddComponent<BoxCollider>().isTrigger = true;

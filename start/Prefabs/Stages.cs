@@ -37,8 +37,9 @@ public static partial class Prefabs
 					Resources.Register("Stage/BattleScheduler/" + name, () => crazy ? Scheduler(name, "63", TrampolineStructure()) : Scheduler(name, "0123"));
 			}
 			string boss = "BossScheduler_" + m;
-			Resources.Register("Stage/BossScheduler/" + boss, () => Scheduler(boss, "03"));
-			Resources.Register("Stage/BossBackground/S" + m, () => Background("BossBackground_S" + m));
+			Resources.Register("Stage/BossScheduler/" + boss, () => BossScheduler(boss));
+			string bossBackground = "BossBackground_S" + m;
+			Resources.Register("Stage/BossBackground/S" + m, () => Background(bossBackground));
 		}
 		for (int m = 0; m <= HB_GameConfig.C_NormalStageMaxIndex; m++)
 		{
