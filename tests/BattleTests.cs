@@ -12,16 +12,6 @@ public class BattleTests : Play
 	static UserData Data => HB_UserAccount.Instance.data;
 	static Transform Hero => HB_HeroFollower.Instance.HeroLocation;
 
-	/// <summary>Opens the battle of a stage by the game's own calls, as stage selection and management do.</summary>
-	void ToBattle(int main, int sub = 0)
-	{
-		ToMainMenu();
-		HB_CurrentSession.Instance.MainStageSelected = main;
-		HB_CurrentSession.Instance.SubStageSelected = sub;
-		LoadingControl.Instance.LoadLevelWithLoadingBackground((int)SceneMap.Battle, (int)SceneMap.Loading);
-		Reach(SceneMap.Battle);
-	}
-
 	/// <summary>From the battle's start: jumps at the edge of the pit and again in the air, landing past it.</summary>
 	void JumpThePit(string wait = "8") => Run("wait " + wait, "tap", "wait 0.4", "jump");
 

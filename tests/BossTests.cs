@@ -16,15 +16,6 @@ public class BossTests : Play
 	/// <summary>The crazy bar's fill: its clip slides from -405 (empty) to 0 (full).</summary>
 	static float CrazyBar => Game.FindVisible("CrazyBar").GetComponent<UIPanel>().clipRange.x;
 
-	void ToBattle(int main, int sub = 0)
-	{
-		ToMainMenu();
-		HB_CurrentSession.Instance.MainStageSelected = main;
-		HB_CurrentSession.Instance.SubStageSelected = sub;
-		LoadingControl.Instance.LoadLevelWithLoadingBackground((int)SceneMap.Battle, (int)SceneMap.Loading);
-		Reach(SceneMap.Battle);
-	}
-
 	[Fact]
 	public void CrazyTrampolinesFillTheBarToCrazyTimeOnItsOwnTrackForItsTimeNotCountingAPauseThenBackToTheStage()
 	{

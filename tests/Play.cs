@@ -85,6 +85,25 @@ public class Play : IDisposable
 			{ "usingBouncerID", (int)bouncer }, { "highScore", highScore } }));
 	}
 
+	/// <summary>A returning player (the comic seen) goes from the main menu to stage selection.</summary>
+	public void ToStageSelection()
+	{
+		HB_UserPreference.Instance.Set_FirstTime(0);
+		Run("click PlayNow_btn");
+		Reach(SceneMap.StageSelection);
+		Run("frames 2");
+	}
+
+	/// <summary>Opens the battle of a stage by the game's own calls, as stage selection and management do.</summary>
+	public void ToBattle(int main, int sub = 0)
+	{
+		ToMainMenu();
+		HB_CurrentSession.Instance.MainStageSelected = main;
+		HB_CurrentSession.Instance.SubStageSelected = sub;
+		LoadingControl.Instance.LoadLevelWithLoadingBackground((int)SceneMap.Battle, (int)SceneMap.Loading);
+		Reach(SceneMap.Battle);
+	}
+
 	public bool Visible(string name) => Game.FindVisible(name) != null;
 	public string Label(string name) => Game.FindVisible(name)?.GetComponent<UILabel>()?.text;
 	public string Log => string.Join("\n", Debug.Lines);

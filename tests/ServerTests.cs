@@ -30,15 +30,6 @@ public class ServerTests : Play
 		Assert.Equal("MainMenu", Game.SceneName);
 	}
 
-	/// <summary>A returning player (the comic seen) goes from the main menu to stage selection.</summary>
-	void ToStageSelection()
-	{
-		HB_UserPreference.Instance.Set_FirstTime(0);
-		Run("click PlayNow_btn");
-		Reach(SceneMap.StageSelection);
-		Run("frames 2");
-	}
-
 	[Fact]
 	public void EnteringStageSelectionSyncsANewPlayerGetsAnIdAndNewerServerDataComesBack()
 	{
