@@ -13,24 +13,15 @@ namespace Facebook
 	public delegate void FacebookDelegate(FBResult result);
 }
 
-public class FBResult
-{
-	public FBResult(string text, string error = null) { Text = text; Error = error; }
-	public string Text { get; }
-	public string Error { get; }
-}
+public class FBResult { }
 
 public static class FB
 {
-	static bool _Initialized;
-	public static bool IsInitialized => _Initialized;
 	public static bool IsLoggedIn { get; private set; }
 	public static string UserId { get; private set; } = "";
-	public static string AccessToken { get; private set; } = "";
 
 	public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null, string authResponse = null)
 	{
-		_Initialized = true;
 		onInitComplete?.Invoke();
 	}
 
@@ -39,16 +30,14 @@ public static class FB
 		string user = Environment.GetEnvironmentVariable("HB_FB_USER");
 		IsLoggedIn = !string.IsNullOrEmpty(user);
 		UserId = IsLoggedIn ? user : "";
-		AccessToken = IsLoggedIn ? "token-" + user : "";
 		Debug.Log("FB.Login " + (IsLoggedIn ? "as " + user : "failed: no user is set"));
-		callback?.Invoke(IsLoggedIn ? new FBResult("{\"is_logged_in\":true,\"user_id\":\"" + user + "\"}") : new FBResult("", "Login cancelled"));
+		callback?.Invoke(new FBResult());
 	}
 
 	public static void Logout()
 	{
 		IsLoggedIn = false;
 		UserId = "";
-		AccessToken = "";
 		Debug.Log("FB.Logout");
 	}
 
@@ -57,15 +46,15 @@ public static class FB
 		Dictionary<string, string[]> properties = null, FacebookDelegate callback = null)
 	{
 		Debug.Log("FB.Feed to '" + toId + "': " + linkCaption + " - " + linkDescription + " (" + picture + ")");
-		callback?.Invoke(IsLoggedIn ? new FBResult("{\"id\":\"" + UserId + "_feed\"}") : new FBResult("", "Not logged in"));
+		callback?.Invoke(new FBResult());
 	}
 
 	public static void AppRequest(string message, string[] to = null, string data = "", string title = "", FacebookDelegate callback = null)
 	{
 		Debug.Log("FB.AppRequest '" + title + "': " + message + (to != null ? " to " + string.Join(",", to) : ""));
-		callback?.Invoke(IsLoggedIn ? new FBResult("{\"request\":\"1\"}") : new FBResult("", "Not logged in"));
+		callback?.Invoke(new FBResult());
 	}
 
 	/// <summary>Starts the stand-in afresh, as a new start of the program would.</summary>
-	public static void Reset() { _Initialized = false; IsLoggedIn = false; UserId = ""; AccessToken = ""; }
+	public static void Reset() { IsLoggedIn = false; UserId = ""; }
 }

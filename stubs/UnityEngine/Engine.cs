@@ -18,7 +18,6 @@ namespace UnityEngine
 		internal static readonly List<MonoBehaviour> Behaviours = new List<MonoBehaviour>();
 		internal static readonly List<Object> DestroyQueue = new List<Object>();
 		internal static readonly List<Coroutine> Coroutines = new List<Coroutine>();
-		internal static readonly List<PendingInvoke> Invokes = new List<PendingInvoke>();
 		internal static bool BuildingAsset;
 		static int _Loading;
 		static readonly List<GameObject> _Pending = new List<GameObject>();
@@ -29,17 +28,13 @@ namespace UnityEngine
 		public static bool QuitRequested { get; internal set; }
 		public static int FrameCount { get; private set; }
 
-		internal class PendingInvoke { public MonoBehaviour Owner; public string Method; public float At, Repeat; }
-
 		public static void RegisterScene(int index, string name, Action build) => _Scenes[index] = (name, build);
-		internal static int SceneIndex(string name) => _Scenes.First(s => s.Value.Name == name).Key;
-		internal static string SceneName(int index) => _Scenes.TryGetValue(index, out var s) ? s.Name : "";
 
 		/// <summary>Clears every object and registration, as a fresh start of the player would.</summary>
 		public static void Reset()
 		{
 			foreach (var go in SceneObjects) { go._Destroyed = true; foreach (var c in go._Components) c._Destroyed = true; }
-			SceneObjects.Clear(); Behaviours.Clear(); DestroyQueue.Clear(); Coroutines.Clear(); Invokes.Clear();
+			SceneObjects.Clear(); Behaviours.Clear(); DestroyQueue.Clear(); Coroutines.Clear();
 			_Pending.Clear(); _Scenes.Clear(); _PendingLevel = null; _Loading = 0; BuildingAsset = false;
 			Errors.Clear(); QuitRequested = false; FrameCount = 0;
 			Resources.Clear(); Time.Reset(); Input.Clear(); PlayerPrefs.Reload(); Physics.Reset(); Debug.Clear();
@@ -88,11 +83,6 @@ namespace UnityEngine
 			foreach (var mb in snapshot) if (Runs(mb)) Call(mb, "FixedUpdate", null);
 			Physics.Step(FrameTime * Time.timeScale);
 			foreach (var mb in snapshot) if (Runs(mb)) Call(mb, "Update", null);
-			foreach (var inv in Invokes.Where(i => i.At <= Time.time + 1e-4f).ToList())
-			{
-				if (inv.Repeat > 0) inv.At += inv.Repeat; else Invokes.Remove(inv);
-				if (!inv.Owner._Destroyed) Call(inv.Owner, inv.Method, null);
-			}
 			foreach (var anim in SceneObjects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g._Components.OfType<Animation>()).ToList())
 				if (!anim._Destroyed && anim.enabled) anim.Step(Time.deltaTime);
 			WWW.WaitInFlight();
@@ -210,7 +200,6 @@ namespace UnityEngine
 				if (mb._Awoken) Call(mb, "OnDestroy", null);
 				Behaviours.Remove(mb);
 				Coroutines.RemoveAll(co => co.Owner == mb);
-				Invokes.RemoveAll(i => i.Owner == mb);
 			}
 			c._Destroyed = true;
 		}
@@ -253,9 +242,5 @@ namespace UnityEngine
 			try { return m.Invoke(mb, args); }
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
 		}
-
-		internal static Type FindType(string name) =>
-			AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch { return Type.EmptyTypes; } })
-				.FirstOrDefault(t => t.Name == name && typeof(Component).IsAssignableFrom(t));
 	}
 }

@@ -3,7 +3,6 @@
 // AudioSource's clip, volume and isPlaying, an animation's states) so that scripts and a reader of
 // the screen see them. A playing animation state runs for its clip's length and sends the clip's
 // events to its object, as Unity's animation events do.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,10 +13,8 @@ namespace UnityEngine
 	{
 		public virtual int width { get; set; }
 		public virtual int height { get; set; }
-		public TextureWrapMode wrapMode { get; set; }
 	}
-	public enum TextureWrapMode { Repeat, Clamp }
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { RGB24 = 3 }
 
 	public class Texture2D : Texture
 	{
@@ -32,7 +29,6 @@ namespace UnityEngine
 		}
 		public byte[] EncodeToPNG() => Data;
 		public void Apply() { }
-		public void SetPixel(int x, int y, Color c) { }
 		public void ReadPixels(Rect source, int destX, int destY) { }
 	}
 
@@ -43,47 +39,29 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Shader shader;
 		public Texture mainTexture;
 		public Color color = Color.white;
-		public Vector2 mainTextureOffset, mainTextureScale = Vector2.one;
-		readonly Dictionary<string, Vector2> _Offsets = new Dictionary<string, Vector2>();
-		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; name = source.name; }
-		public void SetTextureOffset(string property, Vector2 offset) { if (property == "_MainTex") mainTextureOffset = offset; else _Offsets[property] = offset; }
-		public Vector2 GetTextureOffset(string property) => property == "_MainTex" ? mainTextureOffset : _Offsets.TryGetValue(property, out var v) ? v : Vector2.zero;
-		public void SetTextureScale(string property, Vector2 scale) { if (property == "_MainTex") mainTextureScale = scale; }
-		public void SetColor(string property, Color c) { color = c; }
-		public void SetTexture(string property, Texture t) { mainTexture = t; }
+		public Material(Shader shader) { }
+		public void SetTextureOffset(string property, Vector2 offset) { }
+		public void SetTextureScale(string property, Vector2 scale) { }
 	}
 
 	public class Renderer : Component
 	{
 		public bool enabled { get; set; } = true;
-		public Material sharedMaterial { get => material; set => material = value; }
 		Material _Material;
 		public Material material { get => _Material ??= new Material((Shader)null); set => _Material = value; }
 		public Material[] materials { get => new[] { material }; set => material = value.FirstOrDefault(); }
-		public bool isVisible => enabled && gameObject.activeInHierarchy;
-		public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
 	}
 	public class MeshRenderer : Renderer { }
-	public class Mesh : Object { }
-	public class MeshFilter : Component { public Mesh mesh; public Mesh sharedMesh; }
-
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+	public class MeshFilter : Component { }
 
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 1f;
-		public float nearClipPlane = 0.3f, farClipPlane = 1000f, depth, fieldOfView = 60f;
-		public int cullingMask = -1;
-		public Color backgroundColor;
-		public CameraClearFlags clearFlags;
+		public float farClipPlane = 1000f;
 		public float aspect => (float)Screen.width / Screen.height;
 		public static Camera main => Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.tag == "MainCamera" && c.enabled);
-		public static Camera[] allCameras => Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>().ToArray();
 
 		/// <summary>The orthographic mapping: the screen's centre is the camera's position.</summary>
 		public Vector3 ScreenToWorldPoint(Vector3 p)
@@ -99,12 +77,10 @@ namespace UnityEngine
 			return new Vector3((Vector3.Dot(d, transform.right) / (2f * w) + 0.5f) * Screen.width,
 				(Vector3.Dot(d, transform.up) / (2f * h) + 0.5f) * Screen.height, Vector3.Dot(d, transform.forward));
 		}
-		public Ray ScreenPointToRay(Vector3 p) => new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0)), transform.forward);
 	}
 
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-	public enum AnimationCullingType { AlwaysAnimate, BasedOnRenderers, BasedOnClipBounds, BasedOnUserBounds }
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+	public enum WrapMode { Default = 0, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum AnimationCullingType { AlwaysAnimate, BasedOnRenderers }
 
 	public class AnimationClip : Object
 	{
@@ -119,7 +95,7 @@ namespace UnityEngine
 	public class AnimationState
 	{
 		public string name;
-		public float speed = 1f, time, weight, length = 1f;
+		public float speed = 1f, time, length = 1f;
 		public bool enabled;
 		public WrapMode wrapMode;
 		public AnimationClip clip;
@@ -129,11 +105,8 @@ namespace UnityEngine
 	{
 		readonly List<AnimationState> _States = new List<AnimationState>();
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 		public AnimationCullingType cullingType;
-		public bool isPlaying => _States.Any(s => s.enabled);
-		public AnimationState this[string name] => State(name);
 		AnimationState State(string name)
 		{
 			var s = _States.FirstOrDefault(x => x.name == name);
@@ -143,12 +116,7 @@ namespace UnityEngine
 		public void AddClip(AnimationClip c, string name) => State(name).clip = c;
 		public bool Play() => Play(clip != null ? clip.name : "default");
 		public bool Play(string name) { foreach (var s in _States) s.enabled = false; var st = State(name); st.enabled = true; st.time = 0; return true; }
-		public bool Play(PlayMode mode) => Play();
-		public void CrossFade(string name) => Play(name);
-		public bool IsPlaying(string name) => _States.Any(s => s.name == name && s.enabled);
 		public void Stop() { foreach (var s in _States) { s.enabled = false; s.time = 0; } }
-		public void Stop(string name) { var s = State(name); s.enabled = false; s.time = 0; }
-		public void Sample() { }
 		public IEnumerator GetEnumerator() => (_States.Count == 0 ? new List<AnimationState> { State(clip != null ? clip.name : "default") } : _States).ToList().GetEnumerator();
 
 		/// <summary>Runs the playing states by dt at their speed, sending the events passed; a clip
@@ -170,12 +138,11 @@ namespace UnityEngine
 		}
 	}
 
-	public class Animator : Behaviour { public float speed = 1f; }
+	public class Animator : Behaviour { }
 
 	public struct Keyframe
 	{
-		public float time, value, inTangent, outTangent;
-		public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0; }
+		public float time, value;
 	}
 
 	public class AnimationCurve
@@ -183,7 +150,6 @@ namespace UnityEngine
 		public Keyframe[] keys;
 		public WrapMode preWrapMode, postWrapMode;
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
-		public int length => keys.Length;
 		/// <summary>Linear between the keys, held at the ends.</summary>
 		public float Evaluate(float t)
 		{
@@ -197,69 +163,43 @@ namespace UnityEngine
 				}
 			return keys[keys.Length - 1].value;
 		}
-		public static AnimationCurve Linear(float t0, float v0, float t1, float v1) => new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
-		public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1) => Linear(t0, v0, t1, v1);
 	}
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-		public bool isPaused { get; private set; }
-		public bool loop = true;
-		public float duration = 1f;
-		public void Play() { isPlaying = true; isPaused = false; }
-		public void Play(bool withChildren) => Play();
-		public void Pause() { isPaused = true; isPlaying = false; }
-		public void Pause(bool withChildren) => Pause();
-		public void Stop() { isPlaying = false; isPaused = false; }
-		public void Stop(bool withChildren) => Stop();
-		public void Clear() { }
+		public void Play() { }
+		public void Pause() { }
 	}
 
-	public class AudioClip : Object
-	{
-		public float length = 1f;
-		public int samples, channels = 1, frequency = 44100;
-	}
+	public class AudioClip : Object { }
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f, time;
-		public bool loop, mute, playOnAwake = true, ignoreListenerPause;
+		public float volume = 1f;
+		public bool loop, playOnAwake = true;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; }
-		public void Play(ulong delay) => Play();
-		public void Stop() { isPlaying = false; time = 0; }
+		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
-		public void PlayOneShot(AudioClip c) { }
-		public void PlayOneShot(AudioClip c, float volumeScale) { }
 	}
-	public class AudioListener : Behaviour { public static float volume = 1f; public static bool pause; }
+	public class AudioListener : Behaviour { }
 
 	public class GUIStyle
 	{
 		public int fontSize;
-		public bool wordWrap;
 		public GUIStyleState normal = new GUIStyleState();
 		public TextAnchor alignment;
 	}
-	public class GUIStyleState { public Color textColor; public Texture2D background; }
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public class GUIContent { public string text; public GUIContent(string text) { this.text = text; } }
+	public class GUIStyleState { public Color textColor; }
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft }
 
 	/// <summary>Immediate-mode GUI: nothing is shown, and no button is ever pressed.</summary>
 	public static class GUI
 	{
-		public static Color color = Color.white;
-		public static bool enabled = true;
-		public static int depth;
-		public static void Label(Rect position, string text) { }
 		public static void Label(Rect position, string text, GUIStyle style) { }
 		public static bool Button(Rect position, string text) => false;
 		public static bool Button(Rect position, string text, GUIStyle style) => false;
-		public static void Box(Rect position, string text) { }
-		public static void DrawTexture(Rect position, Texture image) { }
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect) => scrollPosition;
 		public static void EndScrollView() { }
 	}

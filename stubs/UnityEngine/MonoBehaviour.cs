@@ -1,16 +1,14 @@
 // Stand-in for UnityEngine.MonoBehaviour and its coroutines (IEnumerator steps, WaitForSeconds,
-// a WWW, nested IEnumerators and coroutines), Invoke and the yield instructions.
+// a WWW, nested IEnumerators and coroutines) and the yield instructions.
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool _Awoken, _Started, _EnabledCalled;
-		public bool useGUILayout { get; set; } = true;
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
@@ -19,28 +17,6 @@ namespace UnityEngine
 			if (!c.Done) Engine.Coroutines.Add(c);
 			return c;
 		}
-		public Coroutine StartCoroutine(string methodName, object value = null)
-		{
-			var routine = Engine.Call(this, methodName, value) as IEnumerator;
-			if (routine == null) return null;
-			var c = StartCoroutine(routine);
-			c.MethodName = methodName;
-			return c;
-		}
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
-		public void StopCoroutine(string methodName) => Engine.Coroutines.RemoveAll(c => c.Owner == this && c.MethodName == methodName);
-		public void StopCoroutine(IEnumerator routine) => Engine.Coroutines.RemoveAll(c => c.Owner == this && c.Routine == routine);
-		public void StopCoroutine(Coroutine routine) => Engine.Coroutines.Remove(routine);
-		public void StopAllCoroutines() => Engine.Coroutines.RemoveAll(c => c.Owner == this);
-
-		public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, -1f);
-		public void InvokeRepeating(string methodName, float time, float repeatRate) =>
-			Engine.Invokes.Add(new Engine.PendingInvoke { Owner = this, Method = methodName, At = Time.time + time, Repeat = repeatRate });
-		public void CancelInvoke() => Engine.Invokes.RemoveAll(i => i.Owner == this);
-		public void CancelInvoke(string methodName) => Engine.Invokes.RemoveAll(i => i.Owner == this && i.Method == methodName);
-		public bool IsInvoking(string methodName) => Engine.Invokes.Any(i => i.Owner == this && i.Method == methodName);
-
-		public static void print(object message) => Debug.Log(message);
 	}
 
 	public class YieldInstruction { }
@@ -51,13 +27,10 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { Seconds = seconds; }
 	}
 	public class WaitForEndOfFrame : YieldInstruction { }
-	public class WaitForFixedUpdate : YieldInstruction { }
 
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour Owner;
-		internal readonly IEnumerator Routine;
-		internal string MethodName;
 		readonly Stack<IEnumerator> _Stack = new Stack<IEnumerator>();
 		object _Waiting;
 		float _WaitUntil;
@@ -65,7 +38,7 @@ namespace UnityEngine
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Owner = owner; Routine = routine; _Stack.Push(routine);
+			Owner = owner; _Stack.Push(routine);
 		}
 
 		internal bool WaitsForEndOfFrame => _Waiting is WaitForEndOfFrame;

@@ -16,7 +16,6 @@ namespace UnityEngine
 		internal float _DestroyAt = -1f;
 
 		public virtual string name { get => _Name ?? ""; set => _Name = value; }
-		public HideFlags hideFlags { get; set; }
 		public int GetInstanceID() => _Id;
 
 		public static bool operator ==(Object a, Object b)
@@ -48,7 +47,6 @@ namespace UnityEngine
 		}
 
 		public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
-		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			var found = new List<Object>();
@@ -61,15 +59,10 @@ namespace UnityEngine
 			}
 			return found.ToArray();
 		}
-		public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
 
-		public static Object Instantiate(Object original) => Cloner.Clone(original, null, null);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, position, rotation);
 		public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, null);
 	}
-
-	[Flags]
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
@@ -83,7 +76,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
@@ -102,7 +94,6 @@ namespace UnityEngine
 		public bool activeInHierarchy => _ActiveSelf && !_Destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 		/// <summary>Unity 4's shortcut: reads activeInHierarchy, sets activeSelf.</summary>
 		public bool active { get => activeInHierarchy; set => SetActive(value); }
-		public bool isStatic { get; set; }
 
 		public void SetActive(bool value)
 		{
@@ -116,13 +107,10 @@ namespace UnityEngine
 			Engine.RefreshActivation(this);
 		}
 
-		public bool CompareTag(string t) => tag == t;
-
 		public Component AddComponent(Type type)
 		{
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (var r in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (r != null && GetComponent(r) == null) AddComponent(r);
+				if (req.m_Type0 != null && GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
 			var c = (Component)Activator.CreateInstance(type, true);
 			c._GameObject = this;
 			_Components.Add(c);
@@ -130,16 +118,13 @@ namespace UnityEngine
 			return c;
 		}
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-		public Component AddComponent(string className) => AddComponent(Engine.FindType(className));
 
 		public Component GetComponent(Type type) => _Components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c._Destroyed);
 		public T GetComponent<T>() where T : class => GetComponent(typeof(T)) as T;
 		public Component GetComponent(string type) => _Components.FirstOrDefault(c => c.GetType().Name == type && !c._Destroyed);
 		public Component[] GetComponents(Type type) => _Components.Where(c => type.IsInstanceOfType(c) && !c._Destroyed).ToArray();
 		public T[] GetComponents<T>() where T : class => _Components.OfType<T>().Where(c => !(c as Object)._Destroyed).ToArray();
-		public Component GetComponentInChildren(Type type) => transform.GetComponentInChildren(type);
 		public T GetComponentInChildren<T>() where T : class => transform.GetComponentInChildren(typeof(T)) as T;
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => transform.GetComponentsInChildren(type, includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : class => transform.GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
@@ -151,15 +136,6 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
 		}
 		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			for (var t = transform; t != null; t = t.parent) t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-		}
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (var t in transform.SelfAndDescendants().ToArray())
-				if (t.gameObject.activeInHierarchy) t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-		}
 
 		public static GameObject Find(string name)
 		{
@@ -170,8 +146,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) => Engine.SceneObjects.FirstOrDefault(g => !g._Destroyed && g.activeInHierarchy && g.tag == tag);
-		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.SceneObjects.Where(g => !g._Destroyed && g.activeInHierarchy && g.tag == tag).ToArray();
 
 		public Renderer renderer => GetComponent<Renderer>();
 		public Collider collider => GetComponent<Collider>();
@@ -179,7 +153,6 @@ namespace UnityEngine
 		public Animation animation => GetComponent<Animation>();
 		public Camera camera => GetComponent<Camera>();
 		public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
-		public AudioSource audio => GetComponent<AudioSource>();
 	}
 
 	public class Component : Object
@@ -189,30 +162,19 @@ namespace UnityEngine
 		public Transform transform => _GameObject?.transform;
 		public override string name { get => _GameObject.name; set => _GameObject.name = value; }
 		public string tag { get => _GameObject.tag; set => _GameObject.tag = value; }
-		public bool CompareTag(string t) => _GameObject.tag == t;
 
 		public Component GetComponent(Type type) => _GameObject.GetComponent(type);
 		public T GetComponent<T>() where T : class => _GameObject.GetComponent<T>();
 		public Component GetComponent(string type) => _GameObject.GetComponent(type);
-		public Component[] GetComponents(Type type) => _GameObject.GetComponents(type);
 		public T[] GetComponents<T>() where T : class => _GameObject.GetComponents<T>();
-		public Component GetComponentInChildren(Type type) => _GameObject.GetComponentInChildren(type);
 		public T GetComponentInChildren<T>() where T : class => _GameObject.GetComponentInChildren<T>();
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => _GameObject.GetComponentsInChildren(type, includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : class => _GameObject.GetComponentsInChildren<T>(includeInactive);
-
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => _GameObject.SendMessage(methodName, value, options);
-		public void SendMessage(string methodName, SendMessageOptions options) => _GameObject.SendMessage(methodName, null, options);
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => _GameObject.SendMessageUpwards(methodName, value, options);
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => _GameObject.BroadcastMessage(methodName, value, options);
 
 		public Renderer renderer => _GameObject.renderer;
 		public Collider collider => _GameObject.collider;
 		public Rigidbody rigidbody => _GameObject.rigidbody;
 		public Animation animation => _GameObject.animation;
 		public Camera camera => _GameObject.camera;
-		public ParticleSystem particleSystem => _GameObject.particleSystem;
-		public AudioSource audio => _GameObject.audio;
 	}
 
 	public class Behaviour : Component

@@ -12,50 +12,28 @@ namespace UnityEngine
 	{
 		public Vector3 center, extents;
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size / 2f; }
-		public Vector3 size { get => extents * 2f; set => extents = value / 2f; }
 		public Vector3 min => center - extents;
 		public Vector3 max => center + extents;
 		public bool Intersects(Bounds b) =>
 			min.x <= b.max.x && max.x >= b.min.x && min.y <= b.max.y && max.y >= b.min.y && min.z <= b.max.z && max.z >= b.min.z;
-		public bool Contains(Vector3 p) => p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
-	}
-
-	public struct Ray
-	{
-		public Vector3 origin, direction;
-		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-		public Vector3 GetPoint(float d) => origin + direction * d;
 	}
 
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
-		public Vector3 point { get; internal set; }
-		public Vector3 normal { get; internal set; }
 		public float distance { get; internal set; }
-		public Transform transform => collider?.transform;
-		public Rigidbody rigidbody => collider?.attachedRigidbody;
 	}
 
 	public struct ContactPoint
 	{
-		public Vector3 point { get; internal set; }
 		public Vector3 normal { get; internal set; }
-		public Collider thisCollider { get; internal set; }
-		public Collider otherCollider { get; internal set; }
 	}
 
 	public class Collision
 	{
 		public Collider collider { get; internal set; }
 		public ContactPoint[] contacts { get; internal set; }
-		public Vector3 relativeVelocity { get; internal set; }
-		public GameObject gameObject => collider.gameObject;
-		public Transform transform => collider.transform;
-		public Rigidbody rigidbody => collider.attachedRigidbody;
 	}
-
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
 	public class Collider : Component
 	{
@@ -63,7 +41,7 @@ namespace UnityEngine
 		public bool enabled { get => _Enabled; set => _Enabled = value; }
 		public bool isTrigger;
 		public Vector3 center;
-		public PhysicMaterial sharedMaterial, material;
+		public PhysicMaterial sharedMaterial;
 		public Rigidbody attachedRigidbody
 		{
 			get { for (var t = transform; t != null; t = t.parent) { var r = t.gameObject.GetComponent<Rigidbody>(); if (r != null) return r; } return null; }
@@ -80,7 +58,7 @@ namespace UnityEngine
 		internal bool Live => !_Destroyed && _Enabled && gameObject.activeInHierarchy && !gameObject._IsAsset;
 	}
 
-	public class PhysicMaterial : Object { public float bounciness, dynamicFriction = 0.6f, staticFriction = 0.6f; }
+	public class PhysicMaterial : Object { }
 
 	public class BoxCollider : Collider
 	{
@@ -104,27 +82,12 @@ namespace UnityEngine
 		}
 	}
 
-	public class MeshCollider : Collider { }
-
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public Vector3 angularVelocity;
 		public bool isKinematic;
 		public bool useGravity = true;
-		public float mass = 1f, drag, angularDrag = 0.05f;
 		public bool freezeRotation;
-		public Vector3 position { get => transform.position; set => transform.position = value; }
-		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-		{
-			if (isKinematic) return;
-			velocity += mode == ForceMode.Force ? force / mass * Time.deltaTime
-				: mode == ForceMode.Acceleration ? force * Time.deltaTime
-				: mode == ForceMode.Impulse ? force / mass : force;
-		}
-		public void MovePosition(Vector3 p) => transform.position = p;
-		public void Sleep() { velocity = Vector3.zero; }
-		public void WakeUp() { }
 		internal bool Live => !_Destroyed && gameObject.activeInHierarchy && !gameObject._IsAsset;
 	}
 
@@ -132,8 +95,6 @@ namespace UnityEngine
 	{
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		public const int DefaultRaycastLayers = ~4;
-		public const int AllLayers = -1;
-		internal static readonly string[] LayerNames = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
 		static HashSet<(Collider, Collider)> _Triggers = new HashSet<(Collider, Collider)>();
 		static Dictionary<(Collider, Collider), Vector3> _Contacts = new Dictionary<(Collider, Collider), Vector3>();
 
@@ -148,12 +109,6 @@ namespace UnityEngine
 			hitInfo = hits.OrderBy(h => h.distance).FirstOrDefault();
 			return hits.Length > 0;
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
-			RaycastAll(origin, direction, distance, layerMask).Length > 0;
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
-			Raycast(ray.origin, ray.direction, out hitInfo, distance, layerMask);
-		public static RaycastHit[] RaycastAll(Ray ray, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
-			RaycastAll(ray.origin, ray.direction, distance, layerMask);
 
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
@@ -162,15 +117,15 @@ namespace UnityEngine
 			foreach (var c in AllColliders())
 			{
 				if (((1 << c.gameObject.layer) & layerMask) == 0) continue;
-				if (RayBox(origin, direction, c.bounds, out float d, out Vector3 n) && d <= distance)
-					hits.Add(new RaycastHit { collider = c, distance = d, point = origin + direction * d, normal = n });
+				if (RayBox(origin, direction, c.bounds, out float d) && d <= distance)
+					hits.Add(new RaycastHit { collider = c, distance = d });
 			}
 			return hits.ToArray();
 		}
 
-		static bool RayBox(Vector3 o, Vector3 d, Bounds b, out float dist, out Vector3 normal)
+		static bool RayBox(Vector3 o, Vector3 d, Bounds b, out float dist)
 		{
-			float tMin = 0, tMax = float.PositiveInfinity; normal = Vector3.zero; dist = 0;
+			float tMin = 0, tMax = float.PositiveInfinity; dist = 0;
 			for (int i = 0; i < 3; i++)
 			{
 				if (Math.Abs(d[i]) < 1e-8f)
@@ -179,9 +134,8 @@ namespace UnityEngine
 					continue;
 				}
 				float t1 = (b.min[i] - o[i]) / d[i], t2 = (b.max[i] - o[i]) / d[i];
-				float sign = -1;
-				if (t1 > t2) { (t1, t2) = (t2, t1); sign = 1; }
-				if (t1 > tMin) { tMin = t1; normal = Vector3.zero; var n = normal; n[i] = sign; normal = n; }
+				if (t1 > t2) (t1, t2) = (t2, t1);
+				if (t1 > tMin) tMin = t1;
 				tMax = Math.Min(tMax, t2);
 				if (tMin > tMax) return false;
 			}
@@ -260,8 +214,7 @@ namespace UnityEngine
 				arg = new Collision
 				{
 					collider = other,
-					relativeVelocity = (self.attachedRigidbody?.velocity ?? Vector3.zero) - (other.attachedRigidbody?.velocity ?? Vector3.zero),
-					contacts = new[] { new ContactPoint { normal = normal.Value, point = other.bounds.center, thisCollider = self, otherCollider = other } },
+					contacts = new[] { new ContactPoint { normal = normal.Value } },
 				};
 			self.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
 			var body = self.attachedRigidbody;

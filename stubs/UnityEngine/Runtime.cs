@@ -12,34 +12,26 @@ namespace UnityEngine
 	{
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad => time;
-		public static float fixedDeltaTime { get => Engine.FrameTime; set { } }
 		public static float timeScale { get; set; } = 1f;
-		public static int frameCount => Engine.FrameCount;
 		internal static void Advance(float dt)
 		{
-			unscaledDeltaTime = dt;
 			deltaTime = dt * timeScale;
 			time += deltaTime;
 			realtimeSinceStartup += dt;
 		}
-		internal static void Reset() { time = 0; deltaTime = 0; unscaledDeltaTime = 0; realtimeSinceStartup = 0; timeScale = 1f; }
+		internal static void Reset() { time = 0; deltaTime = 0; realtimeSinceStartup = 0; timeScale = 1f; }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
-		public int tapCount { get; set; }
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Menu = 319 }
+	public enum KeyCode { Escape = 27 }
 
 	public static class Input
 	{
@@ -53,16 +45,11 @@ namespace UnityEngine
 		public static Touch[] touches => _Touches;
 		public static int touchCount => _Touches.Length;
 		public static bool anyKey => _Keys.Count > 0 || _Buttons.Count > 0 || _MouseHeld || _MouseDown || _Touches.Length > 0;
-		public static bool anyKeyDown => _Keys.Count > 0 || _Buttons.Count > 0 || _MouseDown;
 		public static bool GetButtonDown(string name) => _Buttons.Contains(name);
-		public static bool GetButton(string name) => _Buttons.Contains(name);
 		public static bool GetKeyDown(KeyCode key) => _Keys.Contains(key);
-		public static bool GetKey(KeyCode key) => _Keys.Contains(key);
-		public static bool GetKeyUp(KeyCode key) => false;
 		public static bool GetMouseButtonDown(int button) => button == 0 && _MouseDown;
 		public static bool GetMouseButtonUp(int button) => button == 0 && _MouseUp;
 		public static bool GetMouseButton(int button) => button == 0 && _MouseHeld;
-		public static Touch GetTouch(int index) => _Touches[index];
 
 		/// <summary>The start program's side: input for the next frame.</summary>
 		public static void PressButton(string name) => _Buttons.Add(name);
@@ -72,28 +59,22 @@ namespace UnityEngine
 			_MouseDown = down; _MouseHeld = held; _MouseUp = up; mousePosition = position;
 		}
 		public static void SetTouch(Vector2 position, TouchPhase phase) =>
-			_Touches = new[] { new Touch { position = position, phase = phase, tapCount = 1 } };
+			_Touches = new[] { new Touch { position = position, phase = phase } };
 		internal static void Clear()
 		{
 			_Buttons.Clear(); _Keys.Clear(); _MouseDown = _MouseUp = _MouseHeld = false; _Touches = new Touch[0];
 		}
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = LandscapeLeft }
+	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft }
 
 	public static class Application
 	{
 		internal static int _LoadedLevel = -1;
 		public static int loadedLevel => _LoadedLevel;
-		public static string loadedLevelName => Engine.SceneName(_LoadedLevel);
-		public static bool isLoadingLevel => false;
 		public static bool isEditor => false;
-		public static bool isPlaying => true;
 		public static bool runInBackground { get; set; }
 		public static int targetFrameRate { get; set; } = -1;
-		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-		public static string dataPath => AppContext.BaseDirectory;
 
 		/// <summary>The folder that the setting HB_DATA_DIR names, or a folder in the user's own.</summary>
 		public static string persistentDataPath
@@ -109,10 +90,7 @@ namespace UnityEngine
 		}
 
 		public static void LoadLevel(int index) => Engine.RequestLevel(index);
-		public static void LoadLevel(string name) => Engine.RequestLevel(Engine.SceneIndex(name));
 		public static float GetStreamProgressForLevel(int index) => 1f;
-		public static float GetStreamProgressForLevel(string name) => 1f;
-		public static bool CanStreamedLevelBeLoaded(int index) => true;
 
 		public static void Quit()
 		{
@@ -121,7 +99,6 @@ namespace UnityEngine
 			PlayerPrefs.Save();
 			Engine.QuitRequested = true;
 		}
-		public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
 	}
 
 	public static class Screen
@@ -129,11 +106,6 @@ namespace UnityEngine
 		public static int width { get; set; } = 960;
 		public static int height { get; set; } = 640;
 		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-		public static bool autorotateToPortrait { get; set; }
-		public static bool autorotateToPortraitUpsideDown { get; set; }
-		public static bool autorotateToLandscapeLeft { get; set; }
-		public static bool autorotateToLandscapeRight { get; set; }
-		public static int sleepTimeout { get; set; }
 	}
 
 	public static class Resources
@@ -162,7 +134,6 @@ namespace UnityEngine
 			return found != null && (type.IsInstanceOfType(found) || type == typeof(Object)) ? found
 				: (found as GameObject)?.GetComponent(type);
 		}
-		public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 		public static Object[] LoadAll(string folder) => LoadAll(folder, typeof(Object));
 		public static Object[] LoadAll(string folder, Type type)
 		{
@@ -173,11 +144,7 @@ namespace UnityEngine
 		public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
 	}
 
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone => true;
-		public float progress => 1f;
-	}
+	public class AsyncOperation : YieldInstruction { }
 
 	public static class Debug
 	{
@@ -193,17 +160,9 @@ namespace UnityEngine
 		}
 		internal static void Clear() => Lines.Clear();
 		public static void Log(object message) => Write("", message);
-		public static void Log(object message, Object context) => Write("", message);
-		public static void LogWarning(object message) => Write("Warning: ", message);
-		public static void LogWarning(object message, Object context) => Write("Warning: ", message);
 		public static void LogError(object message) => Write("Error: ", message);
-		public static void LogError(object message, Object context) => Write("Error: ", message);
 		public static void LogException(Exception e) { Engine.Errors.Add(e); Write("Exception: ", e); }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void Break() { }
-		public static bool isDebugBuild => true;
 	}
 
 	[AttributeUsage(AttributeTargets.All)]
@@ -215,15 +174,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1, m_Type2;
+		public Type m_Type0;
 		public RequireComponent(Type type) { m_Type0 = type; }
-		public RequireComponent(Type type, Type type2) { m_Type0 = type; m_Type1 = type2; }
-		public RequireComponent(Type type, Type type2, Type type3) { m_Type0 = type; m_Type1 = type2; m_Type2 = type3; }
 	}
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 }

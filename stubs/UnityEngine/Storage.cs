@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Text.Json;
@@ -32,12 +31,9 @@ namespace UnityEngine
 
 		static void Set(string key, object value) => Values[key] = JsonSerializer.SerializeToElement(value);
 		public static void SetInt(string key, int value) => Set(key, value);
-		public static void SetFloat(string key, float value) => Set(key, value);
 		public static void SetString(string key, string value) => Set(key, value);
 		public static int GetInt(string key, int defaultValue = 0) =>
 			Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number && v.TryGetInt32(out int i) ? i : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0f) =>
-			Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number ? v.GetSingle() : defaultValue;
 		public static string GetString(string key, string defaultValue = "") =>
 			Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defaultValue;
 		public static bool HasKey(string key) => Values.ContainsKey(key);
@@ -50,12 +46,9 @@ namespace UnityEngine
 	{
 		internal readonly List<KeyValuePair<string, string>> Fields = new List<KeyValuePair<string, string>>();
 		public void AddField(string fieldName, string value) => Fields.Add(new KeyValuePair<string, string>(fieldName, value));
-		public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
-		public byte[] data => Encoding.UTF8.GetBytes(string.Join("&", Fields.Select(f => WWW.EscapeURL(f.Key) + "=" + WWW.EscapeURL(f.Value))));
-		public Dictionary<string, string> headers => new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } };
 	}
 
-	public sealed class WWW : IDisposable
+	public sealed class WWW
 	{
 		static readonly HttpClient _Client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		static readonly List<WWW> _InFlight = new List<WWW>();
@@ -65,7 +58,6 @@ namespace UnityEngine
 
 		public string url { get; }
 		public bool isDone => _Task.IsCompleted;
-		public float progress => isDone ? 1f : 0f;
 		public string error { get { Wait(); return _Error; } }
 		public byte[] bytes { get { Wait(); return _Bytes; } }
 		public string text => Encoding.UTF8.GetString(bytes);
@@ -74,7 +66,6 @@ namespace UnityEngine
 
 		public WWW(string url) : this(url, (HttpContent)null) { }
 		public WWW(string url, WWWForm form) : this(url, new FormUrlEncodedContent(form.Fields)) { }
-		public WWW(string url, byte[] postData) : this(url, new ByteArrayContent(postData)) { }
 
 		WWW(string url, HttpContent content)
 		{
@@ -108,8 +99,6 @@ namespace UnityEngine
 		}
 
 		public static string EscapeURL(string s) => Uri.EscapeDataString(s ?? "").Replace("%20", "+");
-		public static string UnEscapeURL(string s) => Uri.UnescapeDataString((s ?? "").Replace("+", " "));
-		public void Dispose() { }
 	}
 
 	public sealed class Ping
@@ -117,16 +106,13 @@ namespace UnityEngine
 		readonly Task<bool> _Task;
 		public Ping(string address)
 		{
-			ip = address;
 			_Task = Task.Run(() =>
 			{
 				try { return new System.Net.NetworkInformation.Ping().Send(address, 2000).Status == System.Net.NetworkInformation.IPStatus.Success; }
 				catch { return false; }
 			});
 		}
-		public string ip { get; }
 		public bool isDone => _Task.IsCompleted && _Task.Result;
-		public int time => isDone ? 0 : -1;
 		public void DestroyPing() { }
 	}
 }

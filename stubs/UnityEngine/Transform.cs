@@ -42,8 +42,6 @@ namespace UnityEngine
 		public int childCount => _Children.Count;
 		public Transform GetChild(int index) => _Children[index];
 		public IEnumerator GetEnumerator() => _Children.ToList().GetEnumerator();
-		public void DetachChildren() { foreach (var c in _Children.ToList()) c.parent = null; }
-		public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t._Parent) if (t == p) return true; return false; }
 
 		public Transform Find(string name)
 		{
@@ -55,7 +53,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string name) => Find(name);
 
 		internal IEnumerable<Transform> SelfAndDescendants()
 		{
@@ -65,9 +62,9 @@ namespace UnityEngine
 		}
 		internal string Path() => _Parent == null ? name : _Parent.Path() + "/" + name;
 
-		internal new Component GetComponentInChildren(Type type) =>
+		internal Component GetComponentInChildren(Type type) =>
 			SelfAndDescendants().Where(t => t.gameObject.activeInHierarchy).Select(t => t.gameObject.GetComponent(type)).FirstOrDefault(c => c != null);
-		internal new Component[] GetComponentsInChildren(Type type, bool includeInactive) =>
+		internal Component[] GetComponentsInChildren(Type type, bool includeInactive) =>
 			SelfAndDescendants().Where(t => includeInactive || t.gameObject.activeInHierarchy).SelectMany(t => t.gameObject.GetComponents(type)).ToArray();
 
 		public Vector3 position
@@ -109,17 +106,8 @@ namespace UnityEngine
 			Vector3 v = Quaternion.Inverse(localRotation) * (p - localPosition);
 			return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
 		}
-		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
 		public void Translate(Vector3 t) => Translate(t, Space.Self);
-		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
 		public void Translate(Vector3 t, Space space) => position += space == Space.World ? t : rotation * t;
-		public void Translate(Vector3 t, Transform relativeTo) => position += relativeTo != null ? relativeTo.rotation * t : t;
-		public void Rotate(Vector3 euler) => localRotation = localRotation * Quaternion.Euler(euler);
-		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-		public void Rotate(Vector3 axis, float angle) => localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
-		public void LookAt(Vector3 target) => rotation = Quaternion.LookRotation(target - position);
-		public void LookAt(Transform target) => LookAt(target.position);
 	}
 }
