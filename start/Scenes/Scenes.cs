@@ -5,14 +5,14 @@ public static partial class Scenes
 {
 	public static void Register()
 	{
-		Engine.RegisterScene((int)SceneMap.FlashScreen, "FlashScreen", FlashScreen);
-		Engine.RegisterScene((int)SceneMap.TapToStart, "TapToStart", TapToStart);
-		Engine.RegisterScene((int)SceneMap.MainMenu, "MainMenu", MainMenu);
-		Engine.RegisterScene((int)SceneMap.Comic, "Comic", Comic);
-		Engine.RegisterScene((int)SceneMap.StageSelection, "StageSelection", StageSelection);
-		Engine.RegisterScene((int)SceneMap.Management, "Management", Management);
-		Engine.RegisterScene((int)SceneMap.Result, "Result", Result);
-		Engine.RegisterScene((int)SceneMap.Loading, "Loading", Loading);
-		Engine.RegisterScene((int)SceneMap.Battle, "Battle", Battle);
+		Engine.RegisterScene((int)SceneMap.FlashScreen, FlashScreen);
+		Engine.RegisterScene((int)SceneMap.TapToStart, TapToStart);
+		Engine.RegisterScene((int)SceneMap.MainMenu, MainMenu);
+		Engine.RegisterScene((int)SceneMap.Comic, Comic);
+		Engine.RegisterScene((int)SceneMap.StageSelection, StageSelection);
+		Engine.RegisterScene((int)SceneMap.Management, Management);
+		Engine.RegisterScene((int)SceneMap.Result, Result);
+		Engine.RegisterScene((int)SceneMap.Loading, Loading);
+		Engine.RegisterScene((int)SceneMap.Battle, Battle);
 	}
 }

@@ -21,14 +21,14 @@ namespace UnityEngine
 		internal static bool BuildingAsset;
 		static int _Loading;
 		static readonly List<GameObject> _Pending = new List<GameObject>();
-		static readonly Dictionary<int, (string Name, Action Build)> _Scenes = new Dictionary<int, (string, Action)>();
+		static readonly Dictionary<int, Action> _Scenes = new Dictionary<int, Action>();
 		static int? _PendingLevel;
 		/// <summary>Exceptions that the scripts threw; the engine logs them and goes on, as Unity does.</summary>
 		public static readonly List<Exception> Errors = new List<Exception>();
 		public static bool QuitRequested { get; internal set; }
 		public static int FrameCount { get; private set; }
 
-		public static void RegisterScene(int index, string name, Action build) => _Scenes[index] = (name, build);
+		public static void RegisterScene(int index, Action build) => _Scenes[index] = build;
 
 		/// <summary>Clears every object and registration, as a fresh start of the player would.</summary>
 		public static void Reset()
@@ -61,7 +61,7 @@ namespace UnityEngine
 			foreach (var go in SceneObjects.ToList())
 				if (!go._Destroyed && go.transform.parent == null && !go._KeepOnLoad) DestroyNow(go);
 			Application._LoadedLevel = index;
-			if (_Scenes.TryGetValue(index, out var scene)) Load(scene.Build);
+			if (_Scenes.TryGetValue(index, out var build)) Load(build);
 			else Debug.LogError("Level " + index + " couldn't be loaded: no builder is registered for it");
 			foreach (var mb in Behaviours.ToList())
 				if (!mb._Destroyed && mb._Awoken) Invoke(mb, "OnLevelWasLoaded", index, true);
