@@ -48,12 +48,9 @@ public class BossTests : Play
 		ToMainMenu();
 		HB_UserAccount.Instance.data.winStage(Stage.s043);  // progress reached 5-1
 		HB_UserAccount.Instance.data.addCoins(5000);
-		HB_UserPreference.Instance.Set_FirstTime(0);
-		Run("click PlayNow_btn");
-		Reach(SceneMap.StageSelection);
-		Run("frames 2", "click SubStage_1_btn");
-		Reach(SceneMap.Management);
-		Run("frames 2", "click Start_btn", "click CrazyStart_btn", "click Buy_btn", "click Use_btn", "click Start_btn");
+		ToStageSelection();
+		ToManagement();
+		Run("click Start_btn", "click CrazyStart_btn", "click Buy_btn", "click Use_btn", "click Start_btn");
 		Reach(SceneMap.Battle);
 
 		Run("wait 1");

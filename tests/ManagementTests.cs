@@ -8,15 +8,11 @@ public class ManagementTests : Play
 	static UserData Data => HB_UserAccount.Instance.data;
 
 	/// <summary>From the main menu, as a player who has played the tutorial: stage selection, then 1-1.</summary>
-	void ToManagement()
+	void ToManagementAfterTheTutorial()
 	{
 		Data.winStage(Stage.s003);
-		HB_UserPreference.Instance.Set_FirstTime(0);
-		Run("click PlayNow_btn");
-		Reach(SceneMap.StageSelection);
-		Run("frames 2", "click SubStage_1_btn");
-		Reach(SceneMap.Management);
-		Run("frames 2");
+		ToStageSelection();
+		ToManagement();
 	}
 
 	/// <summary>The next heart is due at the given time (the clock moved while the game was closed).</summary>
@@ -41,7 +37,7 @@ public class ManagementTests : Play
 		Run("quit");
 		Game.Boot();
 		ToMainMenu();
-		ToManagement();
+		ToManagementAfterTheTutorial();
 
 		Assert.Equal(new[] { "12,345", "15", "1", "50%" }, new[] { "Coin_text", "Egg_text", "Level_text", "Percent_text" }.Select(Label));
 		Assert.Equal(4, Hearts);
@@ -69,7 +65,7 @@ public class ManagementTests : Play
 	{
 		ToMainMenu();
 		Data.addCoins(1500);
-		ToManagement();
+		ToManagementAfterTheTutorial();
 		Run("click Start_btn");
 		Assert.Equal(new[] { "Life Saver", "1000" }, new[] { "PowerupName_text", "PowerupPrice_text" }.Select(Label));
 
@@ -95,7 +91,7 @@ public class ManagementTests : Play
 	{
 		ToMainMenu();
 		Data.addCoins(2000);
-		ToManagement();
+		ToManagementAfterTheTutorial();
 		Run("click Start_btn", "click Gift_btn", "click Buy_btn");
 		Assert.True(Visible("LuckyWheel_wizard"));
 		Assert.Equal(0, Data.numberOfCoins());
@@ -119,7 +115,7 @@ public class ManagementTests : Play
 		ToMainMenu();
 		Data.getEggsOnLevelUp(6);  // 30 eggs
 		Data.addCoins(1000);
-		ToManagement();
+		ToManagementAfterTheTutorial();
 		Run("click Bouncer_btn", "frames 2");
 		Assert.Equal(13, Enumerable.Range(0, 13).Count(i => Visible("Record_" + i.ToString("d2"))));
 		Assert.Equal("Sneaky", Label("Record_01/HeroName_text"));
@@ -150,7 +146,7 @@ public class ManagementTests : Play
 	{
 		ToMainMenu();
 		Data.getEggsOnLevelUp(3);  // 15 eggs
-		ToManagement();
+		ToManagementAfterTheTutorial();
 		Assert.False(Visible("EggAdd_btn"));
 
 		Run("click CoinAdd_btn", "frames 1");
@@ -171,7 +167,7 @@ public class ManagementTests : Play
 	public void MusicAndSoundTogglesAreKeptAndHonouredAndTheCreditsOpenAndClose()
 	{
 		ToMainMenu();
-		ToManagement();
+		ToManagementAfterTheTutorial();
 		Run("click Setting_btn");
 		Assert.False(Visible("TopBarPanel_wizard"));
 		Assert.Equal("btn_on", Sprite("BGM_OnOff_btn"));

@@ -94,6 +94,14 @@ public class Play : IDisposable
 		Run("frames 2");
 	}
 
+	/// <summary>From stage selection, stage 1-1 chosen: the management scene.</summary>
+	public void ToManagement()
+	{
+		Run("click SubStage_1_btn");
+		Reach(SceneMap.Management);
+		Run("frames 2");
+	}
+
 	/// <summary>Opens the battle of a stage by the game's own calls, as stage selection and management do.</summary>
 	public void ToBattle(int main, int sub = 0)
 	{

@@ -92,14 +92,6 @@ public class ServerTests : Play
 		Run("frames 2");
 	}
 
-	/// <summary>Stage 1-1 chosen: the management scene with the friends' ranking.</summary>
-	void ToManagement()
-	{
-		Run("click SubStage_1_btn");
-		Reach(SceneMap.Management);
-		Run("frames 2");
-	}
-
 	[Fact]
 	public void RankingListsTheFriendsSendHeartSendsOneAndASecondTooSoonIsRefused()
 	{
