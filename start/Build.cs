@@ -13,6 +13,7 @@ public static class Build
 		var go = new GameObject(name);
 		if (parent != null) go.transform.parent = parent;
 		go.transform.localPosition = localPosition ?? Vector3.zero;
+		go.transform.localScale = Vector3.one;  // as a scene file gives it, whatever the parent's scale
 		return go;
 	}
 

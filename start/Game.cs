@@ -26,7 +26,7 @@ public class Game
 
 	public const string Help =
 @"click NAME    click the button (GameObject) named NAME (A/B: a B inside an A)
-tap           a tap (mouse click and touch) on the screen's centre
+tap [NAME]    a tap (mouse click and touch) on the screen's centre, or on NAME's place
 jump          press the Jump button
 key escape    press the Escape key
 frames N      run N frames
@@ -59,9 +59,16 @@ quit          quit the game";
 				Engine.Frame();
 				return "";
 			case "tap":
-				var centre = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
-				Input.SetMouse(true, true, false, centre);
-				Input.SetTouch(centre, TouchPhase.Began);
+				var target = arg == "" ? null : FindVisible(arg);
+				if (arg != "" && target == null) return "No visible object named " + arg;
+				// The named object's place, as the camera of its screen (or the main one) shows it.
+				var place = target == null ? new Vector3(Screen.width / 2f, Screen.height / 2f, 0)
+					: (target.transform.root.GetComponentInChildren<Camera>() ?? Camera.main).WorldToScreenPoint(target.transform.position);
+				Input.SetMouse(true, true, false, place);
+				Input.SetTouch(place, TouchPhase.Began);
+				Engine.Frame();
+				if (target == null) return "";
+				target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);  // NGUI's click on what is tapped
 				Engine.Frame();
 				return "";
 			case "jump":

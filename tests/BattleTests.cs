@@ -13,7 +13,7 @@ public class BattleTests : Play
 	static Transform Hero => HB_HeroFollower.Instance.HeroLocation;
 
 	/// <summary>From the battle's start: jumps at the edge of the pit and again in the air, landing past it.</summary>
-	void JumpThePit(string wait = "8") => Run("wait " + wait, "tap", "wait 0.4", "jump");
+	void JumpThePit(string wait = "8") => Run("wait " + wait, "tap", "wait 0.4", "tap");
 
 	[Fact]
 	public void AStageChosenInTheMenusIsPlayedOverThePitToItsPortalAndWon()
@@ -42,7 +42,7 @@ public class BattleTests : Play
 		JumpThePit("5.5");
 		Run("wait 1");
 		Assert.True(Hero.position.y > -2f);  // the double jump carries on over the pit
-		Run("wait 3.1", "jump", "wait 6");  // over both obstacles; the projectile hits
+		Run("wait 3.1", "tap", "wait 6");  // over both obstacles; the projectile hits
 		Assert.True(Visible("Win_wizard"));
 		Assert.Equal("2/3", Label("Shield_text"));
 		Assert.Equal("8", Label("Coin_text"));
@@ -97,10 +97,25 @@ public class BattleTests : Play
 	}
 
 	[Fact]
+	public void ATapJumpsAndASecondTapInTheAirJumpsAgain()
+	{
+		ToBattle(1);
+		Run("wait 3");
+		float ground = Hero.position.y;
+		Run("tap", "wait 0.3");
+		Assert.True(Hero.position.y > ground + 1f);
+		Run("tap", "wait 0.7");
+		Assert.True(Hero.position.y > ground + 3f);  // above the top of a single jump
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void PauseContinuesAfterAThreeCountRestartsOrGoesBackToTheMap()
 	{
 		ToBattle(1);
-		Run("wait 3", "click Pause_btn");
+		Run("wait 3");
+		float ground = Hero.position.y;
+		Run("tap Pause_btn");  // pauses, and the tap is no jump
 		Assert.True(Visible("Pause_wizard"));
 		float x = Hero.position.x;
 		Run("wait 2");
@@ -115,6 +130,7 @@ public class BattleTests : Play
 		Run("wait 0.6");
 		Assert.False(Visible("CountDown"));
 		Assert.True(Hero.position.x < x);
+		Assert.Equal(ground, Hero.position.y);
 
 		Run("click Pause_btn", "click Restart_btn");
 		Reach(SceneMap.Loading);
@@ -140,9 +156,9 @@ public class BattleTests : Play
 		Run("wait 5.5");
 		Assert.True(Visible("TutorialPicture_1"));
 		Assert.True(PauseResumeControl.Instance.Paused);
-		Run("jump", "wait 0.3");  // too soon
+		Run("tap", "wait 0.3");  // too soon
 		Assert.True(Visible("TutorialPicture_1"));
-		Run("wait 0.5", "jump", "wait 1");
+		Run("wait 0.5", "tap", "wait 1");
 		Assert.False(Visible("TutorialPicture_1"));
 		Assert.False(PauseResumeControl.Instance.Paused);
 		Assert.True(Hero.position.y > -2f);  // over the pit

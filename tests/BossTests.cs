@@ -73,7 +73,7 @@ public class BossTests : Play
 	public void ABossStagesPortalBringsTheBossWhichShootsRunsToItsStandAndFallsToTheFlowersShotsForTheWin()
 	{
 		ToBattle(1, 2);
-		Run("wait 8", "tap", "wait 0.4", "jump", "wait 4.1", "jump", "wait 6");  // the stage, to its portal
+		Run("wait 8", "tap", "wait 0.4", "tap", "wait 4.1", "tap", "wait 6");  // the stage, to its portal
 		var boss = HB_BattleCenter.Instance.Runtime_Boss;
 		Assert.True(HB_BattleCenter.Instance.FightingBoss);
 		Assert.Equal("B01_Boss", boss.name);
@@ -86,7 +86,7 @@ public class BossTests : Play
 		Assert.True(Visible("BigBullet(Clone)"));
 		Run("click Pause_btn", "wait 2", "click Continue_btn", "wait 3.1");
 		Assert.True(Visible("BigBullet(Clone)"));  // its 5 s of flight do not count a pause
-		Run("jump", "wait 2");  // over it
+		Run("tap", "wait 2");  // over it
 		Assert.Equal("1/2", Label("Shield_text"));
 		Assert.True(Hero.position.x - boss.transform.position.x > 20f);  // broken away at the check point
 

@@ -27,7 +27,7 @@ public class ResultTests : Play
 		HB_CurrentSession.Instance.SubStageSelected = 2;
 		LoadingControl.Instance.LoadLevelWithLoadingBackground((int)SceneMap.Battle, (int)SceneMap.Loading);
 		Reach(SceneMap.Battle);
-		Run("wait 8", "tap", "wait 0.4", "jump", "wait 4.1", "jump", "wait 10.4", "jump", "wait 11");  // over the boss's shot; the flower fells it
+		Run("wait 8", "tap", "wait 0.4", "tap", "wait 4.1", "tap", "wait 10.4", "tap", "wait 11");  // over the boss's shot; the flower fells it
 		Assert.True(Visible("Win_wizard"));
 	}
 

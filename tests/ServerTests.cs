@@ -63,7 +63,7 @@ public class ServerTests : Play
 		Run("click Start_btn", "click Start_btn");
 		Reach(SceneMap.Battle);
 		// Stage 1-1 played as the battle tests do: over the pit and the obstacles to the portal, 3,220 points.
-		Run("wait 8", "tap", "wait 0.4", "jump", "wait 4.1", "jump", "wait 6", "click Main_btn");
+		Run("wait 8", "tap", "wait 0.4", "tap", "wait 4.1", "tap", "wait 6", "click Main_btn");
 		Reach(SceneMap.Result);
 		Run("frames 2", "click NoThanks_btn");
 		Assert.True(Visible("Rankup_wizard"));
