@@ -654,8 +654,8 @@ public class UserData
 	// Some transaction might get a powerup item which is a random mystery item 
     public void getPowerupItemDrawn (ShopPowerUpType powerupItem)
     {
-        // Not saved here; the change persists only when a later call saves.
         this.ownPowerup [(int)powerupItem]++;
+        this.Save ();
     }
     
     public bool processTransaction (Transaction transaction)

@@ -87,7 +87,7 @@ public class ManagementTests : Play
 	}
 
 	[Fact]
-	public void ABoughtGiftSpinsTheLuckyWheelWhichEndsOnAPowerUpThePlayerGets()
+	public void ABoughtGiftSpinsTheLuckyWheelWhichEndsOnAPowerUpThePlayerGetsAndKeeps()
 	{
 		ToMainMenu();
 		Data.addCoins(2000);
@@ -107,6 +107,11 @@ public class ManagementTests : Play
 		Assert.True(Visible("Redeem_wizard"));
 		Assert.Equal("1", Label(won + "_btn/Label"));
 		Assert.Empty(Engine.Errors);
+
+		Run("quit");
+		Game.Boot();
+		ToMainMenu();
+		Assert.Equal(1, Data.numberOfPowerupItems(won));
 	}
 
 	[Fact]
