@@ -110,6 +110,16 @@ public class BattleTests : Play
 	}
 
 	[Fact]
+	public void AJumpAndADoubleJumpPastTheNextTrackPieceEndInAFallThatEndsTheGame()
+	{
+		ToBattle(1);
+		Run("wait 4.75", "tap", "wait 0.6", "tap", "wait 3");  // from the coins' first land over their second
+		Assert.True(Visible("Lose_wizard"));
+		Assert.True(HB_BattleResult.Instance.Losed);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void PauseContinuesAfterAThreeCountRestartsOrGoesBackToTheMap()
 	{
 		ToBattle(1);

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -5,8 +6,8 @@ using Xunit;
 /// The power-ups and the second life, played through the start program's typed commands. Stage
 /// 1-2 lays the power-ups along flat ground (start/Prefabs/PowerUps.cs): after ready-go (2 s) the
 /// rocket (about 4 s in) with a long run, the magnet (11.5 s) with three coins out of reach above,
-/// the herb (16.3 s), the wand (19 s) before two obstacles and a mini cat, the flower (23.3 s)
-/// before a mini cat, then the goal portal. Stage 2-1 is three runs of two obstacles and a
+/// sky land (15 s), the herb (16.3 s), sky land (17.2 s), the wand (19 s) before two obstacles and
+/// a mini cat, the flower (23.5 s) before a mini cat (25.3 s), then the goal portal. Stage 2-1 is three runs of two obstacles and a
 /// projectile, each run a hit, a hit while immune, and a hit by the projectile.
 /// </summary>
 public class PowerUpTests : Play
@@ -55,6 +56,46 @@ public class PowerUpTests : Play
 		Assert.Equal("2/2", Label("Shield_text"));
 		// Rocket 500, magnet 1000, herb 1500, wand 100, flower 500, the cat it shot 200, 7 coins at 150.
 		Assert.Equal("4,850", Label("Score_text"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void SkyLandHoldsAHeroWithoutTheHerbAndBreaksAsTheGrownHeroMeetsIt()
+	{
+		ToBattle(1, 1);
+		Run("wait 14.2");
+		var sky = Object.FindObjectsOfType(typeof(HB_Land)).Cast<HB_Land>().Where(l => l.LandType == HB_LandType.Sky).OrderByDescending(l => l.transform.position.x).ToArray();
+		Run("tap", "wait 1");
+		Assert.Equal(-0.8f, Hero.position.y, 1);  // on the first
+		Run("wait 2.5");
+		Assert.True(sky[0].collider.enabled);
+		Assert.False(sky[1].collider.enabled);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AMiniCatRunIntoCostsAShieldAndTheJumpsAnswerAfterIt()
+	{
+		ToBattle(1, 1);
+		Run("wait 22.7", "tap", "wait 3");  // over the flower, then into the cat
+		Assert.Equal("1/2", Label("Shield_text"));
+		Run("tap", "wait 0.3");
+		Assert.True(Hero.position.y > -2f);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AHeroComingDownOnAMiniCatBouncesOffItScoresItAndJumpsOnAfterward()
+	{
+		ToBattle(1, 1);
+		Run("wait 22.7", "tap", "wait 1.1");  // over the flower
+		int points = HB_BattleResult.Instance.TotalModifiedPointsGet();
+		Run("tap", "wait 2");  // a double jump down onto the cat
+		Assert.Equal(points + HB_LevelParameterCenter.Instance.AppliedParamter.MiniCat_DefectPoints, HB_BattleResult.Instance.TotalModifiedPointsGet());
+		Assert.Equal("2/2", Label("Shield_text"));
+		Assert.True(Hero.position.y > -2f);  // bounced
+		Run("wait 2", "tap", "wait 0.3");
+		Assert.True(Hero.position.y > -2f);
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -61,14 +61,18 @@ public static partial class Prefabs
 	static GameObject Portal(string name, HB_PortalType type) =>
 		Piece<HB_Portal>(name, HB_BattleObjectType.Portal, new Vector3(2, 6, 4), true, p => p.PortalType = type).LocalRoot.gameObject;
 
-	/// <summary>A mini cat: its upper part (to be jumped on) and its lower part (that hurts).</summary>
+	/// <summary>
+	/// A mini cat: its upper part (to be jumped on) and its lower part (that hurts). The lower part
+	/// reaches 0.5 further on each side, so that a hero running into the cat meets it first, and only
+	/// a hero coming down on the cat meets the upper part first (HB_HeroSensor acts on the first).
+	/// </summary>
 	static GameObject MiniCat()
 	{
-		var up = Piece<HB_MiniCat>("MiniCat", HB_BattleObjectType.MiniCat, new Vector3(1, 0.4f, 4), true, c => c.Up = true, new Vector3(0, 0.3f, 0));
+		var up = Piece<HB_MiniCat>("MiniCat", HB_BattleObjectType.MiniCat, new Vector3(0.6f, 0.4f, 4), true, c => c.Up = true, new Vector3(0, 0.3f, 0));
 		var body = up.transform.parent;
 		var down = Build.Object("MiniCat_down", body).AddComponent<HB_MiniCat>();
 		var box = down.gameObject.AddComponent<BoxCollider>();
-		box.size = new Vector3(1, 0.6f, 4);
+		box.size = new Vector3(1.6f, 0.6f, 4);
 		box.center = new Vector3(0, -0.2f, 0);
 		box.isTrigger = true;
 		down.BattleObjectType = HB_BattleObjectType.MiniCat;

@@ -23,13 +23,14 @@ public static partial class Prefabs
 
 	/// <summary>
 	/// Coins high above the run, out of a running hero's reach, for the magnet; the herb after the
-	/// magnet's time.
+	/// magnet's time, with sky land just over a running hero's head before it (a jump lands on it)
+	/// and after it, where the grown hero meets it.
 	/// </summary>
 	static GameObject MagnetStructure() => Structure("MagnetRun", 12, -48, new[]
 	{
 		("SuperMagnet", 8f, RunHeight),
 		("Scoin", 2f, RunHeight + 3), ("Scoin", 0f, RunHeight + 3), ("Scoin", -2f, RunHeight + 3),
-		("MagicHerb", -30f, RunHeight),
+		("LandD", -20f, GroundTop + 2), ("MagicHerb", -30f, RunHeight), ("LandD", -40f, GroundTop + 2),
 		("LandC", 0f, GroundTop), ("LandC", -24f, GroundTop), ("LandA", -42f, GroundTop),
 	});
 

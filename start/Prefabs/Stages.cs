@@ -17,6 +17,8 @@ public static partial class Prefabs
 	const float GroundTop = -3.3f;
 	const float RunHeight = GroundTop + 0.5f;
 	const float LandHeight = 8f;
+	// How far a structure's fatal region reaches on past its end: the longest structure's length.
+	const float FatalReach = 120f;
 
 	static partial void RegisterStages()
 	{
@@ -141,13 +143,16 @@ public static partial class Prefabs
 				gap.AddComponent<BoxCollider>().size = new Vector3(width, 2, 4);
 				gap.collider.isTrigger = true;
 				gap.AddComponent<HB_Gap>().BattleObjectType = HB_BattleObjectType.Gap;
-				// The bottom of the pit: falling into it ends the game.
-				var fatal = Build.Object("Fatal", gap.transform, new Vector3(0, -6, 0));
-				fatal.AddComponent<BoxCollider>().size = new Vector3(width, 1, 4);
-				fatal.collider.isTrigger = true;
-				fatal.AddComponent<HB_FatalRegion>().BattleObjectType = HB_BattleObjectType.Fatal;
 			}
 		}
+		// The bottom of every pit and of the track: below the whole structure and on below those
+		// after it, which are switched on only as the hero touches a land before them
+		// (HB_BattleCenter.ReportLatestLand), so that any fall, into a pit or past a piece jumped
+		// over, ends the game.
+		var fatal = Build.Object("Fatal", root.transform, new Vector3((maxSpan + minSpan - FatalReach) / 2, GroundTop - 6, 0));
+		fatal.AddComponent<BoxCollider>().size = new Vector3(maxSpan - minSpan + FatalReach, 1, 4);
+		fatal.collider.isTrigger = true;
+		fatal.AddComponent<HB_FatalRegion>().BattleObjectType = HB_BattleObjectType.Fatal;
 		return root;
 	}
 
