@@ -49,9 +49,7 @@ quit          quit the game";
 				{
 					// What reads the pointer itself gets a press and a release on its place on the screen.
 					var at = Camera.main.WorldToScreenPoint(button.GetComponent<Collider>().bounds.center);
-					Input.SetMouse(true, true, false, at);
-					Input.SetTouch(at, TouchPhase.Began);
-					Engine.Frame();
+					Press(at);
 					Input.SetMouse(false, false, true, at);
 					Input.SetTouch(at, TouchPhase.Ended);
 				}
@@ -64,9 +62,7 @@ quit          quit the game";
 				// The named object's place, as the camera of its screen (or the main one) shows it.
 				var place = target == null ? new Vector3(Screen.width / 2f, Screen.height / 2f, 0)
 					: (target.transform.root.GetComponentInChildren<Camera>() ?? Camera.main).WorldToScreenPoint(target.transform.position);
-				Input.SetMouse(true, true, false, place);
-				Input.SetTouch(place, TouchPhase.Began);
-				Engine.Frame();
+				Press(place);
 				if (target == null) return "";
 				target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);  // NGUI's click on what is tapped
 				Engine.Frame();
@@ -92,6 +88,14 @@ quit          quit the game";
 				return "";
 			default: return "Unknown command " + words[0] + "; type help";
 		}
+	}
+
+	/// <summary>A frame with the mouse pressed and a touch begun at that place on the screen.</summary>
+	static void Press(Vector3 at)
+	{
+		Input.SetMouse(true, true, false, at);
+		Input.SetTouch(at, TouchPhase.Began);
+		Engine.Frame();
 	}
 
 	/// <summary>The active GameObject of that name; the most recently built where there are several.
