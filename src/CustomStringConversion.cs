@@ -12,16 +12,15 @@ public static class CustomStringConversion {
 	}
 	
 	/// <summary>
-	/// Expects yyyyMMddHHmmss once spaces are removed; input shorter than 14 chars gives
-	/// DateTime.MinValue.
+	/// Expects yyyyMMddHHmmss once spaces are removed; input shorter than 14 chars without its
+	/// spaces gives DateTime.MinValue.
 	/// </summary>
 	public static DateTime ConvertStringtoDateTime(string date_str)
     {
             DateTime dt = DateTime.MinValue;
 			
-			// The length is checked before spaces are stripped, so padded short input can still
-			// throw in Substring.
-			if (date_str.Length<14)
+			// The length is checked without spaces, as the parts below are read.
+			if (date_str.Replace(" ", string.Empty).Length<14)
 			{
 				return dt;
 			}

@@ -55,7 +55,7 @@ public class HB_UserAccount : MonoBehaviour
         data.Save();
     }
     public void SaveWithoutUpdateActionTime() {
-        data.Save();
+        data.SaveWithoutUpdateActionTime();
     }
 
     /// <summary>
@@ -256,9 +256,9 @@ public class HB_UserAccount : MonoBehaviour
     }
     void ___ServerApi__powerUpPriceTable()
     {
-        // The action is appended to the base URL, which already ends with a query marker.
+        // The action names its own script, so it follows the base URL's folder, not its query.
         string action = "staticDataApi.php?action=powerUpPriceMap&secret=YOUR_API_SECRET";
-        string baseStr = C_BaseStr;
+        string baseStr = C_BaseStr.Substring(0, C_BaseStr.LastIndexOf('/') + 1);
 
         string str = baseStr + action;
         RequestArgs requestArgs = new RequestArgs(str);
@@ -293,7 +293,7 @@ public class HB_UserAccount : MonoBehaviour
     {
 
         string action = "staticDataApi.php?action=bouncerTable&secret=YOUR_API_SECRET&bouncerID=-1";
-        string baseStr = C_BaseStr;
+        string baseStr = C_BaseStr.Substring(0, C_BaseStr.LastIndexOf('/') + 1);
 
         string str = baseStr + action;
         RequestArgs requestArgs = new RequestArgs(str);
@@ -324,7 +324,7 @@ public class HB_UserAccount : MonoBehaviour
     {
 
         string action = "staticDataApi.php?action=bouncerLevelUpMap&secret=YOUR_API_SECRET&bouncerID=-1";
-        string baseStr = C_BaseStr;
+        string baseStr = C_BaseStr.Substring(0, C_BaseStr.LastIndexOf('/') + 1);
 
         string str = baseStr + action;
         RequestArgs requestArgs = new RequestArgs(str);

@@ -83,10 +83,11 @@ public class Logger : MonoBehaviour {
 
 	[ContextMenu("TestLog")]
 	private void TestLog(){
-		// TestLog sets the path only for this one call and clears it afterwards.
+		// TestLog sets the path only for this one call and puts the previous one back afterwards.
+		string previousLogDir = persistentLogDir;
 		persistentLogDir = Application.persistentDataPath + "/" + LogDirectory;
 		NextLogMsg = PreviousMsg;
-		persistentLogDir = string.Empty;
+		persistentLogDir = previousLogDir;
 	}
 
 	private void Awake () {
@@ -104,9 +105,8 @@ public class Logger : MonoBehaviour {
 		DateTime now = DateTime.Now;
 		Debug.Log(now);
 
-		// Without ByDate, files go to persistentLogDir/LogDirectory, which makes a Log folder
-		// inside the Log folder.
-		String logFileDir = persistentLogDir+"/"+LogDirectory;
+		// Without ByDate, files go straight into persistentLogDir, which already ends with LogDirectory.
+		String logFileDir = persistentLogDir;
 		if(ByDate){
 			logFileDir = persistentLogDir+"/"+now.ToString("yyyyMMdd");
 		}
@@ -163,7 +163,7 @@ public class Logger : MonoBehaviour {
 	/// rollover are never read.
 	/// </summary>
 	public void ProcessLogFile(LineProcessHandler handler, DateTime dateTime){
-		String logFileDir = persistentLogDir+"/"+LogDirectory;
+		String logFileDir = persistentLogDir;
 		if(ByDate){
 			logFileDir = persistentLogDir+"/"+dateTime.ToString("yyyyMMdd");
 		}

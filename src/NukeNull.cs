@@ -107,7 +107,7 @@ public class MessageServices : MonoBehaviour
     private void ___ServerApi__getMessages(ServicesCallback secondCallback)
     {
         string fbId = HB_UserAccount.Instance.data.FacebookID;
-        if (fbId == null) { return; }
+        if (fbId == null) { _Asking = false; return; }
         
         string uri = C_BaseStr;
         var formData = new Dictionary<string, string>() {
@@ -485,7 +485,7 @@ public class RankingServices : MonoBehaviour
     private void ___ServerApi__getFriendRanking(ServicesCallback secondCallback)
     {
         string fbId = HB_UserAccount.Instance.data.FacebookID;
-        if (fbId == null) { return; }
+        if (fbId == null) { _Asking = false; return; }
         string stageId = HB_CurrentSession.Instance.StageSelected.ToString();
 
         string uri = C_BaseStr;
@@ -516,9 +516,9 @@ public class RankingServices : MonoBehaviour
                     }
                 }
                 int numberOfFriends = response == null ? 0 : response.Count;
+                Best10 = new sr_RankingRecord[numberOfFriends];
                 if (numberOfFriends>0)
                 {
-                    Best10 = new sr_RankingRecord[numberOfFriends];
                     for (int i = 0; i < numberOfFriends; i++)
                     {
                         Dictionary<string, object> rawRanking = response[i] as Dictionary<string, object>;

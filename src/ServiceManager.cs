@@ -107,10 +107,10 @@ public class ServerServicesManager : MonoBehaviour
 	IEnumerator SendRequest_Start(ServicesCallback callback, GameObject sender, RequestArgs args, RequestResult result)
 	{
 		_LatestRequest = args;
-		_LatestResult = result;
 		
 		if(result == null)
 			result = new RequestResult();
+		_LatestResult = result;
 		result.RequestTime = Time.time;
 		
 		// One frame is skipped before waiting on the download.
@@ -118,9 +118,9 @@ public class ServerServicesManager : MonoBehaviour
 		yield return args.www; 
 				
 		result.www = args.www;
-		if( !string.IsNullOrEmpty(args.www.error) )
+		if( args.www == null || !string.IsNullOrEmpty(args.www.error) )
 		{  
-			Debug.Log("Error in connecting to : " + args.www.url + " ; Reason" + args.www.error);
+			Debug.Log("Error in connecting to : " + (args.www == null ? args.ToString() : args.www.url) + " ; Reason" + (args.www == null ? "no WWW to send" : args.www.error));
 			result.Success = false;
 			// Retry is only counted here; nothing in this manager resends.
 			result.Retry++;

@@ -164,8 +164,8 @@ public class UserData
     
     public bool isLoggined {
         get{ 
-            // Returns true when facebookID is null or empty.
-            return facebookID == null || facebookID == string.Empty;
+            // Returns true when facebookID is neither null nor empty.
+            return facebookID != null && facebookID != string.Empty;
         }
     }
     
