@@ -111,6 +111,7 @@ public class Debugger_Gui : MonoBehaviour {
 			if( GUI.Button( button_rect , messages[i], style ) ){ // do something when clicking on the messages
 				
 			}
+			button_rect = Below( button_rect );
 			
 		}
 

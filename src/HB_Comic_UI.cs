@@ -82,7 +82,7 @@ public class HB_Comic_UI : JS_UIControl
 
     private void LoadNextScene()
     {
-        //1: Past intro, 0: init value
+        //0: Past intro, 1: init value
         HB_UserPreference.Instance.Set_FirstTime(0);
         LoadingControl.Instance.LoadLevelWithLoadingBackground((int)SceneMap.StageSelection, (int)SceneMap.Loading);
     }

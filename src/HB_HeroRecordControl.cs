@@ -210,12 +210,11 @@ case "SelectionBoarder_sprite":	SelectionBoarder_sprite = gObj; break;
             // record again does nothing.
             if (selected != this && HB_UserAccount.Instance.data.useBouncer(_Bouncer) == true )
 			{
-                // With no previous selection the border of this record is not switched on here.
                 if (selected != null)
                 {
                     selected.SelectionBoarder_sprite.SetSpriteOnOff(false);
-                    SelectionBoarder_sprite.SetSpriteOnOff(true);
                 }
+                SelectionBoarder_sprite.SetSpriteOnOff(true);
                 selected = this;
                 
 
@@ -284,14 +283,14 @@ case "SelectionBoarder_sprite":	SelectionBoarder_sprite = gObj; break;
 		}
 
 		Debug.Log(name + "  Upgrade_btn_Click");
-		// Upgrading spends coins; the top bar and level display are refreshed only when the
-		// account accepts it.
+		// Upgrading spends coins; the top bar and the record (level and ability) are refreshed only
+		// when the account accepts it.
 		if ( HB_UserAccount.Instance.data.levelUpBouncer(_Bouncer) == true)
 		{
 			HB_TopBarPanel_Wizard tbp = (HB_TopBarPanel_Wizard)HB_ManagementUI.Instance.TopBarPanel_wizard;
 			tbp.RefreshDisplay();
 			
-			SetLevel (HB_UserAccount.Instance.data.levelOfBouncer(_Bouncer));
+			SetCharacter (_Bouncer);
 		}
 		
 	}
@@ -363,8 +362,8 @@ case "SelectionBoarder_sprite":	SelectionBoarder_sprite = gObj; break;
             if (selected != null)
             {
                 selected.SelectionBoarder_sprite.SetSpriteOnOff(false);
-                SelectionBoarder_sprite.SetSpriteOnOff(true);
             }
+            SelectionBoarder_sprite.SetSpriteOnOff(true);
 
             selected = this;
         }

@@ -284,7 +284,7 @@ public class HB_StageSelecionUI : JS_UIControl
 		int mainStageDefault = 1;
 		for (int i=0; i<SubStages_text.Length; i++) 
 		{
-			NGUI_Extension.SetLabel(SubStages_text[i], mainStageDefault + "-" + (i));
+			NGUI_Extension.SetLabel(SubStages_text[i], mainStageDefault + "-" + (i+1));
 		}
 
 		NGUI_Extension.RegButtonEvent(Back_btn,         this.gameObject, UIButtonMessage.Trigger.OnClick, "Back_btn_Click"        );

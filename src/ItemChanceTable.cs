@@ -10,8 +10,8 @@ public class ItemChanceTable : MonoBehaviour
 
 	/// <summary>
 	/// Weights are normalised, so they need not add up to 1. For weights 1 and 3, rand below 0.25
-	/// gives 0 and anything else gives 1. If no entry is hit, for example with an empty table, the
-	/// result is 0.
+	/// gives 0 and anything else gives 1. A rand that no sum reaches gives the last entry; an empty
+	/// table gives 0.
 	/// </summary>
 	private int DrawIndex(){		
 		float rand 		= Random.Range(0f,1f);
@@ -25,7 +25,7 @@ public class ItemChanceTable : MonoBehaviour
 		int ret 		= 0;
 		for( int i = 0; i < ChanceTable.Count; i++ ){
 			accumulate += ChanceTable[i] / sum;
-			if( rand < accumulate ){
+			if( rand < accumulate || i == ChanceTable.Count - 1 ){
 				ret 	= i;
 				break;
 			}					

@@ -51,7 +51,7 @@ public class LuckyWheelBehaviour : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// In curve mode this never reports done, so the spin has no end unless UseCurve is off.
+	/// In curve mode the spin is done once the time passes the curve's last key.
 	/// </summary>
 	bool CheckRotateComplete () {
 
@@ -66,8 +66,10 @@ public class LuckyWheelBehaviour : MonoBehaviour {
 
 			return f1 && f2 && f3; 
 		}
-		else
-			return false;
+		else {
+			Keyframe[] keys = this.Curve.keys;
+			return keys.Length == 0 || Time.time - _AccelerateStartTime >= keys [keys.Length - 1].time;
+		}
 	}
 
 	protected void PerformRotate () {
@@ -95,17 +97,16 @@ public class LuckyWheelBehaviour : MonoBehaviour {
 		float x = Mathf.Abs (this.CurrentRotationVelocity.x);
 		float xNew = Mathf.Abs (this.CurrentRotationVelocity.x + this.RotationAcceleraion.x * Time.deltaTime);
 		// Speed only falls. If one step would raise it or carry it past zero, that axis stops at
-		// 0. The result is stored as a non-negative magnitude, so a negative start velocity turns
-		// positive after the first step.
-		float xNewNew = (xNew > x ? 0 : xNew);
+		// 0. The velocity keeps its sign, so a negative start velocity slows down the same way.
+		float xNewNew = (xNew > x ? 0 : xNew) * Mathf.Sign (this.CurrentRotationVelocity.x);
 
 		float y = Mathf.Abs (this.CurrentRotationVelocity.y);
 		float yNew = Mathf.Abs (this.CurrentRotationVelocity.y + this.RotationAcceleraion.y * Time.deltaTime);
-		float yNewNew = (yNew > y ? 0 : yNew);
+		float yNewNew = (yNew > y ? 0 : yNew) * Mathf.Sign (this.CurrentRotationVelocity.y);
 
 		float z = Mathf.Abs (this.CurrentRotationVelocity.z);
 		float zNew = Mathf.Abs (this.CurrentRotationVelocity.z + this.RotationAcceleraion.z * Time.deltaTime);
-		float zNewNew = (zNew > z ? 0 : zNew);
+		float zNewNew = (zNew > z ? 0 : zNew) * Mathf.Sign (this.CurrentRotationVelocity.z);
 
 		this.CurrentRotationVelocity = new Vector3 (xNewNew, yNewNew, zNewNew);
 	}

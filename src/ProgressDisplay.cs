@@ -16,8 +16,8 @@ public class ProgressDisplay : MonoBehaviour {
 
     void Update()
     {
-        // The marker moves in fixed steps, so it may never hit the target exactly; within 0.005 it
-        // snaps to the target.
+        // The marker moves in steps of at most Speed per second, the last one ending on the target;
+        // within 0.005 it snaps to the target.
         if (!CheckApproachComplete())  //Cheat: dont update if already complete approach.
             Appraoching();
         else
@@ -63,7 +63,7 @@ public class ProgressDisplay : MonoBehaviour {
 
 
         // Only the x direction is used, normalized, so speed is constant in units per second
-        // regardless of distance.
+        // regardless of distance; a step never goes past the target.
         Vector3 direction = (cX != tX) ? (new Vector3(tX - cX, 0, 0).normalized) : Vector3.zero;
         if (ImmediateUpdate)
         {
@@ -71,7 +71,7 @@ public class ProgressDisplay : MonoBehaviour {
         }
         else
         {
-            transform.Translate(direction * Speed * Time.deltaTime);
+            transform.Translate(direction * Mathf.Min(Speed * Time.deltaTime, Mathf.Abs(tX - cX)));
         }
     }
 }

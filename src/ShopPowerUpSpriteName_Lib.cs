@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds a power-up type per wheel index; the static constructor replaces the eight-slot array with
-/// an empty one, so any index read throws.
+/// Holds a power-up type per wheel index: the eight regions of the wheel hold the power-ups but the
+/// gift, in the order of ShopPowerUpType.
 /// </summary>
 public class LuckyWheelIndexToShopPowerUpTypeTable
 {
@@ -10,7 +10,7 @@ public class LuckyWheelIndexToShopPowerUpTypeTable
 
     static LuckyWheelIndexToShopPowerUpTypeTable()
     {
-        ShopPowerUpMap = new int[] {};
+        ShopPowerUpMap = new int[] { 0, 1, 2, 3, 4, 5, 6, 7 };
     }
 }
 

@@ -38,8 +38,12 @@ public class BattleTests : Play
 		Run("wait 1.5");
 		Assert.False(Visible("Ready"));
 		Assert.True(Hero.position.x < -2f);
+		var marker = Game.FindVisible("Progress_marker").transform;
+		var progress = Game.FindVisible("Approach").transform;
+		for (int i = 0; i < 3; i++, Run("frames 1"))  // the progress marker keeps up with the run, frame by frame
+			Assert.True(Mathf.Abs(marker.position.x - progress.position.x) <= 0.005f);
 
-		JumpThePit("5.5");
+		JumpThePit("5.44");
 		Run("wait 1");
 		Assert.True(Hero.position.y > -2f);  // the double jump carries on over the pit
 		Run("wait 3.1", "tap", "wait 6");  // over both obstacles; the projectile hits

@@ -115,6 +115,30 @@ public class ManagementTests : Play
 	}
 
 	[Fact]
+	public void TheLuckyWheelSpunTheOtherWayOrAlongItsCurveEndsWhereTheSpinEnds()
+	{
+		ToMainMenu();
+		Data.addCoins(4000);
+		ToManagementAfterTheTutorial();
+		Run("click Start_btn", "click Gift_btn", "click Buy_btn");
+		var wheel = Game.FindVisible("LuckyWheel").GetComponent<LuckyWheelBehaviour>();
+		wheel.RanMin = wheel.RanMax = 0;  // slowing starts at once
+		wheel.InitialRotationVelocity = new Vector3(0, 0, -400);
+		wheel.RotationAcceleraion = new Vector3(0, 0, 400);  // 204 degrees back in a second: Power Booster
+		Run("click Spin_btn", "wait 4");
+		Assert.Equal("Power Booster", Label("PowerUp_text"));
+		Assert.Equal(1, Data.numberOfPowerupItems(ShopPowerUpType.Nuts));
+
+		Run("click Ok_btn", "frames 1", "click Gift_btn", "click Buy_btn");
+		wheel.UseCurve = true;  // to 1010 degrees in two seconds, stopping near 280: Crazy Frenzy
+		wheel.Curve = new AnimationCurve(new Keyframe { time = 0, value = 0 }, new Keyframe { time = 2, value = 1010 });
+		Run("click Spin_btn", "wait 5");
+		Assert.Equal("Crazy Frenzy", Label("PowerUp_text"));
+		Assert.Equal(1, Data.numberOfPowerupItems(ShopPowerUpType.CrazyStart));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void BouncersAreUnlockedWithEggsLevelledUpWithCoinsChosenToPlayAndForTheTeam()
 	{
 		ToMainMenu();
@@ -132,6 +156,7 @@ public class ManagementTests : Play
 		Assert.Equal("1,000", Label("Record_01/UpgradePrice_text"));
 		Run("click Record_01/Upgrade_btn");
 		Assert.Equal(new[] { "0", "Lv.2" }, new[] { "Coin_text", "Record_01/LevelNumber_text" }.Select(Label));
+		Assert.Equal("Sneaky ability, level 2", Label("Record_01/Ability_text"));
 		Run("click Record_02/Buy_btn", "click Record_02/HeroSelection_region");
 		Assert.Equal(0, Data.numberOfEggs());
 		Assert.Equal(Bouncer.Daisy, Data.UsingBouncer);
