@@ -60,6 +60,7 @@ public class BigBullet : MonoBehaviour
 		if(this.state == BigBullet.States.ROTATE)
 		{
 			Quaternion q = Quaternion.LookRotation(this.myDirection);
+			rotate(q);
 			if(Time.time >= startTime + timeForFirstRotation)
 			{
 				this.state = BigBullet.States.CHASE;
@@ -104,6 +105,17 @@ public class BigBullet : MonoBehaviour
 	{
 			PauseResumeControl.Instance.OnPause += OnPause;
 			PauseResumeControl.Instance.OnResume += OnResume;
+	}
+	
+	void OnDestroy()
+	{
+		// Found, not made: in a scene's teardown the control may already be gone.
+		PauseResumeControl control = FindObjectOfType(typeof(PauseResumeControl)) as PauseResumeControl;
+		if(control != null)
+		{
+			control.OnPause -= OnPause;
+			control.OnResume -= OnResume;
+		}
 	}
 	
 	public void OnPause()

@@ -28,8 +28,8 @@ public class Cloner : MonoBehaviour {
 		{
 			GameObject clone = CustomExtension.Instantiate(TOBECLONE.gameObject);
 
-			// This sets cloner on the template, not on the clone, so clones copied after the first
-			// also carry it.
+			clone.GetComponent<CacheTransformTest>().cloner = this;
+			// The template carries it as well.
 			TOBECLONE.cloner = this;
 			Count++;
 

@@ -54,7 +54,8 @@ public class HB_AutoBullet : Special_Behaviour
 			if (direction.magnitude <= 0.001f) // if it is too close
 				return;
 			
-			Quaternion lookRot = Quaternion.LookRotation(direction);
+			// Looking along z with the bullet's up toward the target puts the whole turn into z.
+			Quaternion lookRot = Quaternion.LookRotation(Vector3.forward, direction);
 			// Only the z angle is kept so the sprite turns in the 2D plane.
 			transform.eulerAngles = new Vector3(0, 0, lookRot.eulerAngles.z);
 			// The step scales with distance: at 2 units away, Speed 10 and deltaTime 0.02 it moves

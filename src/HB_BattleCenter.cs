@@ -97,7 +97,7 @@ public class HB_BattleCenter : MonoBehaviour, IPausable {
 
 	private void WinGame() {
 		PauseResumeControl.Instance.Pause ();
-		OnWinGame ();
+		if (OnWinGame != null) { OnWinGame (); }
 
 	}
 

@@ -88,6 +88,7 @@ public class HB_BattleScheduler_Mode4 : MonoBehaviour
         firstStructure.transform.position = firstPostiion;
         _RuntimeLandStructs.Add(firstStructure);
         SpanInfo firstSpans = firstStructure.GetComponent<SpanInfo>();
+        _TotalTrackLength += firstSpans.MaxSpan - firstSpans.MinSpan;
         int i2 = 0;
         // Names get a two-digit order prefix, e.g. R00_ for the first structure.
         firstStructure.name = "R" + i2.ToString("d2") + "_" + firstStructure.name;
@@ -95,8 +96,8 @@ public class HB_BattleScheduler_Mode4 : MonoBehaviour
 
         _LastPlacedLandStructure = firstStructure;
         firstStructure.transform.position = firstPostiion;
-        // The left bound is the first piece's max edge; the right bound sits total length to the
-        // left of it.
+        // The left bound is the first piece's max edge; the right bound sits total length, the
+        // first piece's width included, to the left of it.
         _LeftBound = firstPostiion.x + _LastPlacedLandStructure.GetComponent<SpanInfo>().MaxSpan;
         _RightBound = _LeftBound - _TotalTrackLength;
 

@@ -120,6 +120,17 @@ public class HB_FlyingBehaviour : MonoBehaviour, IPausable
         PauseResumeControl.Instance.OnResume += OnResume;
     }
 
+    void OnDestroy()
+    {
+        // Found, not made: in a scene's teardown the control may already be gone.
+        PauseResumeControl control = FindObjectOfType(typeof(PauseResumeControl)) as PauseResumeControl;
+        if (control != null)
+        {
+            control.OnPause -= OnPause;
+            control.OnResume -= OnResume;
+        }
+    }
+
     public void OnPause()
     {
     }

@@ -96,9 +96,8 @@ public sealed class HB_Goal : MonoBehaviour {
 		
 		HB_Battle_UI.Instance.SetProgress(progressToDisplayInPercentage);
 		
-		// Unlike the percentage path this does not check _Complete first, so OnGoalComplete fires
-		// on every call at or past the track length.
-		if(hasCompleted == true)
+		// OnGoalComplete fires once, on the first call at or past the track length.
+		if(hasCompleted == true && _Complete == false)
 		{
 			_Complete = hasCompleted;
 			if(this.OnGoalComplete!= null)

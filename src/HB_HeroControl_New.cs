@@ -220,7 +220,8 @@ public class HB_HeroControl_New : MonoBehaviour, IPausable
     public bool _Pausing = false;
     /// <summary>
     /// Each frame: refresh ground and wall checks, apply death, read input, then advance the status
-    /// state machine and raise exactly one status event.
+    /// state machine and raise one status event; on the frame of death the change to dead comes
+    /// first and the state machine goes on from the dead state.
     /// </summary>
     void Update()
     {
@@ -247,6 +248,7 @@ public class HB_HeroControl_New : MonoBehaviour, IPausable
             _HeroStatus = HB_HeroStatus.S5_Dead;
             if (cur != _HeroStatus)
                 OnChangeStatus(gameObject, cur, _HeroStatus);
+            cur = _HeroStatus;
 
             HB_HeroSensor sensor = GetComponentInChildren<HB_HeroSensor>();
             sensor.enabled = false;
@@ -342,8 +344,8 @@ public class HB_HeroControl_New : MonoBehaviour, IPausable
                 break;
 
             case HB_HeroStatus.S5_Dead:
-                // The fall after death is reported once, on the first frame the ray finds ground;
-                // _Reported blocks repeats.
+                // The fall after death is reported once, on the first frame the ray finds ground
+                // unless a ground contact reported it first; _Reported blocks repeats.
                 if (_CrashingGroundByRay == true && _Reported == false)
                 {
                     _Reported = true;
@@ -357,8 +359,8 @@ public class HB_HeroControl_New : MonoBehaviour, IPausable
         }
 
 
-        // Listeners, e.g. the animator, get either a change or a keep event each frame, never
-        // both.
+        // Listeners, e.g. the animator, get either a change or a keep event here; a change to
+        // dead was already raised above.
         if (cur != _HeroStatus)
             OnChangeStatus(gameObject, cur, _HeroStatus);
         else
@@ -430,10 +432,10 @@ public class HB_HeroControl_New : MonoBehaviour, IPausable
 
             }
 
-            // Here _Reported is only read, so this report can repeat on each contact until Update
-            // sets the flag.
+            // The fall after death is reported once, here or from Update, whichever comes first.
             if(_HeroStatus == HB_HeroStatus.S5_Dead && _Reported == false)
             {
+                _Reported = true;
                 HB_BattleCenter.Instance.ReportCompleteFallToGroundAfterDeath(this.transform.position.x, land);
                 if (this.rigidbody != null && this.rigidbody.isKinematic == false)
                     this.rigidbody.velocity = Vector3.zero;
@@ -448,6 +450,7 @@ public class HB_HeroControl_New : MonoBehaviour, IPausable
     private void _OnCat(GameObject sender, HeroEventArg arg)
     {
         _AllowDoubleJump = true;
+        _Jumping = true;
         _HeroStatus = HB_HeroStatus.S2_Jumping;
     }
 

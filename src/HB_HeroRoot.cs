@@ -83,6 +83,7 @@ public class HB_HeroRoot : MonoBehaviour
         _Action._HeroSensor = _Sensor;
 
         _Rocket = _HeroRoot.GetComponentFromTree<HB_Rocket_PowerUp>();
+        _Rocket._HeroCenter = _Center;
         _Rocket.HeroRoot = _HeroRoot;
         _Rocket.HeroBody = _HeroBody;
         _Rocket._HeroAction = _Action;

@@ -100,7 +100,7 @@ public class HB_HeroUVAnimator : TextureAnimator
                 timeShift = Time.time;
                 break;
             case HB_HeroStatus.S2_Jumping:
-                
+                _CompleteDoubleJumpAnim = false;
 
                 break;
 
@@ -115,6 +115,7 @@ public class HB_HeroUVAnimator : TextureAnimator
             case HB_HeroStatus.S5_Dead:
                 _DieAnimFlag = false;
                 _CompleteDieAnim = false;
+                _DeadStartTime = Time.time;
                 break;
         }
     }
@@ -141,8 +142,8 @@ public class HB_HeroUVAnimator : TextureAnimator
     }
 
     /// <summary>
-    /// Same single pass as the jump, on row 2; _DeadStartTime is never set here, so its timing is
-    /// measured from -1 plus any pause time added on resume.
+    /// Same single pass as the jump, on row 2, timed from the change to dead plus any pause time
+    /// added on resume.
     /// </summary>
     protected void AnimateForDie(float timeShift, float fps)
     {

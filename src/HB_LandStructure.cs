@@ -348,7 +348,7 @@ public class HB_LandStructure : MonoBehaviour {
 		Debug.Log ("CheckSortingCorrect");
 		// The list is expected to fall in x, so any x larger than the one before it is logged as
 		// an error.
-		float prev = float.MinValue;
+		float prev = float.MaxValue;
 		foreach(GameObject g in CloningTransform)
 		{	
 			float cur = g.transform.position.x;

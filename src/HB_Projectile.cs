@@ -33,12 +33,24 @@ public class HB_Projectile : HB_BattleObject
         _JustBeforeShowOnScreen = HB_HeroFollower.Instance.ProjectileStartingLocation.position.x - HB_HeroFollower.Instance.HeroLocation.position.x;
         TriggerEventCollection.Add(new HB_BattleObjectTriggerEventRecord(_JustBeforeShowOnScreen, StartProjectileBehaviour));
 
-        // Subscribes to battle events without unsubscribing, so handlers can reach a destroyed
-        // object.
+        // Unsubscribed again in OnDestroy.
         HB_BattleCenter.Instance.OnCrazyTimePreparationStart += _OnCrazyTimePreparationStart;
         HB_BattleCenter.Instance.OnGameOver += StopFlying;
         HB_BattleCenter.Instance.OnHeroDie += StopFlying;
         HB_BattleCenter.Instance.OnHeroRelife += StartFlying;
+    }
+
+    void OnDestroy()
+    {
+        // Found, not made: in a scene's teardown the center may already be gone.
+        HB_BattleCenter center = FindObjectOfType(typeof(HB_BattleCenter)) as HB_BattleCenter;
+        if (center != null)
+        {
+            center.OnCrazyTimePreparationStart -= _OnCrazyTimePreparationStart;
+            center.OnGameOver -= StopFlying;
+            center.OnHeroDie -= StopFlying;
+            center.OnHeroRelife -= StartFlying;
+        }
     }
 
     /// <summary>

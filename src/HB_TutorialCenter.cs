@@ -59,6 +59,7 @@ public class HB_TutorialCenter : MonoBehaviour
 	{
 		Debug.Log(_CurrentIndex);
 		_CurrentPiture.SetActive(false);
+		HB_Battle_UI.Instance.SetPauseButtonEnable(true);
         PauseResumeControl.Instance.Resume();
 	}
 	

@@ -103,6 +103,14 @@ public abstract class Special_Behaviour : MonoBehaviour , IPausable
 		PauseResumeControl.Instance.OnPause += new PauseEventHandler(OnPause);
 		PauseResumeControl.Instance.OnResume += new ResumeEventHandler(OnResume);
 	}
+	void OnDestroy(){
+		// Found, not made: in a scene's teardown the control may already be gone.
+		PauseResumeControl control = FindObjectOfType(typeof(PauseResumeControl)) as PauseResumeControl;
+		if(control != null){
+			control.OnPause -= new PauseEventHandler(OnPause);
+			control.OnResume -= new ResumeEventHandler(OnResume);
+		}
+	}
 	public virtual void OnPause(){
 		//Your "Pausable" Implement Here.
 		
