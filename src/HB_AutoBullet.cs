@@ -54,10 +54,9 @@ public class HB_AutoBullet : Special_Behaviour
 			if (direction.magnitude <= 0.001f) // if it is too close
 				return;
 			
-			// Looking along z with the bullet's up toward the target puts the whole turn into z.
-			Quaternion lookRot = Quaternion.LookRotation(Vector3.forward, direction);
-			// Only the z angle is kept so the sprite turns in the 2D plane.
-			transform.eulerAngles = new Vector3(0, 0, lookRot.eulerAngles.z);
+			// The direction's angle in the 2D plane, so the sprite turns about z to face the target.
+			float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
+			transform.eulerAngles = new Vector3(0, 0, angle);
 			// The step scales with distance: at 2 units away, Speed 10 and deltaTime 0.02 it moves
 			// 0.4 units, easing in rather than overshooting.
 			transform.parent.parent.Translate( direction * Speed * Time.deltaTime );

@@ -46,7 +46,10 @@ public class BattleTests : Play
 		JumpThePit("5.44");
 		Run("wait 1");
 		Assert.True(Hero.position.y > -2f);  // the double jump carries on over the pit
-		Run("wait 3.1", "tap", "wait 6");  // over both obstacles; the projectile hits
+		Run("wait 3.1", "tap", "wait 3.5");  // over both obstacles; the projectile hits
+		// Short of the portal the progress marker is short of its end: the track runs on past it.
+		Assert.InRange(GameObject.Find("Approach").transform.localPosition.x, 0f, 280f);
+		Run("wait 2.5");
 		Assert.True(Visible("Win_wizard"));
 		Assert.Equal("2/3", Label("Shield_text"));
 		Assert.Equal("8", Label("Coin_text"));
@@ -77,6 +80,8 @@ public class BattleTests : Play
 	{
 		ToBattle(1);
 		JumpThePit();
+		var changes = new System.Collections.Generic.List<HB_HeroStatus>();
+		Hero.GetComponentInChildren<HB_HeroControl_New>().OnChangeStatus += (sender, prev, next) => changes.Add(next);
 		Run("wait 4.7");
 		Assert.Equal("1/2", Label("Shield_text"));  // the first obstacle
 		Run("wait 0.4");
@@ -86,6 +91,8 @@ public class BattleTests : Play
 		Assert.Equal("0/2", Label("Shield_text"));  // the projectile
 		Assert.True(HB_BattleResult.Instance.Losed);
 		Assert.True(Visible("Lose_wizard"));
+		Assert.Equal(HB_HeroStatus.S5_Dead, changes[changes.Count - 1]);  // the hero turned dead once, and stayed so
+		Assert.Single(changes, s => s == HB_HeroStatus.S5_Dead);
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -74,6 +74,25 @@ public class PowerUpTests : Play
 	}
 
 	[Fact]
+	public void TheFlowersBulletTurnsToFaceTheCatItFliesAt()
+	{
+		ToBattle(1, 1);
+		Run("wait 23.6");  // the flower picked up
+		HB_AutoBullet bullet = null;
+		for (int i = 0; i < 200 && bullet == null; i++)
+		{
+			Run("frames 1");
+			bullet = (HB_AutoBullet)Object.FindObjectOfType(typeof(HB_AutoBullet));
+		}
+		Run("frames 2");
+		var cat = Object.FindObjectsOfType(typeof(HB_MiniCat)).Cast<HB_MiniCat>().Select(c => c.transform.parent.parent)
+			.Where(c => c.position.x < bullet.transform.position.x).OrderByDescending(c => c.position.x).First();
+		Vector3 toCat = cat.position - bullet.transform.position;
+		Assert.True(Vector3.Dot(bullet.transform.right, new Vector3(toCat.x, toCat.y, 0).normalized) > 0.98f);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void AMiniCatRunIntoCostsAShieldAndTheJumpsAnswerAfterIt()
 	{
 		ToBattle(1, 1);
