@@ -121,6 +121,17 @@ public class BattleTests : Play
 	}
 
 	[Fact]
+	public void AJumpAfterALandedDoubleJumpShowsTheJumpingSprite()
+	{
+		ToBattle(1);
+		Run("wait 2.5", "tap", "wait 0.3", "tap", "wait 2.1", "tap", "wait 0.2");  // a double jump, landed, then a jump
+		var look = Hero.GetComponentInChildren<HB_HeroUVAnimator>().renderer.material;
+		Assert.True(Hero.position.y > -2f);
+		Assert.Equal(new Vector2(0.25f, 2f / 3f), look.GetTextureOffset("_MainTex"));  // the jumping sprite: column 1, row 0
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void AJumpAndADoubleJumpPastTheNextTrackPieceEndInAFallThatEndsTheGame()
 	{
 		ToBattle(1);

@@ -42,7 +42,9 @@ namespace UnityEngine
 		public Texture mainTexture;
 		public Color color = Color.white;
 		public Material(Shader shader) { }
-		public void SetTextureOffset(string property, Vector2 offset) { }
+		readonly Dictionary<string, Vector2> _Offsets = new Dictionary<string, Vector2>();
+		public void SetTextureOffset(string property, Vector2 offset) { _Offsets[property] = offset; }
+		public Vector2 GetTextureOffset(string property) => _Offsets.TryGetValue(property, out var offset) ? offset : Vector2.zero;
 		public void SetTextureScale(string property, Vector2 scale) { }
 	}
 
