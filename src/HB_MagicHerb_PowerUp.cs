@@ -29,8 +29,10 @@ public class HB_MagicHerb_PowerUp : HB_HeroAbility
 	protected override void Stack(ActionArg bArg)
 	{
 		base.Stack (bArg);
-		// Stacking cancels a shrink already in progress so the hero grows again.
+		// Stacking cancels a shrink already in progress so the hero grows again, at the growing
+		// speed.
 		_StartToBecomeSmall = false;
+		_ShrinkVelocity = (_TargetLocalScale - _OriginalScale).normalized * EnlargeSpeed;
 	}
 	
 	public void Start_Special(CallbackHandler callback, Vector3 originalScale, float duration, float enlargeScale, float enlargeSpeed)
