@@ -48,7 +48,7 @@ public class BattleTests : Play
 		Assert.True(Hero.position.y > -2f);  // the double jump carries on over the pit
 		Run("wait 3.1", "tap", "wait 3.5");  // over both obstacles; the projectile hits
 		// Short of the portal the progress marker is short of its end: the track runs on past it.
-		Assert.InRange(GameObject.Find("Approach").transform.localPosition.x, 0f, 280f);
+		Assert.InRange(progress.localPosition.x, 0f, 280f);
 		Run("wait 2.5");
 		Assert.True(Visible("Win_wizard"));
 		Assert.Equal("2/3", Label("Shield_text"));
