@@ -109,13 +109,7 @@ public class BigBullet : MonoBehaviour
 	
 	void OnDestroy()
 	{
-		// Found, not made: in a scene's teardown the control may already be gone.
-		PauseResumeControl control = FindObjectOfType(typeof(PauseResumeControl)) as PauseResumeControl;
-		if(control != null)
-		{
-			control.OnPause -= OnPause;
-			control.OnResume -= OnResume;
-		}
+		PauseResumeControl.RemoveHandlers(OnPause, OnResume);
 	}
 	
 	public void OnPause()

@@ -46,13 +46,7 @@ public class HB_Shark : HB_BattleObject, IPausable
 
     void OnDestroy()
     {
-        // Found, not made: in a scene's teardown the control may already be gone.
-        PauseResumeControl control = FindObjectOfType(typeof(PauseResumeControl)) as PauseResumeControl;
-        if (control != null)
-        {
-            control.OnPause -= OnPause;
-            control.OnResume -= OnResume;
-        }
+        PauseResumeControl.RemoveHandlers(OnPause, OnResume);
     }
 
     public void OnPause()

@@ -152,6 +152,19 @@ public sealed class PauseResumeControl : MonoBehaviour {
 		}
 	}
 	
+	/// <summary>
+	/// Removes a destroyed listener's handlers from the control where there is one; none is made
+	/// for it, as in a scene's teardown the control may already be gone.
+	/// </summary>
+	public static void RemoveHandlers(PauseEventHandler onPause, ResumeEventHandler onResume)
+	{
+		if(_Instance != null)
+		{
+			_Instance.OnPause -= onPause;
+			_Instance.OnResume -= onResume;
+		}
+	}
+	
 	void InitializeSingleton()
 	{
 		if(_Instance == null)

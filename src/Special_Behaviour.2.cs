@@ -104,12 +104,7 @@ public abstract class Special_Behaviour : MonoBehaviour , IPausable
 		PauseResumeControl.Instance.OnResume += new ResumeEventHandler(OnResume);
 	}
 	void OnDestroy(){
-		// Found, not made: in a scene's teardown the control may already be gone.
-		PauseResumeControl control = FindObjectOfType(typeof(PauseResumeControl)) as PauseResumeControl;
-		if(control != null){
-			control.OnPause -= new PauseEventHandler(OnPause);
-			control.OnResume -= new ResumeEventHandler(OnResume);
-		}
+		PauseResumeControl.RemoveHandlers(OnPause, OnResume);
 	}
 	public virtual void OnPause(){
 		//Your "Pausable" Implement Here.
