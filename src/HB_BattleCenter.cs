@@ -326,9 +326,7 @@ public class HB_BattleCenter : MonoBehaviour, IPausable {
 			// Battle events stop during revival. HeroRelifeComplete sets the factor back to 1.
 			_BattleEventSpeedFactor = 0;
 			newHero.transform.GetComponentFromTree<Renderer>().enabled = true;
-			WaitHandle.WaitFor(() => {  bool flag = true;
-										return _RelifeComplete == flag;
-									 } , HeroRelifeComplete);
+			WaitHandle.WaitFor(() => { return _RelifeComplete; } , HeroRelifeComplete);
 
 			StartCoroutine(WaitForRelifeComplete_Co());
 
