@@ -543,7 +543,7 @@ public class HB_BattleCenter : MonoBehaviour, IPausable {
 		float landY_Initial = HB_GameConfig.Instance.Land_Y_Initial;
 		float land_z 		= HB_GameConfig.Instance.Land_Z;
 
-		int portera 		= (int)HB_UserAccount.Instance.data.UsingBouncer;
+		int usingBouncer 		= (int)HB_UserAccount.Instance.data.UsingBouncer;
 
 		float hero_X 		= landX_Initial + HB_GameConfig.Instance.Hero_DX_FromLand;
 		float hero_Y 		= landY_Initial + HB_GameConfig.Instance.Hero_DY_;
@@ -552,7 +552,7 @@ public class HB_BattleCenter : MonoBehaviour, IPausable {
 		// The hero appears at the land's x, while the follower's starting point is offset by
 		// Hero_DX_FromLand.
 		Vector3 heroInitalPos = new Vector3 (landX_Initial, hero_Y, hero_Z); 
-		GameObject hero = HB_HeroFactory.Instance.CreateHero (portera, heroInitalPos, false, false);
+		GameObject hero = HB_HeroFactory.Instance.CreateHero (usingBouncer, heroInitalPos, false, false);
 
 		HB_HeroFollower heroFollower = HB_HeroFollower.Instance;
 		HB_HeroFollower.Instance.SetStartingPoint (hero_X);
