@@ -217,7 +217,7 @@ public class HB_BattleCenter : MonoBehaviour, IPausable {
 		} else {
 			// Later countdowns, such as after a pause, use the three-count object instead of the
 			// Ready animation.
-			HB_HeroFollower.Instance.CountDownObject.StartCountDown(3, CountDownComplete);
+			HB_HeroFollower.Instance.CountDownObject.StartCountDown(countDown, CountDownComplete);
 		}
 
 
