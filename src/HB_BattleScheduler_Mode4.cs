@@ -89,10 +89,10 @@ public class HB_BattleScheduler_Mode4 : MonoBehaviour
         _RuntimeLandStructs.Add(firstStructure);
         SpanInfo firstSpans = firstStructure.GetComponent<SpanInfo>();
         _TotalTrackLength += firstSpans.MaxSpan - firstSpans.MinSpan;
-        int i2 = 0;
+        int structureIndex = 0;
         // Names get a two-digit order prefix, e.g. R00_ for the first structure.
-        firstStructure.name = "R" + i2.ToString("d2") + "_" + firstStructure.name;
-        i2++;
+        firstStructure.name = "R" + structureIndex.ToString("d2") + "_" + firstStructure.name;
+        structureIndex++;
 
         _LastPlacedLandStructure = firstStructure;
         firstStructure.transform.position = firstPostiion;
@@ -105,16 +105,16 @@ public class HB_BattleScheduler_Mode4 : MonoBehaviour
         {
             GameObject go = _LandStructQueue.Dequeue();
             _RuntimeLandStructs.Add(go);
-            go.name = "R" + i2.ToString("d2") + "_" + go.name;
+            go.name = "R" + structureIndex.ToString("d2") + "_" + go.name;
             AttachLand(go);
             // Pieces with index over upTo are placed and linked but inactive. Example: upTo 3
             // keeps R00 to R03 active.
-            if (i2 > upTo)
+            if (structureIndex > upTo)
             {     
                 go.SetActive(false);
             }
 
-            i2++;
+            structureIndex++;
         }
     }
 
