@@ -65,13 +65,13 @@ public class HB_BattleScheduler_Mode4 : MonoBehaviour
             string substring = Schedules[i];
             foreach (char c in substring)
             {
-                int imageIndex = 0;
-                bool canConvert = int.TryParse(c.ToString(), out imageIndex);
+                int collectionIndex = 0;
+                bool canConvert = int.TryParse(c.ToString(), out collectionIndex);
                 if (canConvert)
                 {
                     // A digit above the collection size throws IndexOutOfRangeException.
-                    GameObject runtimeLandStructure = CreateLandStructureFromPrefab(LandStructureCollection[imageIndex]);                    
-                    runtimeLandStructure.name = LandStructureCollection[imageIndex].name;
+                    GameObject runtimeLandStructure = CreateLandStructureFromPrefab(LandStructureCollection[collectionIndex]);                    
+                    runtimeLandStructure.name = LandStructureCollection[collectionIndex].name;
                     SpanInfo spans = runtimeLandStructure.GetComponent<SpanInfo>();
                     // Length grows by each piece's span width, e.g. spans -3..7 add 10.
                     _TotalTrackLength += spans.MaxSpan - spans.MinSpan;
