@@ -114,8 +114,8 @@ public class HB_BossCenter : MonoBehaviour
 		GameObject bullet = Instantiate(thisBullet, transform.position, Quaternion.identity) as GameObject;
 		
 		Transform target = HB_HeroFollower.Instance.HeroLocation;
-		HB_HeroRoot henry = target.GetComponent<HB_HeroRoot>();
-		bullet.GetComponent<BigBullet>().init(henry.getChestLocation().gameObject) ;
+		HB_HeroRoot heroRoot = target.GetComponent<HB_HeroRoot>();
+		bullet.GetComponent<BigBullet>().init(heroRoot.getChestLocation().gameObject) ;
 		bullet.GetComponent<BigBullet>().RegPausableEvent();
 
 			
