@@ -109,9 +109,9 @@ public class HB_BossCenter : MonoBehaviour
 		// Int Random.Range excludes the upper bound; an empty BulletSet makes the indexing throw.
 		int randIdx = Random.Range(0,BulletSet.Length);
 		
-		GameObject thisBullet = BulletSet[randIdx];
+		GameObject bulletPrefab = BulletSet[randIdx];
 		
-		GameObject bullet = Instantiate(thisBullet, transform.position, Quaternion.identity) as GameObject;
+		GameObject bullet = Instantiate(bulletPrefab, transform.position, Quaternion.identity) as GameObject;
 		
 		Transform target = HB_HeroFollower.Instance.HeroLocation;
 		HB_HeroRoot heroRoot = target.GetComponent<HB_HeroRoot>();
