@@ -87,7 +87,7 @@ public class HB_BossCenter : MonoBehaviour
 			this._CurrentHp = 0 ;
 		}
 		
-		float percentage = (float)_CurrentHp / (float)MaxHp;
+		float percentage = (float)_CurrentHp / MaxHp;
 
 		_LifeBar.setBar(percentage);
 		
