@@ -79,25 +79,25 @@ public class HB_BossUVAnimator : TextureAnimator,IPausable
 		
 		// Cycles frames 1, 2, 3 on row 2 at DieFrameRate; after frame 3 has shown, the next frame
 		// 1 ends the animation.
-		int tempIndex = (int)((Time.time - timeShift) * fps);
-	    tempIndex = tempIndex%3 + 1;
+		int frameIndex = (int)((Time.time - timeShift) * fps);
+	    frameIndex = frameIndex%3 + 1;
 	    
 		// Checked before setting the flag, so one full cycle must pass before completion is
 		// reported.
-		if(this._DieAnimFlag ==  true && tempIndex == 1)
+		if(this._DieAnimFlag ==  true && frameIndex == 1)
 		{
 			_CompleteDieAnim = true;
 			HB_BattleCenter.Instance.ReportBossDieAnimComplete();
 		}
 		
-		if (tempIndex == 3 && this._DieAnimFlag == false) 
+		if (frameIndex == 3 && this._DieAnimFlag == false) 
 		{
 			this._DieAnimFlag = true;
 		}
 		
 		if(_CompleteDieAnim == false)
 		{
-		    this.ChangeSprite(tempIndex, 2, xCount, yCount);
+		    this.ChangeSprite(frameIndex, 2, xCount, yCount);
 		}
 		
 	}
