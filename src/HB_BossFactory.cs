@@ -43,9 +43,9 @@ public class HB_BossFactory : MonoBehaviour {
 				
 		// Every asset in the Boss folder is loaded to find the one whose prefix is "B" followed by
 		// two digits; id 3 matches "B03".
-		Object[] charFolder = Resources.LoadAll("Boss");
+		Object[] bossFolder = Resources.LoadAll("Boss");
 		
-		foreach(Object o in charFolder)
+		foreach(Object o in bossFolder)
 		{
 			string trimmed_name = o.name.Split('_')[0] ;
 			if("B"+id.ToString("d2") == trimmed_name)
