@@ -45,10 +45,10 @@ public class HB_GameEnd_Wizard : JS_UIControl
         int modifiedCoin = HB_BattleResult.Instance.TotalCoinCollected;          //Get Modified coin
         // The coin rate is applied after collection, e.g. 150 coins at rate 1.2 gives 180,
         // truncated toward zero.
-        int modifiedCoin_2 = (int)(modifiedCoin * paramAppiled.Coin_Rate);
-        DisplayCoin(modifiedCoin_2);                                       //Display coin 
+        int coinAfterRate = (int)(modifiedCoin * paramAppiled.Coin_Rate);
+        DisplayCoin(coinAfterRate);                                       //Display coin 
         int oldCoin = HB_UserAccount.Instance.data.numberOfCoins();
-        HB_UserAccount.Instance.data.addCoins(modifiedCoin_2);    //Add Coin
+        HB_UserAccount.Instance.data.addCoins(coinAfterRate);    //Add Coin
         //---------//        
 
         //---Score and record---//        
