@@ -171,10 +171,10 @@ public class HB_HeroControl_New : MonoBehaviour, IPausable
         _CrashingGroundByRay = false;
         _Jumping = true;
 
-        HB_HeroStatus perv = _HeroStatus;
+        HB_HeroStatus previous = _HeroStatus;
         _HeroStatus = HB_HeroStatus.S2_Jumping;
 
-        if (perv == HB_HeroStatus.S1_Running)
+        if (previous == HB_HeroStatus.S1_Running)
         {
             _HeroStatus = HB_HeroStatus.S2_Jumping;
         }
@@ -183,7 +183,7 @@ public class HB_HeroControl_New : MonoBehaviour, IPausable
             _HeroStatus = HB_HeroStatus.S3_DoubleJumping;
         }
 
-        OnChangeStatus(gameObject, perv, _HeroStatus);
+        OnChangeStatus(gameObject, previous, _HeroStatus);
     }
     public bool _IsGrounded = false;
     [SerializeField]
