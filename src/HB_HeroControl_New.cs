@@ -46,8 +46,7 @@ public class HB_HeroControl_New : MonoBehaviour, IPausable
     private bool shouldBeOnAir()
     {
         float yPosition = HeroRoot.position.y;
-        bool should = yPosition > -2.5;
-        return should;
+        return yPosition > -2.5;
     }
 
     [SerializeField]
