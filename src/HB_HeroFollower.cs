@@ -110,10 +110,10 @@ public class HB_HeroFollower : MonoBehaviour,IPausable {
 		HeroLocation = runtimeHero.transform;
 		
 		float heroInitial_x = runtimeHero.transform.position.x;
-		float heroInitial_z = runtimeHero.transform.position.y;
+		float heroInitial_y = runtimeHero.transform.position.y;
 		
 		_dx = dx;
-		_y = heroInitial_z + Dy;
+		_y = heroInitial_y + Dy;
 
 		CountDownObject.transform.position = HeroLocation.position + HB_GameConfig.Instance.CountDownOffSetToHero;
 		// Parenting the countdown to the hero makes it travel with the hero instead of the camera.
@@ -207,19 +207,18 @@ public class HB_HeroFollower : MonoBehaviour,IPausable {
 		GenerateCrazyLight();
 	}
 	/// <summary>
-	/// The hero is placed at the bonus-mode start plus the usual offset from land. Note the axes:
-	/// the "_z" value goes into y and the "_y" value into z.
+	/// The hero is placed at the bonus-mode start plus the usual offset from land.
 	/// </summary>
 	private void _OnCrazyTimePreperationComplete()
 	{
 		float offSet_X = HB_GameConfig.Instance.Crazy_X_Initial;
-		float offSet_Z = HB_GameConfig.Instance.Crazy_Y_Initial;
+		float offSet_Y = HB_GameConfig.Instance.Crazy_Y_Initial;
 		
 		float heroInitial_x = offSet_X + HB_GameConfig.Instance.Hero_DX_FromLand;
-		float heroInitial_z = offSet_Z + HB_GameConfig.Instance.Hero_DY_;
-		float heroInitial_y = HB_GameConfig.Instance.Hero_Z_Alive;
+		float heroInitial_y = offSet_Y + HB_GameConfig.Instance.Hero_DY_;
+		float heroInitial_z = HB_GameConfig.Instance.Hero_Z_Alive;
 		
-		Vector3 heroInitialPosition = new Vector3(heroInitial_x, heroInitial_z, heroInitial_y);
+		Vector3 heroInitialPosition = new Vector3(heroInitial_x, heroInitial_y, heroInitial_z);
 		// The hero is moved before following resumes, so the camera's next LateUpdate centres on
 		// the new spot.
 		SetHeroLocation(heroInitialPosition);
@@ -263,13 +262,13 @@ public class HB_HeroFollower : MonoBehaviour,IPausable {
 	public void _OnBossTransitionComplete()
 	{
 		float offSet_X = HB_GameConfig.Instance.Boss_X_Initial;
-		float offSet_Z = HB_GameConfig.Instance.Boss_Y_Initial;
+		float offSet_Y = HB_GameConfig.Instance.Boss_Y_Initial;
 		
 		float heroInitial_x = offSet_X + HB_GameConfig.Instance.Hero_DX_FromLand;
-		float heroInitial_z = offSet_Z + HB_GameConfig.Instance.Hero_DY_;
-		float heroInitial_y = HB_GameConfig.Instance.Hero_Z_Alive;
+		float heroInitial_y = offSet_Y + HB_GameConfig.Instance.Hero_DY_;
+		float heroInitial_z = HB_GameConfig.Instance.Hero_Z_Alive;
 		
-		Vector3 heroInitialPosition = new Vector3(heroInitial_x, heroInitial_z, heroInitial_y);
+		Vector3 heroInitialPosition = new Vector3(heroInitial_x, heroInitial_y, heroInitial_z);
 		SetHeroLocation(heroInitialPosition);
 		
 		HeroLocation.GetComponentFromTree<Renderer>().enabled = true;
