@@ -138,26 +138,26 @@ public class HB_HeroFollower : MonoBehaviour,IPausable {
 	public void AttachNormalBackground(GameObject normalBackground)
 	{
 		_NormalBackground = normalBackground;
-		Vector3 textPosition = transform.position;
-		textPosition.z = HB_GameConfig.Instance.Background_Z_Visible;
-		_NormalBackground.transform.position = textPosition;
+		Vector3 backgroundPosition = transform.position;
+		backgroundPosition.z = HB_GameConfig.Instance.Background_Z_Visible;
+		_NormalBackground.transform.position = backgroundPosition;
 		_NormalBackground.transform.parent = transform;
 		
 	}	
 	public void AttachCrazyBackground(GameObject crazyBackground)
 	{
 		_CrazyBackground = crazyBackground;
-		Vector3 textPosition = transform.position;
-		textPosition.z = HB_GameConfig.Instance.CrazyBackground_Z_Visible;
-		_CrazyBackground.transform.position = textPosition;
+		Vector3 backgroundPosition = transform.position;
+		backgroundPosition.z = HB_GameConfig.Instance.CrazyBackground_Z_Visible;
+		_CrazyBackground.transform.position = backgroundPosition;
 		_CrazyBackground.transform.parent = transform;
 	}
 	public void AttachBossBackground(GameObject bossBackground)
 	{
 		_BossBackground = bossBackground;
-		Vector3 textPosition = transform.position;
-		textPosition.z = HB_GameConfig.Instance.CrazyBackground_Z_Visible;
-		_BossBackground.transform.position = textPosition;
+		Vector3 backgroundPosition = transform.position;
+		backgroundPosition.z = HB_GameConfig.Instance.CrazyBackground_Z_Visible;
+		_BossBackground.transform.position = backgroundPosition;
 		_BossBackground.transform.parent = transform;
 	}	
 	/// <summary>
