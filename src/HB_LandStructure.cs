@@ -68,23 +68,23 @@ public class HB_LandStructure : MonoBehaviour {
 		if(prefab != null)
 		{
 			// 1. instantiate the prefab as container 
-			GameObject tmp_go = (GameObject)Instantiate(prefab, grandChild.position,Quaternion.identity);
-			tmp_go.name = "RUNTIME_"+gameObject.name+"_"+prefab.name;
-			tmp_go.transform.parent = this.transform;
+			GameObject clone = (GameObject)Instantiate(prefab, grandChild.position,Quaternion.identity);
+			clone.name = "RUNTIME_"+gameObject.name+"_"+prefab.name;
+			clone.transform.parent = this.transform;
 			
 			// 2. assign battleObject container 
-			HB_BattleObject runtime_bo = tmp_go.transform.GetComponentFromTree<HB_BattleObject>();
+			HB_BattleObject runtime_bo = clone.transform.GetComponentFromTree<HB_BattleObject>();
 			if(runtime_bo)
 			{
 				runtime_bo._Container = this;
 			}
 			
 			// 3. Land 
-			HB_Land land = tmp_go.GetComponentInChildren<HB_Land>();
+			HB_Land land = clone.GetComponentInChildren<HB_Land>();
 			
 			// Each HB_Land found during the walk overwrites the earlier value, so the last one
 			// visited wins over the GetComponentInChildren result.
-			tmp_go.transform.DepthFirstSearch((GameObject gObj,int depth,int index)=>{
+			clone.transform.DepthFirstSearch((GameObject gObj,int depth,int index)=>{
 				
 				HB_Land comp = gObj.GetComponent<HB_Land>();
 				if(comp!=null)
@@ -112,7 +112,7 @@ public class HB_LandStructure : MonoBehaviour {
 			
 			
 		
-			Cloned_Runtime.Add(tmp_go);
+			Cloned_Runtime.Add(clone);
 		}
 	}
 	
