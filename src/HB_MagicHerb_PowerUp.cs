@@ -68,9 +68,7 @@ public class HB_MagicHerb_PowerUp : HB_HeroAbility
 	protected override bool CheckComplete()
 	{
 		// Done only after the shrink has started and reached the original size.
-		bool check1 = _StartToBecomeSmall && _CompleteReturnToOriginal;
-		
-		return check1;;
+		return _StartToBecomeSmall && _CompleteReturnToOriginal;
 	}
 	
 	protected override void Perform_Special ()
