@@ -60,8 +60,7 @@ public class HB_Rocket_PowerUp : HB_HeroAbility, IPausable
 	
 	protected override bool CheckComplete()
 	{
-		bool checkDeceleration = _CompleteDeceleration;
-		return checkDeceleration;
+		return _CompleteDeceleration;
 	}
 	
 	protected override void Perform_Special ()
