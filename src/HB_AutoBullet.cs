@@ -36,8 +36,7 @@ public class HB_AutoBullet : Special_Behaviour
 		// Measured from _StartTime, so a shot that never connects still ends after lifeTime
 		// seconds.
 		bool checkTimeOut = Time.time >= _StartTime + lifeTime;
-		bool result = _CrashedToTarget || checkTimeOut;
-		return result;
+		return _CrashedToTarget || checkTimeOut;
 	}
 	
 	protected override void Perform_Special ()
