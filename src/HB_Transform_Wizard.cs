@@ -94,9 +94,7 @@ public class HB_Transform_Wizard : JS_UIControl
             Bouncer bUsing = HB_UserAccount.Instance.data.UsingBouncer;
             // The hero in use is left out of the team list.
             data_list.Remove(bUsing);
-            int num = data_list.Count;
-			
-			MyTeam_Panel.CloneRecordsFromMold(num);
+			MyTeam_Panel.CloneRecordsFromMold(data_list.Count);
 			
             int i=0;
             foreach(Bouncer bouncer in data_list)
