@@ -66,9 +66,9 @@ public class HB_Transform_Wizard : JS_UIControl
             // enum must run from 0 without gaps.
             Bouncer_Panel.CloneRecordsFromMold(System.Enum.GetValues(typeof(Bouncer)).Length);
             // Records are hidden while they are filled and shown together afterwards.
-            foreach (GameObject obj in Bouncer_Panel.Records)
+            foreach (GameObject record in Bouncer_Panel.Records)
             {
-                obj.SetActive(false);
+                record.SetActive(false);
             }
 			
 			for(int i=0, total = System.Enum.GetValues(typeof(Bouncer)).Length; i<total; i++)
@@ -77,9 +77,9 @@ public class HB_Transform_Wizard : JS_UIControl
 				Bouncer_Panel.Records[i].GetComponent<HB_HeroRecordControl>().SetCharacter(bouncer);
 			}
 
-            foreach (GameObject obj in Bouncer_Panel.Records)
+            foreach (GameObject record in Bouncer_Panel.Records)
             {
-                obj.SetActive(true);
+                record.SetActive(true);
             }
 		}
 		else if (_Mode == TransfromDisplayMode.MyTeam)
