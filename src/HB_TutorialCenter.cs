@@ -50,12 +50,12 @@ public class HB_TutorialCenter : MonoBehaviour
         
 		_CurrentPiture.gameObject.SetActive(true);
 	    
-	    // Action runs once the jump is pressed and at least _MinWaitTime has passed since the
-	    // picture appeared.
-	    WaitHandle.WaitFor( JumpInputAfterAvailableTime, Action);
+	    // ClosePictureAndResume runs once the jump is pressed and at least _MinWaitTime has passed
+	    // since the picture appeared.
+	    WaitHandle.WaitFor( JumpInputAfterAvailableTime, ClosePictureAndResume);
 	}
 	
-	private void Action()
+	private void ClosePictureAndResume()
 	{
 		Debug.Log(_CurrentIndex);
 		_CurrentPiture.SetActive(false);
