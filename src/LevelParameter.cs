@@ -345,9 +345,9 @@ public class HB_LevelParameterCenter : MonoBehaviour {
 	{
 		AppliedParamter = LevelParamter.Clone();
 		
-		HB_StaticLevelModifier modifier1 = GetFactorFromShopPowerUpUsed();
-		HB_StaticLevelModifier modifier2 = GetFactorFromSelectedCharacter();
-		HB_StaticLevelModifier modifier = HB_StaticLevelModifier.CombineWith(modifier1, modifier2);
+		HB_StaticLevelModifier shopModifier = GetFactorFromShopPowerUpUsed();
+		HB_StaticLevelModifier characterModifier = GetFactorFromSelectedCharacter();
+		HB_StaticLevelModifier modifier = HB_StaticLevelModifier.CombineWith(shopModifier, characterModifier);
 		
 		CurrentFactor = modifier;
 		AppliedModifier(CurrentFactor);
