@@ -101,15 +101,15 @@ public sealed class PauseResumeControl : MonoBehaviour {
 		_Paused = false;
 		_ResumeTime = Time.time;
 		
-		float _ElapseTime = _ResumeTime - _PauseTime;
+		float elapseTime = _ResumeTime - _PauseTime;
 		
-		Debug.Log("Elapse Time : " + _ElapseTime.ToString());
+		Debug.Log("Elapse Time : " + elapseTime.ToString());
 		
-		PauseResumeArgs _PResumeArgs = new PauseResumeArgs(_PauseTime, _ResumeTime, _ElapseTime);
+		PauseResumeArgs resumeArgs = new PauseResumeArgs(_PauseTime, _ResumeTime, elapseTime);
 
 		
 		if(OnResume != null){
-			OnResume.Invoke(_PResumeArgs);
+			OnResume.Invoke(resumeArgs);
 		}
 	}
 	
