@@ -131,8 +131,8 @@ public class HB_BulletPower_PowerUp : HB_HeroAbility
 				}
 				// Lock is kept only when this x difference is below LeftBoundX minus RightBoundX
 				// from the game config; otherwise it is dropped.
-				bool distanceToTarget = diffX < HB_GameConfig.Instance.LeftBoundX - HB_GameConfig.Instance.RightBoundX;
-				if (distanceToTarget == false)
+				bool withinLockRange = diffX < HB_GameConfig.Instance.LeftBoundX - HB_GameConfig.Instance.RightBoundX;
+				if (withinLockRange == false)
 				{
 					// Remove current target if I cannot lock him.
 					currentTarget = null;
