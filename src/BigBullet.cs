@@ -118,7 +118,6 @@ public class BigBullet : MonoBehaviour
 	}
 	public void OnResume(PauseResumeArgs args)
 	{
-		float elapse = args.ElapseTime;
-		this.startTime += elapse;
+		this.startTime += args.ElapseTime;
 	}
 }
