@@ -137,8 +137,8 @@ public class HB_BattleObject : MonoBehaviour
         {
             RendererOff();
             CrashedBefore = true;
-            GameObject getCoin = Instantiate(coinPrefab, this.transform.parent.parent.position, Quaternion.identity) as GameObject;
-            getCoin.name = "MagicWand_Coin";
+            GameObject coin = Instantiate(coinPrefab, this.transform.parent.parent.position, Quaternion.identity) as GameObject;
+            coin.name = "MagicWand_Coin";
         }
     }
 }
