@@ -140,15 +140,15 @@ public class HB_ManagementUI : JS_UIControl
 	
     protected override void Update()
     {        
-        // Escape always loads scene 4 through the loading background and skips base.Update for
-        // this frame.
+        // Escape always loads the stage selection through the loading background and skips
+        // base.Update for this frame.
         if(Input.GetKeyDown(KeyCode.Escape))
         {
 			AudioManager.Instance.StopMusic();
 		    // config is default setting, no need to pass parameter
 			LoadingControl.Instance.LoadLevelWithLoadingBackground (
-				4
-				,7
+				(int)SceneMap.StageSelection
+				,(int)SceneMap.Loading
 				,null);
 			return;
         }

@@ -165,8 +165,7 @@ public class HB_Redeem_Wizard : JS_UIControl {
             }
         }
 
-        // The two numbers are passed as given to the loading screen.
-        LoadingControl.Instance.LoadLevelWithLoadingBackground(8, 7, null);
+        LoadingControl.Instance.LoadLevelWithLoadingBackground((int)SceneMap.Battle, (int)SceneMap.Loading, null);
     }
 
 

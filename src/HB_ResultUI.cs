@@ -268,7 +268,7 @@ public class HB_ResultUI : JS_UIControl
 
             int sceneToGoAfterComplete = HB_BattleResult.Instance.SceneToGoAfterComplete;
 
-            LoadingControl.Instance.LoadLevelWithLoadingBackground(sceneToGoAfterComplete, 7);
+            LoadingControl.Instance.LoadLevelWithLoadingBackground(sceneToGoAfterComplete, (int)SceneMap.Loading);
         }
     }
 

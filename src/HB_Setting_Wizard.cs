@@ -175,9 +175,8 @@ public class HB_Setting_Wizard : JS_UIControl {
 		HB_UserAccount.Instance.FacebookInitialized = true;
 
 		WizardResultCallback on_Ok_btn_Click = delegate (JS_UIControl parent, JS_WizardArg arg, WizardResult result) {
-			// Pressing OK after a logout loads a new level under a loading background, passing 2
-			// and 7.
-			LoadingControl.Instance.LoadLevelWithLoadingBackground (2, 7, null);
+			// Pressing OK after a logout loads the main menu under a loading background.
+			LoadingControl.Instance.LoadLevelWithLoadingBackground ((int)SceneMap.MainMenu, (int)SceneMap.Loading, null);
 		};
 
 		if (FB.IsLoggedIn) {

@@ -152,7 +152,7 @@ public class HB_StageSelecionUI : JS_UIControl
 
 		AudioManager.Instance.StopMusic();
 
-		LoadingControl.Instance.LoadLevelWithLoadingBackground(2, 7);
+		LoadingControl.Instance.LoadLevelWithLoadingBackground((int)SceneMap.MainMenu, (int)SceneMap.Loading);
 	}
 
 	protected virtual void SubStage_1_btn_Click() 
@@ -202,10 +202,10 @@ public class HB_StageSelecionUI : JS_UIControl
 		AudioManager.Instance.StopMusic();
 
 		if (tutorialMode) {
-			LoadingControl.Instance.LoadLevelWithLoadingBackground(8, 7);
+			LoadingControl.Instance.LoadLevelWithLoadingBackground((int)SceneMap.Battle, (int)SceneMap.Loading);
 		}
 		else {
-			LoadingControl.Instance.LoadLevelWithLoadingBackground(5, 7);
+			LoadingControl.Instance.LoadLevelWithLoadingBackground((int)SceneMap.Management, (int)SceneMap.Loading);
 		}
 	}
 

@@ -67,11 +67,11 @@ public class MainMenu_UI : JS_UIControl
 	{
 		AudioManager.Instance.StopMusic();
 		bool isNewPlayer = (HB_UserPreference.Instance.Get_FirstTime() == 1);
-		int nextStage = isNewPlayer ? 3 : 4;
+		int nextStage = isNewPlayer ? (int)SceneMap.Comic : (int)SceneMap.StageSelection;
 		
 		AudioManager.Instance.StopMusic();
 		LoadingControl.Instance.LoadLevelWithLoadingBackground(nextStage
-		                                     , 7
+		                                     , (int)SceneMap.Loading
 		                                     , new LoadingArg());
 	}
 	

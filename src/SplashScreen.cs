@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Fades a quad from opaque to clear, waits, then fades back and loads level 1.
+/// Fades a quad from opaque to clear, waits, then fades back and loads the tap-to-start scene.
 /// </summary>
 public class SplashScreen : MonoBehaviour {
 	
@@ -77,7 +77,7 @@ public class SplashScreen : MonoBehaviour {
 		if (alpha > 1.0f){
 			alpha = 1.0f;
 			// Called every frame while alpha stays at 1, until the level switches.
-			Application.LoadLevel(1);
+			Application.LoadLevel((int)SceneMap.TapToStart);
 		}
 		
 		Color c = blackQuad.renderer.material.color;

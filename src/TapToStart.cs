@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Any tap or click stops the menu music and loads level 2 behind loading page 7.
+/// Any tap or click stops the menu music and loads the main menu behind the loading page.
 /// </summary>
 public class TapToStart : MonoBehaviour {
 
@@ -25,7 +25,7 @@ public class TapToStart : MonoBehaviour {
 	void Update () {
 		if (TapDetected()) {
 			AudioManager.Instance.StopMusic();
-			LoadingControl.Instance.LoadLevelWithLoadingBackground(2 , 7 , null);
+			LoadingControl.Instance.LoadLevelWithLoadingBackground((int)SceneMap.MainMenu , (int)SceneMap.Loading , null);
 		}
 		
 	}
