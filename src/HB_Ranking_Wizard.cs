@@ -45,10 +45,10 @@ public class HB_Ranking_Wizard : JS_UIControl
     {
         base.Show(callback, parent, arg);
 
-        OpenChildWizard((HB_ManagementUI.Instance as HB_ManagementUI).HeartPanel_wizard, null, null);
-        OpenChildWizard((HB_ManagementUI.Instance as HB_ManagementUI).TopBarPanel_wizard, null, null);
-        OpenChildWizard((HB_ManagementUI.Instance as HB_ManagementUI).RightSidePanel_wizard, null, null);
-        NGUI_Extension.SetSpriteOnOff((HB_ManagementUI.Instance as HB_ManagementUI).WizardBackground_sprite, true);
+        OpenChildWizard(HB_ManagementUI.Instance.HeartPanel_wizard, null, null);
+        OpenChildWizard(HB_ManagementUI.Instance.TopBarPanel_wizard, null, null);
+        OpenChildWizard(HB_ManagementUI.Instance.RightSidePanel_wizard, null, null);
+        NGUI_Extension.SetSpriteOnOff(HB_ManagementUI.Instance.WizardBackground_sprite, true);
 
         RefreshDisplay();
     }
@@ -118,8 +118,8 @@ public class HB_Ranking_Wizard : JS_UIControl
     /// </summary>
     public void SendHeart(HB_RankingRecordControl recordControl)
     {
-        (HB_ManagementUI.Instance as HB_ManagementUI).OpenChildWizard(
-            (HB_ManagementUI.Instance as HB_ManagementUI).Info_wizard,
+        HB_ManagementUI.Instance.OpenChildWizard(
+            HB_ManagementUI.Instance.Info_wizard,
             null,
             new Info_WizardArgs("Connecting to server. Please wait.", false));
 
@@ -153,8 +153,8 @@ public class HB_Ranking_Wizard : JS_UIControl
                             recordControl.SendHeart_btn.SetActive(false);
                             _data.ready = false;
 
-                            (HB_ManagementUI.Instance as HB_ManagementUI).OpenChildWizard(
-                                (HB_ManagementUI.Instance as HB_ManagementUI).Info_wizard,
+                            HB_ManagementUI.Instance.OpenChildWizard(
+                                HB_ManagementUI.Instance.Info_wizard,
                                 null,
                                 new Info_WizardArgs("A message is sent.", true));
                         }
@@ -164,16 +164,16 @@ public class HB_Ranking_Wizard : JS_UIControl
                             recordControl.SendHeart_btn.SetActive(false);
                             _data.ready = false;
 
-                            (HB_ManagementUI.Instance as HB_ManagementUI).OpenChildWizard(
-                                (HB_ManagementUI.Instance as HB_ManagementUI).Info_wizard,
+                            HB_ManagementUI.Instance.OpenChildWizard(
+                                HB_ManagementUI.Instance.Info_wizard,
                                 null,
                                 new Info_WizardArgs("You cannot send message so frequently. \nPlease wait and try again later.", true));
                         }
                     }
                     else
                     {
-                        (HB_ManagementUI.Instance as HB_ManagementUI).OpenChildWizard(
-                            (HB_ManagementUI.Instance as HB_ManagementUI).Info_wizard,
+                        HB_ManagementUI.Instance.OpenChildWizard(
+                            HB_ManagementUI.Instance.Info_wizard,
                             null,
                             new Info_WizardArgs("Network connection is unstable. \nPlease try again later.", true));
                     }
@@ -214,8 +214,8 @@ public class HB_Ranking_Wizard : JS_UIControl
     {
         Debug.Log("Mail_btn_Click");
 
-        JS_UIControl mail_wizard = (HB_ManagementUI.Instance as HB_ManagementUI).Message_Wizard;
-        (HB_ManagementUI.Instance as HB_ManagementUI).SwitchCurrentWizard(mail_wizard);
+        JS_UIControl mail_wizard = HB_ManagementUI.Instance.Message_Wizard;
+        HB_ManagementUI.Instance.SwitchCurrentWizard(mail_wizard);
         this.OpenChildWizard(mail_wizard, 
             (parent, args, result) =>
             {
