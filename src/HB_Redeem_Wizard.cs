@@ -54,16 +54,16 @@ public class HB_Redeem_Wizard : JS_UIControl {
     {
         base.Show(callback, parent, arg);
 
-        (HB_ManagementUI.Instance as HB_ManagementUI).RightSidePanel_wizard.Close(true);
+        HB_ManagementUI.Instance.RightSidePanel_wizard.Close(true);
 
-        NGUI_Extension.SetSpriteOnOff((HB_ManagementUI.Instance as HB_ManagementUI).WizardBackground_sprite, false);
+        NGUI_Extension.SetSpriteOnOff(HB_ManagementUI.Instance.WizardBackground_sprite, false);
 
         // Heart related
         OpenChildWizard(
-            (HB_ManagementUI.Instance as HB_ManagementUI).TopBarPanel_wizard, null, null);
+            HB_ManagementUI.Instance.TopBarPanel_wizard, null, null);
 
         OpenChildWizard(
-            (HB_ManagementUI.Instance as HB_ManagementUI).HeartPanel_wizard, null, null);
+            HB_ManagementUI.Instance.HeartPanel_wizard, null, null);
 
         foreach (GameObject obj in PowerUp_btns)
         {
@@ -112,11 +112,11 @@ public class HB_Redeem_Wizard : JS_UIControl {
     {
         this.Close(false);
 
-        JS_UIControl _wizard = (HB_ManagementUI.Instance as HB_ManagementUI).Ranking_wizard;
-        (HB_ManagementUI.Instance as HB_ManagementUI).SwitchCurrentWizard(_wizard);
+        JS_UIControl _wizard = HB_ManagementUI.Instance.Ranking_wizard;
+        HB_ManagementUI.Instance.SwitchCurrentWizard(_wizard);
 
         this.OpenChildWizard(
-            (HB_ManagementUI.Instance as HB_ManagementUI).Ranking_wizard, null, null);
+            HB_ManagementUI.Instance.Ranking_wizard, null, null);
 
         Debug.Log("Close_btn_Click");
     }
@@ -132,7 +132,7 @@ public class HB_Redeem_Wizard : JS_UIControl {
             Debug.Log("Not enough heart");
 
             this.OpenChildWizard(
-                (HB_ManagementUI.Instance as HB_ManagementUI).Info_wizard,
+                HB_ManagementUI.Instance.Info_wizard,
                 (parent, arg, result) =>
                 {
                     Debug.Log("Info Wizard Closed");
@@ -204,7 +204,7 @@ public class HB_Redeem_Wizard : JS_UIControl {
 			if(HB_UserAccount.Instance.data.TeamMember.HasValue == false)
 			{
 				this.OpenChildWizard(
-					(HB_ManagementUI.Instance as HB_ManagementUI).Info_wizard,
+					HB_ManagementUI.Instance.Info_wizard,
 					(parent, arg, result) =>
 					{
 						Debug.Log("Info Wizard Closed");
