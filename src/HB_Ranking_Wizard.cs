@@ -138,7 +138,7 @@ public class HB_Ranking_Wizard : JS_UIControl
                         string message = result.www.text;
                         Debug.Log(result.www.text);
 
-                        Dictionary<string, System.Object> resultMsg = (System.Object)Json.Deserialize(message) as Dictionary<string, System.Object>;
+                        Dictionary<string, System.Object> resultMsg = Json.Deserialize(message) as Dictionary<string, System.Object>;
 
                         // The reply is expected to be a JSON object holding "code" and "next"; a
                         // missing key throws.
