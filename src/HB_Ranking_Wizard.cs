@@ -32,11 +32,11 @@ public class HB_Ranking_Wizard : JS_UIControl
 
         // Without a Facebook binding only the player's own record title shows, and mail and invite
         // are hidden.
-        bool returnState = !HB_UserAccount.Instance.HasFacebookBinding;
-        MyRecordTitle_sprite.SetActive(returnState);
-        RankingTitle_sprite.SetActive(!returnState);
-        Mail_btn.SetActive(!returnState);
-        Add_fd_btn.SetActive(!returnState);
+        bool noFacebookBinding = !HB_UserAccount.Instance.HasFacebookBinding;
+        MyRecordTitle_sprite.SetActive(noFacebookBinding);
+        RankingTitle_sprite.SetActive(!noFacebookBinding);
+        Mail_btn.SetActive(!noFacebookBinding);
+        Add_fd_btn.SetActive(!noFacebookBinding);
 
 		_FirstTime = true;
 	}
