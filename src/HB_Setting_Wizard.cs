@@ -38,8 +38,7 @@ public class HB_Setting_Wizard : JS_UIControl {
 
 		// Without a Facebook binding there is nothing to log out of, so that button is hidden and
 		// the credits button moves to the centre.
-		bool testCondi = !HB_UserAccount.Instance.HasFacebookBinding;
-		if (testCondi) {
+		if (!HB_UserAccount.Instance.HasFacebookBinding) {
 			this.Logout_btn.SetActive (false);
 			this.Credit_btn.transform.localPosition = new Vector3 (0, this.Credit_btn.transform.localPosition.y, this.Credit_btn.transform.localPosition.z);	
 		}
