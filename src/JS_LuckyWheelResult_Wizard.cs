@@ -16,8 +16,7 @@ public class JS_LuckyWheelResult_Wizard : JS_UIControl {
 		// The arg must be an HB_LuckyWheelResultArg whose Result is a valid ShopPowerUpType index;
 		// the default of -1 would index out of range in the sprite map below.
 		this._LuckyArg = arg as HB_LuckyWheelResultArg;
-		int powerEnumIndex = this._LuckyArg.Result;
-		ShopPowerUpType powerType = (ShopPowerUpType)powerEnumIndex;
+		ShopPowerUpType powerType = (ShopPowerUpType)this._LuckyArg.Result;
 
 		// add powerup
 		HB_UserAccount.Instance.data.getPowerupItemDrawn (powerType);
