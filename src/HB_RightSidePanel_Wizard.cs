@@ -48,10 +48,9 @@ public class HB_RightSidePanel_Wizard : JS_UIControl {
 
 	void SetSelectedCharacter (Bouncer animal)
 	{
-		int idx = (int)animal;
 		// The Bouncer value is used directly as an index, so the sprite map must follow the enum's
 		// order.
-		string spriteName = CharacterSpriteLookupTable.HeroImageSprite_Map[idx];
+		string spriteName = CharacterSpriteLookupTable.HeroImageSprite_Map[(int)animal];
 
 		SelectedCharater_sprite.SelectSpriteTexture (this.HeroAltasCollection, spriteName);
 	}
