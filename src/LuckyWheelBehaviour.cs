@@ -183,7 +183,6 @@ public class LuckyWheelBehaviour : MonoBehaviour {
     {
 		// The region that holds the current z angle gives the result, which is a ShopPowerUpType
 		// index.
-		int result = (int)this.RegionSeparation.GetCurrentValue (this.transform.eulerAngles.z); 
-		return result;
+		return (int)this.RegionSeparation.GetCurrentValue (this.transform.eulerAngles.z); 
     }
 }
