@@ -60,11 +60,11 @@ public class LuckyWheelBehaviour : MonoBehaviour {
 			float y = this.CurrentRotationVelocity.y;
 			float z = this.CurrentRotationVelocity.z;
 
-			bool f1 = (Mathf.Abs (x) <= this._StopSpeedEpsilon);
-			bool f2 = (Mathf.Abs (y) <= this._StopSpeedEpsilon);
-			bool f3 = (Mathf.Abs (z) <= this._StopSpeedEpsilon);
+			bool xStopped = (Mathf.Abs (x) <= this._StopSpeedEpsilon);
+			bool yStopped = (Mathf.Abs (y) <= this._StopSpeedEpsilon);
+			bool zStopped = (Mathf.Abs (z) <= this._StopSpeedEpsilon);
 
-			return f1 && f2 && f3; 
+			return xStopped && yStopped && zStopped; 
 		}
 		else {
 			Keyframe[] keys = this.Curve.keys;
