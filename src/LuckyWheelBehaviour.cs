@@ -98,17 +98,17 @@ public class LuckyWheelBehaviour : MonoBehaviour {
 		float xNew = Mathf.Abs (this.CurrentRotationVelocity.x + this.RotationAcceleraion.x * Time.deltaTime);
 		// Speed only falls. If one step would raise it or carry it past zero, that axis stops at
 		// 0. The velocity keeps its sign, so a negative start velocity slows down the same way.
-		float xNewNew = (xNew > x ? 0 : xNew) * Mathf.Sign (this.CurrentRotationVelocity.x);
+		float xVelocity = (xNew > x ? 0 : xNew) * Mathf.Sign (this.CurrentRotationVelocity.x);
 
 		float y = Mathf.Abs (this.CurrentRotationVelocity.y);
 		float yNew = Mathf.Abs (this.CurrentRotationVelocity.y + this.RotationAcceleraion.y * Time.deltaTime);
-		float yNewNew = (yNew > y ? 0 : yNew) * Mathf.Sign (this.CurrentRotationVelocity.y);
+		float yVelocity = (yNew > y ? 0 : yNew) * Mathf.Sign (this.CurrentRotationVelocity.y);
 
 		float z = Mathf.Abs (this.CurrentRotationVelocity.z);
 		float zNew = Mathf.Abs (this.CurrentRotationVelocity.z + this.RotationAcceleraion.z * Time.deltaTime);
-		float zNewNew = (zNew > z ? 0 : zNew) * Mathf.Sign (this.CurrentRotationVelocity.z);
+		float zVelocity = (zNew > z ? 0 : zNew) * Mathf.Sign (this.CurrentRotationVelocity.z);
 
-		this.CurrentRotationVelocity = new Vector3 (xNewNew, yNewNew, zNewNew);
+		this.CurrentRotationVelocity = new Vector3 (xVelocity, yVelocity, zVelocity);
 	}
 
 	/// <summary>
