@@ -147,9 +147,7 @@ public class LoadingControl : MonoBehaviour
 		_CurrentLoadingProgress = Application.GetStreamProgressForLevel(_CurrentLoadingLevel);
 		
 		// Exact float compare: only a fully streamed level counts as ready.
-		bool res = _CurrentLoadingProgress == 1.0f;
-		
-		return res;
+		return _CurrentLoadingProgress == 1.0f;
 	}
 	
 	IEnumerator LoadToNextLevel_Co()
