@@ -106,9 +106,9 @@ public class HB_StageSelecionUI : JS_UIControl
 
 		int passedStageIndex = HB_UserAccount.Instance.data.LatestSub;
 		int passedMainStage = HB_UserAccount.Instance.data.LatestMain;
-		int w = 3;
+		int subStageCount = 3;
 
-		for (int i=0; i<w; i++) 
+		for (int i=0; i<subStageCount; i++) 
 		{
 			bool completed = i <= passedStageIndex;
 
@@ -125,8 +125,8 @@ public class HB_StageSelecionUI : JS_UIControl
 
 	private void MainStage_SetProgress(int completed)
 	{
-		int w = StageGrid.transform.childCount; 
-		for (int i=0; i<w; i++) 
+		int stageCount = StageGrid.transform.childCount; 
+		for (int i=0; i<stageCount; i++) 
 		{
 			bool isPass = i <= completed; 
 			Transform child = StageGrid.transform.GetChild(i); 
