@@ -266,8 +266,7 @@ public class HB_StageSelecionUI : JS_UIControl
 		_MainStageIndex = HB_CurrentSession.Instance.MainStageSelected;
 		if( _MainStageIndex < 0 )
 		{
-			int passed = HB_UserAccount.Instance.data.LatestMain;
-			_MainStageIndex = passed;
+			_MainStageIndex = HB_UserAccount.Instance.data.LatestMain;
 		}
 
 
