@@ -78,7 +78,7 @@ public class ControlInputManager : MonoBehaviour {
 		// UI colliders on either side of the camera plane are hit.
 		var start 		= PosNear - dir * disFar;		
 		Debug.DrawLine(start, PosNear + dir * disFar, Color.red );
-		var collide = Physics.Raycast(start, dir , out hit_info, disFar*2, UILayerMask);
+		Physics.Raycast(start, dir , out hit_info, disFar*2, UILayerMask);
 		
 		if ( hit_info.collider == null ) { return false; }
 				
