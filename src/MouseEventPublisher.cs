@@ -263,15 +263,15 @@ public class MouseEventPublisher : MonoBehaviour
 
         GameObject currentObj;
 
-        Vector3 np = UICamera.transform.forward;
+        Vector3 forward = UICamera.transform.forward;
         float cameraFarDist = UICamera.farClipPlane;
         // The ray starts farClipPlane behind the cursor point and runs 2 × farClipPlane, so hits
         // on either side of the camera plane count. With farClipPlane 100 it covers -100 to +100
         // along forward.
-        Vector3 sp = (worldMousePos) - np * (cameraFarDist);
-        Debug.DrawLine(sp, worldMousePos + np * (cameraFarDist), Color.red);
+        Vector3 rayStart = (worldMousePos) - forward * (cameraFarDist);
+        Debug.DrawLine(rayStart, worldMousePos + forward * (cameraFarDist), Color.red);
 
-        bool hasHit = Physics.Raycast(sp, np, out hit, cameraFarDist * 2f, UILayerMask);
+        bool hasHit = Physics.Raycast(rayStart, forward, out hit, cameraFarDist * 2f, UILayerMask);
         GameObject hitObj = null;
         if (hasHit)
         {
