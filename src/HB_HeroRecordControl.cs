@@ -150,12 +150,12 @@ case "SelectionBoarder_sprite":	SelectionBoarder_sprite = gObj; break;
 	{
 		_Bouncer = bouncer;
 		
-		int status = (int)bouncer;
+		int bouncerIndex = (int)bouncer;
 		
 		HeroName_text.SetLabel(bouncer.ToString());
-		Animal_text.SetLabel(UIDisplayContent.Instance.CharacterDisplayContents[status].Animal);
+		Animal_text.SetLabel(UIDisplayContent.Instance.CharacterDisplayContents[bouncerIndex].Animal);
 
-        string sprite_name = CharacterSpriteLookupTable.HeroImageSprite_Map[status];
+        string sprite_name = CharacterSpriteLookupTable.HeroImageSprite_Map[bouncerIndex];
         NGUI_Extension.SelectSpriteTexture(Animal_sprite, HeroAltasCollection, sprite_name);
 		
 		int levelOfBouncer = HB_UserAccount.Instance.data.levelOfBouncer(bouncer); //英雄擁有等級，可能等於0
@@ -164,7 +164,7 @@ case "SelectionBoarder_sprite":	SelectionBoarder_sprite = gObj; break;
 		int level_index = Mathf.Max(0, levelOfBouncer - 1); //0以下都歸0
 		SetLevel(levelOfBouncer);
 		
-        Ability_text.SetLabel (UIDisplayContent.Instance.CharacterDisplayContents[status].CharacterAbility[level_index]);
+        Ability_text.SetLabel (UIDisplayContent.Instance.CharacterDisplayContents[bouncerIndex].CharacterAbility[level_index]);
 
 
 		// based on display mode to arrange ui
