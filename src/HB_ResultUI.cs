@@ -105,8 +105,8 @@ public class HB_ResultUI : JS_UIControl
         {
             case ResultPhrase.NewRecord:
                 Debug.Log("Sharing " + _CurrentPhrase);
-                int oldPoint = _CurScore - _PrevScore;
-                string additionalPoint = oldPoint.ToString();
+                int scoreGain = _CurScore - _PrevScore;
+                string additionalPoint = scoreGain.ToString();
 
                 FB.Feed(
                     string.Empty,
