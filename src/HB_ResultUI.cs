@@ -124,13 +124,13 @@ public class HB_ResultUI : JS_UIControl
                 Debug.Log("Sharing " + _CurrentPhrase);
                 string otherName = RankingServices.Instance.OtherRecord.playerName;
                 string otherFacebookID = RankingServices.Instance.OtherRecord.facebookID;
-                int otherScore = RankingServices.Instance.MyRecord.experience - RankingServices.Instance.OtherRecord.experience;
+                int scoreLead = RankingServices.Instance.MyRecord.experience - RankingServices.Instance.OtherRecord.experience;
 
                 FB.Feed(
                     otherFacebookID,
                     "http://games.example/herobouncer/googleplay", "Hero Bouncer",
                     "Ranking Change",
-                    otherName + ", I have beaten your score at level " + stage + "!\nI got " + score + " points..." + otherScore + " points more than yours! Click on the image to challenge me now!",
+                    otherName + ", I have beaten your score at level " + stage + "!\nI got " + score + " points..." + scoreLead + " points more than yours! Click on the image to challenge me now!",
                     "http://games.example/herobouncer/fbicons/rankup200x200.png",
                     string.Empty, string.Empty, string.Empty, string.Empty, null,
                     shareCallback);
