@@ -118,7 +118,7 @@ public class HB_RankingRecordControl : MonoBehaviour
     {
         // usingBouncerID is used as a key into the hero sprite map; the "_S" suffix picks the
         // variant used in rows.
-        string heroSprite = CharacterSpriteLookupTable.HeroImageSprite_Map[recordGetFromServer.usingBouncerID] + "_S";
+        string heroSprite = CharacterSpriteLookupTable.HeroImageSprite_Map[recordGetFromServer.usingBouncerID] + CharacterSpriteLookupTable.C_SubfixForSmallImage;
         NGUI_Extension.SelectSpriteTexture(this.PlayerHero_sprite, heroSprite, true);
 
         NGUI_Extension.SetLabel(PlayerName_text, recordGetFromServer.playerName);
