@@ -132,11 +132,11 @@ public class MessageServices : MonoBehaviour
                     {
                         var aRecordList = aRecord as List<object>;
                         string from = aRecordList[0].ToString();
-                        string sendTime = aRecordList[1].ToString();
+                        string fromName = aRecordList[1].ToString();
                         string msgType = aRecordList[2].ToString();
-                        string isAccepted = aRecordList[3].ToString();
+                        string sendTime = aRecordList[3].ToString();
 
-                        sr_MessageRecord messageRecord = new sr_MessageRecord(from, sendTime, msgType, isAccepted, null);
+                        sr_MessageRecord messageRecord = new sr_MessageRecord(from, fromName, msgType, sendTime, null);
 
                         messageRecords.Add(messageRecord);
                     }
