@@ -189,8 +189,7 @@ public class MessageServices : MonoBehaviour
                 Debug.Log("error " + error);
             }
 
-            float et = result.Elaspe;
-            Debug.Log("Response from " + result.www.url + " in " + et);
+            Debug.Log("Response from " + result.www.url + " in " + result.Elaspe);
 
             if (secondCallback != null)
             {
@@ -230,8 +229,7 @@ public class MessageServices : MonoBehaviour
                 Debug.Log("error " + error);
             }
 
-            float et = result.Elaspe;
-            Debug.Log("Response from " + result.www.url + " in " + et);
+            Debug.Log("Response from " + result.www.url + " in " + result.Elaspe);
 
             if (secondCallback != null)
             {
@@ -267,8 +265,7 @@ public class MessageServices : MonoBehaviour
                 Debug.Log("error " + error);
             }
 
-            float et = result.Elaspe;
-            Debug.Log("Response from " + result.www.url + " in " + et);
+            Debug.Log("Response from " + result.www.url + " in " + result.Elaspe);
 
             if (secondCallback != null)
             {
@@ -305,8 +302,7 @@ public class MessageServices : MonoBehaviour
                 Debug.Log("error " + error);
             }
 
-            float et = result.Elaspe;
-            Debug.Log("Response from " + result.www.url + " in " + et);
+            Debug.Log("Response from " + result.www.url + " in " + result.Elaspe);
 
             if (secondCallback != null)
             {
@@ -535,8 +531,7 @@ public class RankingServices : MonoBehaviour
             }
             _Asking = false;
 
-            float et = result.Elaspe;
-            Debug.Log("Response from " + result.www.url + " in " + et);
+            Debug.Log("Response from " + result.www.url + " in " + result.Elaspe);
 
             if (secondCallback != null)
             {
