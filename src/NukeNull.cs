@@ -362,8 +362,7 @@ public class PlayerPrefsSerializer
         if (!PlayerPrefs.HasKey(prefKey)) return default(T);
         string base64String = PlayerPrefs.GetString(prefKey);
         System.IO.MemoryStream memoryStream = new System.IO.MemoryStream(System.Convert.FromBase64String(base64String));
-        T returnee = (T)bf.Deserialize(memoryStream);
-        return returnee;
+        return (T)bf.Deserialize(memoryStream);
     }
 
     public void SaveTexture(Texture2D texture, string key)
