@@ -37,10 +37,10 @@ public class HB_Message_Wizard : JS_UIControl
     {
         base.Show(callback, parent, arg);
 
-        OpenChildWizard((HB_ManagementUI.Instance as HB_ManagementUI).HeartPanel_wizard, null, null);
-        OpenChildWizard((HB_ManagementUI.Instance as HB_ManagementUI).TopBarPanel_wizard, null, null);
-        OpenChildWizard((HB_ManagementUI.Instance as HB_ManagementUI).RightSidePanel_wizard, null, null);
-        NGUI_Extension.SetSpriteOnOff((HB_ManagementUI.Instance as HB_ManagementUI).WizardBackground_sprite, true);
+        OpenChildWizard(HB_ManagementUI.Instance.HeartPanel_wizard, null, null);
+        OpenChildWizard(HB_ManagementUI.Instance.TopBarPanel_wizard, null, null);
+        OpenChildWizard(HB_ManagementUI.Instance.RightSidePanel_wizard, null, null);
+        NGUI_Extension.SetSpriteOnOff(HB_ManagementUI.Instance.WizardBackground_sprite, true);
 
         RefreshDisplay();
     }
@@ -90,8 +90,8 @@ public class HB_Message_Wizard : JS_UIControl
     /// </summary>
     public void ReceiveMessage(HB_MessageRecordControl recordControl)
     {
-        (HB_ManagementUI.Instance as HB_ManagementUI).OpenChildWizard(
-            (HB_ManagementUI.Instance as HB_ManagementUI).Info_wizard,
+        HB_ManagementUI.Instance.OpenChildWizard(
+            HB_ManagementUI.Instance.Info_wizard,
             null,
             new Info_WizardArgs("Connecting to server. Please wait.", false));
 
@@ -134,16 +134,16 @@ public class HB_Message_Wizard : JS_UIControl
                                 AcceptAll_btn.SetActive(false);
                             }
 
-                            (HB_ManagementUI.Instance as HB_ManagementUI).OpenChildWizard(
-                                (HB_ManagementUI.Instance as HB_ManagementUI).Info_wizard,
+                            HB_ManagementUI.Instance.OpenChildWizard(
+                                HB_ManagementUI.Instance.Info_wizard,
                                 null,
                                 new Info_WizardArgs("A message is processed.", true));
                         }
                     }
                     else
                     {
-                        (HB_ManagementUI.Instance as HB_ManagementUI).OpenChildWizard(
-                            (HB_ManagementUI.Instance as HB_ManagementUI).Info_wizard,
+                        HB_ManagementUI.Instance.OpenChildWizard(
+                            HB_ManagementUI.Instance.Info_wizard,
                             null,
                             new Info_WizardArgs("Network connection is unstable. \nPlease try again later.", true));
                     }
@@ -153,8 +153,8 @@ public class HB_Message_Wizard : JS_UIControl
 
     void ReceiveAllMessage()
     {
-        (HB_ManagementUI.Instance as HB_ManagementUI).OpenChildWizard(
-            (HB_ManagementUI.Instance as HB_ManagementUI).Info_wizard,
+        HB_ManagementUI.Instance.OpenChildWizard(
+            HB_ManagementUI.Instance.Info_wizard,
             null,
             new Info_WizardArgs("Connecting to server. Please wait.", false));
 
@@ -180,15 +180,15 @@ public class HB_Message_Wizard : JS_UIControl
                     MessageList_panel.RemoveAllRecords();
 
                     string info = "You have sent " + sentCount + " message(s)\nand received " + heartCount + " heart(s).";
-                    (HB_ManagementUI.Instance as HB_ManagementUI).OpenChildWizard(
-                        (HB_ManagementUI.Instance as HB_ManagementUI).Info_wizard,
+                    HB_ManagementUI.Instance.OpenChildWizard(
+                        HB_ManagementUI.Instance.Info_wizard,
                         null,
                         new Info_WizardArgs(info, true));
                 }
                 else
                 {
-                    (HB_ManagementUI.Instance as HB_ManagementUI).OpenChildWizard(
-                        (HB_ManagementUI.Instance as HB_ManagementUI).Info_wizard,
+                    HB_ManagementUI.Instance.OpenChildWizard(
+                        HB_ManagementUI.Instance.Info_wizard,
                         null,
                         new Info_WizardArgs("Network connection is unstable. \nPlease try again later.", true));
                 }
@@ -206,8 +206,8 @@ public class HB_Message_Wizard : JS_UIControl
     {
         Debug.Log("Close_btn_Click");
 
-        JS_UIControl _wizard = (HB_ManagementUI.Instance as HB_ManagementUI).Ranking_wizard;
-        (HB_ManagementUI.Instance as HB_ManagementUI).SwitchCurrentWizard(_wizard);
+        JS_UIControl _wizard = HB_ManagementUI.Instance.Ranking_wizard;
+        HB_ManagementUI.Instance.SwitchCurrentWizard(_wizard);
         // Replaces this screen with the leaderboard, then closes this one.
         this.OpenChildWizard(_wizard,
             (parent, args, result) =>
