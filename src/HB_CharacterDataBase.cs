@@ -3,7 +3,7 @@ using UnityEngine;
 public class HB_CharacterDataBase : MonoBehaviour {
 
 
-	public HB_Character[] CharacterDB = new HB_Character[13];
+	public HB_Character[] CharacterDB = new HB_Character[HB_GameConfig.C_CharacterCount];
 
 	[SerializeField]
 	private bool _KeepOnLoad;
@@ -20,9 +20,9 @@ public class HB_CharacterDataBase : MonoBehaviour {
 	private void ResetAllData(){
 
 		// Builds 13 entries, one for each Bouncer value from 0 to 12.
-		CharacterDB = new HB_Character[13];
+		CharacterDB = new HB_Character[HB_GameConfig.C_CharacterCount];
 
-		for( int i=0; i < 13; i++)
+		for( int i=0; i < HB_GameConfig.C_CharacterCount; i++)
 		{
 
 			CharacterDB[i] = new HB_Character( (Bouncer)i);
