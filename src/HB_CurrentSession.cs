@@ -59,7 +59,7 @@ public class HB_CurrentSession : MonoBehaviour
             if (_MainStageSelected == 0) {
                 return Stage.s003;
             }
-            return (Stage)(((_MainStageSelected)-1) * 3 + _SubStageSelecteded + 1);
+            return (Stage)(((_MainStageSelected)-1) * HB_GameConfig.C_SubStageCount + _SubStageSelecteded + 1);
         }
         set
         { 

@@ -286,7 +286,7 @@ public class UserData
         }
         // Groups stages in threes starting at value 1. Example: values 1 to 3 give 1, and 4 to 6
         // give 2.
-        return ((int)stage + 2) / 3;
+        return ((int)stage + 2) / HB_GameConfig.C_SubStageCount;
     }
     
     // equal to 0, 1 or 2
@@ -296,7 +296,7 @@ public class UserData
             return 0;
         }
         // Example: values 1, 2 and 3 give 0, 1 and 2, and value 4 gives 0 again.
-        return ((int)stage - 1) % 3;
+        return ((int)stage - 1) % HB_GameConfig.C_SubStageCount;
     }
     
     
