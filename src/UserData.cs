@@ -194,7 +194,7 @@ public class UserData
         private set {
             // Any value above 100 is dropped without notice, so the level stays at 100 even while
             // experience keeps being subtracted in addExp.
-            if (value <= 100) {
+            if (value <= HB_GameConfig.C_PlayMaxLevel) {
                 this.levelNumber = value;
             }
         }
