@@ -128,7 +128,7 @@ public class UserData
         userData.usingBouncer = Bouncer.Haha;
         
         // user heart
-        userData.ownToken [1] = 5;
+        userData.ownToken [(int)Token.Heart] = 5;
         userData.nextHeartTime = new DateTime (0);
         
         // high score
@@ -351,7 +351,7 @@ public class UserData
     
     public void addCoins (int amount)
     {
-        this.ownToken [3] += amount;
+        this.ownToken [(int)Token.Coin] += amount;
         this.Save ();
     }
     
@@ -412,7 +412,7 @@ public class UserData
         
         
         // If the heart is deducted.
-        if (this.ownToken [1] < 5) {
+        if (this.ownToken [(int)Token.Heart] < 5) {
             resetHeartCountDown ();
         }
         
@@ -430,7 +430,7 @@ public class UserData
             // Steps forward from the previous deadline rather than from now, so time left over
             // from a partial interval is kept.
             this.nextHeartTime = this.nextHeartTime.Add( new TimeSpan(0, 15, 0));
-            if (this.ownToken[1] >= 5) {
+            if (this.ownToken[(int)Token.Heart] >= 5) {
                 this.nextHeartTime = new DateTime(0);
                 break;
             }
@@ -461,7 +461,7 @@ public class UserData
             
             // Clears the countdown after resetHeartCountDown has already saved, so this change is
             // not saved here.
-            if (this.ownToken[1] >= 5) {
+            if (this.ownToken[(int)Token.Heart] >= 5) {
                 this.nextHeartTime = new DateTime(0);
             }
             
