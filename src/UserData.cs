@@ -387,7 +387,7 @@ public class UserData
         
         // Once the time has passed, TimeSpan parts go negative, for example "-1" seconds, which
         // makes the string longer than 5 characters and returns null.
-        TimeSpan time = (TimeSpan)(this.nextHeartTime - DateTime.UtcNow);
+        TimeSpan time = this.nextHeartTime - DateTime.UtcNow;
         string retval = string.Format ("{0:D2}:{1:D2}", time.Minutes, time.Seconds);
         
         if (retval.Length > 5) {
