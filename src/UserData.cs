@@ -97,12 +97,10 @@ public class UserData
     {
         // A null result means nothing is stored yet, and the defaults from init are used instead.
         UserData userData = PlayerPrefsSerializer.Load<UserData> ("UserData");
-        bool isNoData = false;
     
 
         // This is when the player first time play the game. Init all the data and store it
         if (userData == null) {
-            isNoData = true;
             userData = init ();
         }
  
