@@ -80,8 +80,7 @@ public class HB_UserPreference : MonoBehaviour
 	}
 
 	public int Get_BGM(){
-		int val =  PlayerPrefs.GetInt("_BGM", 1);
-		return val;
+		return PlayerPrefs.GetInt("_BGM", 1);
 	}
 	public void Set_BGM(int val){
 		_BGM = val;
@@ -90,8 +89,7 @@ public class HB_UserPreference : MonoBehaviour
 	}
 
 	public int Get_SoundFX(){
-		int val = PlayerPrefs.GetInt("_SoundFX", 1);
-		return val;
+		return PlayerPrefs.GetInt("_SoundFX", 1);
 	}
 	public void Set_SoundFX(int val){
 		_SoundFX = val;
@@ -100,8 +98,7 @@ public class HB_UserPreference : MonoBehaviour
 	}
 
 	public int Get_LiveMessage(){
-		int val = PlayerPrefs.GetInt("_LiveMessage", 1);
-		return val;
+		return PlayerPrefs.GetInt("_LiveMessage", 1);
 	}
 	public void Set_LiveMessage(int val){
 		_LiveMessage = val;
@@ -110,8 +107,7 @@ public class HB_UserPreference : MonoBehaviour
 	}
 
 	public int Get_FirstTime(){
-		int val = PlayerPrefs.GetInt("_FirstTime", 1);
-		return val;
+		return PlayerPrefs.GetInt("_FirstTime", 1);
 	}
 	/// <summary>
 	/// Unlike the other setters this one leaves the _FirstTime field unchanged, so it keeps its
