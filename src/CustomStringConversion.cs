@@ -7,8 +7,7 @@ using Object=UnityEngine.Object;
 public static class CustomStringConversion {
 	
 	public static string SeparatorDisplay( int price ){
-		string res = price.ToString("N0");
-		return res;
+		return price.ToString("N0");
 	}
 	
 	/// <summary>
