@@ -260,8 +260,7 @@ public class HB_UserAccount : MonoBehaviour
         string action = "staticDataApi.php?action=powerUpPriceMap&secret=YOUR_API_SECRET";
         string baseStr = C_BaseStr.Substring(0, C_BaseStr.LastIndexOf('/') + 1);
 
-        string str = baseStr + action;
-        RequestArgs requestArgs = new RequestArgs(str);
+        RequestArgs requestArgs = new RequestArgs(baseStr + action);
 
         ServicesCallback serviceCallback = (GameObject sender, RequestArgs args, RequestResult result) =>
         {
@@ -295,8 +294,7 @@ public class HB_UserAccount : MonoBehaviour
         string action = "staticDataApi.php?action=bouncerTable&secret=YOUR_API_SECRET&bouncerID=-1";
         string baseStr = C_BaseStr.Substring(0, C_BaseStr.LastIndexOf('/') + 1);
 
-        string str = baseStr + action;
-        RequestArgs requestArgs = new RequestArgs(str);
+        RequestArgs requestArgs = new RequestArgs(baseStr + action);
 
         ServicesCallback serviceCallback = (GameObject sender, RequestArgs args, RequestResult result) =>
         {
@@ -326,8 +324,7 @@ public class HB_UserAccount : MonoBehaviour
         string action = "staticDataApi.php?action=bouncerLevelUpMap&secret=YOUR_API_SECRET&bouncerID=-1";
         string baseStr = C_BaseStr.Substring(0, C_BaseStr.LastIndexOf('/') + 1);
 
-        string str = baseStr + action;
-        RequestArgs requestArgs = new RequestArgs(str);
+        RequestArgs requestArgs = new RequestArgs(baseStr + action);
 
         ServicesCallback serviceCallback = (GameObject sender, RequestArgs args, RequestResult result) =>
         {
