@@ -30,7 +30,7 @@ public static partial class CustomExtension {
 		var count = node.childCount;
 		for (var i = 0; i < count; i++)
 		{
-			var child = node.GetChild(i) as Transform;
+			var child = node.GetChild(i);
             DepthFirstSearch(child, handler, depth + 1, i);
         }
 	}
