@@ -152,8 +152,7 @@ public static partial class CustomExtension {
 		WorkOnGameObjectHandler	handler = delegate(GameObject gObj, int depth, int index) {
 			object	obj = gObj.GetComponent(typeof(T));
 			if ( obj != null ) {
-				T		component	= (T)obj;
-				subset.Add(component);
+				subset.Add((T)obj);
 			}
 		};
         root.DepthFirstSearch(handler, 0, 0);
