@@ -98,12 +98,9 @@ public class KeyValueContent
     public float _Key = 0;
     public float _Value = 10;
 
-    /// <summary>
-    /// The time parameter sets the key.
-    /// </summary>
-    public KeyValueContent(float time, float v)
+    public KeyValueContent(float key, float value)
     {
-        _Key = time;
-        _Value = v;
+        _Key = key;
+        _Value = value;
     }
 }
