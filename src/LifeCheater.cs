@@ -27,9 +27,9 @@ public class LifeCheater : MonoBehaviour {
 	[ContextMenu("FillGap")]
 	public void FillGap(){
 
-		Object[] overlays = GameObject.FindObjectsOfType( typeof(HB_Gap) );
+		Object[] gaps = GameObject.FindObjectsOfType( typeof(HB_Gap) );
 
-		foreach( Object objGap in overlays)
+		foreach( Object objGap in gaps)
 		{
 			HB_Gap gap = objGap as HB_Gap;
 
