@@ -808,8 +808,7 @@ public class UserData
         retval.Add ("ownPowerup", new List<int>(this.ownPowerup));
         retval.Add ("bouncerLevel", new List<int>(this.bouncerLevel));
         retval.Add ("ownToken", new List<int>(this.ownToken));
-        List<int> highScore = new List<int>(this.highScore);
-        retval.Add ("highScore", highScore);
+        retval.Add ("highScore", new List<int>(this.highScore));
 
         return retval;
     }
