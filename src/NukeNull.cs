@@ -201,7 +201,7 @@ public class MessageServices : MonoBehaviour
         ServerServicesManager.Instance.SendRequest(serverCallback, requestArgs);
     }
 
-    private void ___ServerApi__receiveMessage(ServicesCallback secondCallback, string fbID, string msgTime, string msgType)
+    private void ___ServerApi__receiveMessage(ServicesCallback secondCallback, string fromFbId, string msgTime, string msgType)
     {
         string fbId = HB_UserAccount.Instance.data.FacebookID;
 
@@ -210,7 +210,7 @@ public class MessageServices : MonoBehaviour
         var formData = new Dictionary<string, string>() {
 			{"action","receiveMessage"},
 			{"secret","YOUR_API_SECRET"},
-			{"fromFacebookID",fbID},
+			{"fromFacebookID",fromFbId},
 			{"toFacebookID",fbId},
 			{"time",msgTime},
             {"isRequest", msgType},
