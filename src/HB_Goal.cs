@@ -53,7 +53,7 @@ public sealed class HB_Goal : MonoBehaviour {
 	    {return;}
 	    
 	    // The check uses the unclamped sum, e.g. 95 + 10 completes and progress is clamped to 100.
-	    bool willComplete = (this._Progress+increment >= 100 )? true : false;
+	    bool willComplete = this._Progress+increment >= 100;
 	    this._Progress = Mathf.Min(this._Progress + increment, 100);
 		
 		GoalEventArg goalArg = new GoalEventArg(this._Progress, willComplete);
@@ -86,7 +86,7 @@ public sealed class HB_Goal : MonoBehaviour {
 	{
 		_CurrentProgress = distanceTravelled;
 		
-		bool hasCompleted = (_CurrentProgress >= _TrackLength) ? true : false;
+		bool hasCompleted = _CurrentProgress >= _TrackLength;
 		float progressToDisplayInPercentage = _CurrentProgress / _TrackLength;
 		
 		if(progressToDisplayInPercentage >=1.0f)
